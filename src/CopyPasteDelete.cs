@@ -1,4 +1,3 @@
-using Microsoft.Office.Tools.Ribbon;
 using System;
 using System.Linq;
 using System.Windows.Forms;

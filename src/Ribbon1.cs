@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.Office.Tools.Ribbon;
 using Application = System.Windows.Forms.Application;
 using MessageBox = System.Windows.Forms.MessageBox;
 using ELRITRA.Properties;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Office.Interop.Visio;
 
 namespace ELRITRA
