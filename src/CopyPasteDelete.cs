@@ -101,9 +101,7 @@ namespace ELRITRA
                 // Add a row
                 try
                 {
-                    // The row is always inserted at shpStart, while the names and cells are set at
-                    // shpStart + ir.
-                    shpObj.AddRow((short)Visio.VisSectionIndices.visSectionProp, shpStart, (short)Visio.VisRowTags.visTagDefault);
+                    shpObj.AddRow((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir), (short)Visio.VisRowTags.visTagDefault);
                 }
                 catch
                 {
@@ -513,7 +511,7 @@ namespace ELRITRA
                 // Add a row
                 try
                 {
-                    shpObj.AddRow((short)Visio.VisSectionIndices.visSectionUser, shpStart, (short)Visio.VisRowTags.visTagDefault);
+                    shpObj.AddRow((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), (short)Visio.VisRowTags.visTagDefault);
                 }
                 catch
                 {
@@ -887,7 +885,7 @@ namespace ELRITRA
                 // Add a row
                 try
                 {
-                    shpObj.AddRow((short)Visio.VisSectionIndices.visSectionAction, shpStart, (short)Visio.VisRowTags.visTagDefault);
+                    shpObj.AddRow((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), (short)Visio.VisRowTags.visTagDefault);
                 }
                 catch
                 {
@@ -1643,19 +1641,191 @@ namespace ELRITRA
         return;
     }// End of DoShapeDeleteConnectionPoints
 
-    // Copy geometry from shapes; not implemented
+    // Copy geometry from shape
     public static void DoShapeCopyGeometry()
     {
+        // Check if a document exists
+        if (Globals.ThisAddIn.Application.ActiveDocument == null)
+        {
+            MessageBox.Show("No document to copy from.");
+            return;
+        }
+
+        // Target MUST BE a shape
+        Visio.Selection selObj = Globals.ThisAddIn.Application.ActiveWindow.Selection;
+        if (selObj.Count != 1)
+        {
+            MessageBox.Show("Select one shape to copy geometry from.");
+            return;
+        }
+        Visio.Shape shpObj = selObj[1];
+        if (shpObj.GeometryCount == 0)
+        {
+            MessageBox.Show("No geometry to copy.");
+            return;
+        }
+
+        // The layout is the section count, then for each section its row count and, for each
+        // row, its row type, its cell count and the formula of each cell.
+        MyGlobalData.DoGeometryClearAll();
+        MyGlobalData.DoGeometryAdd(Convert.ToString(shpObj.GeometryCount));
+        for (int i = 0; i < shpObj.GeometryCount; i++)
+        {
+            short sec = (short)((short)Visio.VisSectionIndices.visSectionFirstComponent + i);
+            short usedCount = shpObj.get_RowCount(sec);
+            MyGlobalData.DoGeometryAdd(Convert.ToString(usedCount));
+            for (short r = 0; r < usedCount; r++)
+            {
+                short maxColumns = shpObj.get_RowsCellCount(sec, r);
+                MyGlobalData.DoGeometryAdd(Convert.ToString(shpObj.get_RowType(sec, r)));
+                MyGlobalData.DoGeometryAdd(Convert.ToString(maxColumns));
+                for (short c = 0; c < maxColumns; c++)
+                {
+                    MyGlobalData.DoGeometryAdd(shpObj.get_CellsSRC(sec, r, c).Formula);
+                }
+            }
+        }
+
+        if (ELRITRA_Registry.GetELRITRARegistry("Misc", "CopyPastePopup", "False") == "True")
+        {
+            MessageBox.Show("Copy done.");
+        }
+
+        return;
     }// End of DoShapeCopyGeometry
 
-    // Paste geometry to shape(s); not implemented
+    // Paste geometry to a shape; the saved sections are added after the shape's own
+    public static void PasteGeometryDataCommon(Visio.Shape shpObj, string errmsg)
+    {
+        short getdat = 0;
+        int savedSectionCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+        for (int i = 0; i < savedSectionCount; i++)
+        {
+            short sec = (short)((short)Visio.VisSectionIndices.visSectionFirstComponent + shpObj.GeometryCount);
+            try
+            {
+                shpObj.AddSection(sec);
+            }
+            catch
+            {
+                MessageBox.Show("Exception creating geometry section");
+            }
+            int savedRowCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+            for (short ir = 0; ir < savedRowCount; ir++)
+            {
+                short rowType = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+                int savedColumnCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+                try
+                {
+                    shpObj.AddRow(sec, ir, rowType);
+                }
+                catch
+                {
+                    MessageBox.Show("Exception adding row");
+                }
+                for (short ic = 0; ic < savedColumnCount; ic++)
+                {
+                    string getdata = MyGlobalData.DoGeometryGet(getdat++);
+                    try
+                    {
+                        shpObj.get_CellsSRC(sec, ir, ic).Formula = "=" + getdata;
+                    }
+                    catch
+                    { }
+                }
+            }
+        }
+
+        return;
+    }// End of PasteGeometryDataCommon
+
+    // Paste geometry to shape(s)
     public static void DoShapePasteGeometry()
     {
+        // Check if a document exists
+        if (Globals.ThisAddIn.Application.ActiveDocument == null)
+        {
+            MessageBox.Show("No document to paste to.");
+            return;
+        }
+
+        // Target MUST BE one or more shape(s)
+        Visio.Selection selObj = Globals.ThisAddIn.Application.ActiveWindow.Selection;
+        if (selObj.Count < 1)
+        {
+            MessageBox.Show("Select one or more shapes to paste to.");
+            return;
+        }
+
+        // Check if there is data to paste
+        if (MyGlobalData.GetGeometrySize() == 0)
+        {
+            MessageBox.Show("No geometry to paste.");
+            return;
+        }
+
+        ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false, null);
+
+        int id = Globals.ThisAddIn.Application.BeginUndoScope("Paste shape geometry");
+
+        for (int i = 1; i <= selObj.Count; i++)
+        {
+            PasteGeometryDataCommon(selObj[(short)i], "shape");
+        }
+
+        Globals.ThisAddIn.Application.EndUndoScope(id, true);
+
+        if (ELRITRA_Registry.GetELRITRARegistry("Misc", "CopyPastePopup", "False") == "True")
+        {
+            MessageBox.Show("Paste done.");
+        }
+
+        return;
     }// End of DoShapePasteGeometry
 
-    // Delete geometry from selected shapes; not implemented
+    // Delete geometry from selected shapes
     public static void DoShapeDeleteGeometry()
     {
+        // Check if a document exists
+        if (Globals.ThisAddIn.Application.ActiveDocument == null)
+        {
+            MessageBox.Show("No document.");
+            return;
+        }
+
+        // Target MUST BE one or more shape(s)
+        Visio.Selection selObj = Globals.ThisAddIn.Application.ActiveWindow.Selection;
+        if (selObj.Count < 1)
+        {
+            MessageBox.Show("Select one or more shapes to delete geometry from.");
+            return;
+        }
+
+        ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false, null);
+
+        int id = Globals.ThisAddIn.Application.BeginUndoScope("Delete shape geometry");
+        for (int i = 1; i <= selObj.Count; i++)
+        {
+            Visio.Shape shpObj = selObj[(short)i];
+            // Sections are deleted from the last one down, so the remaining indexes stay valid.
+            for (int g = shpObj.GeometryCount - 1; g >= 0; g--)
+            {
+                try
+                {
+                    shpObj.DeleteSection((short)((short)Visio.VisSectionIndices.visSectionFirstComponent + g));
+                }
+                catch
+                { }
+            }
+        }
+        Globals.ThisAddIn.Application.EndUndoScope(id, true);
+
+        if (ELRITRA_Registry.GetELRITRARegistry("Misc", "CopyPastePopup", "False") == "True")
+        {
+            MessageBox.Show("Geometry delete done.");
+        }
+
+        return;
     }// End of DoShapeDeleteGeometry
 
     // Copy Text transform to shape(s)

@@ -378,17 +378,18 @@ namespace ELRITRA
                     outputDlg.OutputTextnl(outputText);
                     outputDlg.OutputTextnl("Compare finished");
 
-                    // The totals include differences from every stage: properties, page counts,
-                    // added, deleted, moved or renamed pages, and page contents.
+                    // The difference total includes every stage: properties, page counts,
+                    // added, deleted, moved or renamed pages, and page contents. Warnings are
+                    // totalled apart.
                     if (errorCount == 1)
                         outputDlg.OutputTextnl(string.Format("{0} difference", errorCount));
                     else
-                        outputDlg.OutputTextnl(string.Format("{0} differencees", errorCount));
+                        outputDlg.OutputTextnl(string.Format("{0} differences", errorCount));
 
                     if (warningCount == 1)
-                        outputDlg.OutputTextnl(string.Format("{0} difference", warningCount));
+                        outputDlg.OutputTextnl(string.Format("{0} warning", warningCount));
                     else
-                        outputDlg.OutputTextnl(string.Format("{0} differences", warningCount));
+                        outputDlg.OutputTextnl(string.Format("{0} warnings", warningCount));
 
                     // Saving is enabled only after the report is complete or has been stopped by
                     // an error.

@@ -55,7 +55,15 @@ namespace ELRITRA
                                 // check www connection
                                 HttpWebRequest req = WebRequest.Create(completeString) as HttpWebRequest;
                                 req.Method = "HEAD"; // apparently saves bandwidth 
-                                HttpWebResponse res = req.GetResponse() as HttpWebResponse;
+                                HttpWebResponse res;
+                                try
+                                {
+                                    res = req.GetResponse() as HttpWebResponse;
+                                }
+                                catch (WebException ex) when (ex.Response != null)
+                                {
+                                    res = ex.Response as HttpWebResponse; // 404, 500 ... go through the switch below
+                                }
                                 res.Close();
 
                                 bool hyperlinkGood = false;
@@ -89,7 +97,7 @@ namespace ELRITRA
                             {
                                 string drawing = shpObj.Hyperlinks[i - 1].Address;
                                 string[] subaddress = shpObj.Hyperlinks[i - 1].SubAddress.Split('/');
-                                string subaddress1 = subaddress[1];
+                                string subaddress1 = subaddress.Length > 1 ? subaddress[1] : ""; // a page alone has no '/'
                                 if (drawing != "")   // external file
                                 {
                                     if (File.Exists(drawing) == true)
@@ -111,7 +119,7 @@ namespace ELRITRA
                                         Visio.Page pagglob;
                                         if (subaddress[0] == "")  // same page
                                         {
-                                            pagglob = Globals.ThisAddIn.Application.ActivePage;
+                                            pagglob = shpObj.ContainingPage;
                                         }
                                         else  // other page
                                         {

@@ -210,5 +210,22 @@ namespace ELRITRA
                 dlg.OutputTextnl(DoConnectionPointsGet(ii));
             }
         }
+        private static List<string> geometry = new List<string>();
+        public static void DoGeometryAdd(string toAdd)
+        {
+            geometry.Add(toAdd);
+        }
+        public static string DoGeometryGet(Int16 index)
+        {
+            return geometry[index];
+        }
+        public static Int32 GetGeometrySize()
+        {
+            return geometry.Count();
+        }
+        public static void DoGeometryClearAll()
+        {
+            geometry.Clear();
+        }
     }
 }

@@ -20,6 +20,26 @@ namespace ELRITRA {
 
       Vis.Document doc = Globals.ThisAddIn.Application.ActiveDocument;
 
+      // A picture in an org chart shape is a foreign object (image) among its sub-shapes.
+      int pictureCount = 0;
+      int undoScope = Globals.ThisAddIn.Application.BeginUndoScope("Remove all pictures");
+      for (int p = 1; p <= doc.Pages.Count; p++) {
+        Vis.Shapes shapes = doc.Pages[p].Shapes;
+        for (int i = 1; i <= shapes.Count; i++) {
+          Vis.Shape shape = shapes.ItemU[i];
+          if (shape.CellExists["User.HasSubordinates", 0] != 0) {
+            for (int j = shape.Shapes.Count; j >= 1; j--) {
+              if (shape.Shapes[j].Type == (short)Vis.VisShapeTypes.visTypeForeignObject) {
+                shape.Shapes[j].Delete();
+                pictureCount++;
+              }
+            }
+          }
+        }
+      }
+      Globals.ThisAddIn.Application.EndUndoScope(undoScope, true);
+      MessageBox.Show(pictureCount.ToString() + " pictures removed.");
+
     } // End MyOrgChartDocumentRemoveAllPictures.
 
     // --------------------------------------------------------------------------
@@ -235,7 +255,7 @@ namespace ELRITRA {
         // subordinates.
         for (int i = 1; i <= sel.Count; i++) {
           // See if a report shape.
-          Vis.Shape shape = sel[i];
+          Vis.Shape shape = sel[(short)i];
           if (shape.CellExists["User.HasSubordinates", 0] != 0) {
             int shapeType = Convert.ToInt16(shape.CellsU["User.ShapeType"].Result[""]);
             orgChartShapeCount++;

@@ -661,12 +661,12 @@ namespace ELRITRA
                     {
                         if (origPage.Layers[i][(Int16)VisCellIndices.visLayerNameUniv].get_ResultStr("") == "")
                         {
-                            outputText = "Layer " + i.ToString() + " has no name\n";
+                            outputText = outputText + "Layer " + i.ToString() + " has no name\n";
                         }
                     }
                     catch
                     {
-                        outputText = "Layer " + i.ToString() + " has no name\n";
+                        outputText = outputText + "Layer " + i.ToString() + " has no name\n";
                     }
                     try
                     {

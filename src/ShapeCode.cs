@@ -437,6 +437,31 @@ namespace ELRITRA
 
         public static void SetShapesComment()
         {
+            if (Globals.ThisAddIn.Application.ActiveWindow == null)
+            {
+                System.Windows.Forms.MessageBox.Show("No document to work with.");
+                return;
+            }
+            Microsoft.Office.Interop.Visio.Selection vSel = Globals.ThisAddIn.Application.ActiveWindow.Selection;
+            if (vSel.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show("Please select one or more shapes.");
+                return;
+            }
+            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
+
+            ShapeCommentForm cf = new ShapeCommentForm();
+            if (cf.ShowDialog() == DialogResult.OK)
+            {
+                // The comment is the shape's Comment cell, a quoted string formula.
+                string formula = "\"" + cf.GetComment().Replace("\"", "\"\"") + "\"";
+                int undoScope = Globals.ThisAddIn.Application.BeginUndoScope("Set shapes comment");
+                foreach (Microsoft.Office.Interop.Visio.Shape s in vSel)
+                {
+                    s.CellsU["Comment"].FormulaU = formula;
+                }
+                Globals.ThisAddIn.Application.EndUndoScope(undoScope, true);
+            }
         }
 
         public static void ShapesNudge()
@@ -596,10 +621,10 @@ namespace ELRITRA
                 // The saved page index and shape ID are resolved against the document that is
                 // active now. If the shape or page has gone, the error is swallowed and the stored
                 // state is still reset below.
-                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageID].Shapes[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
+                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageID].Shapes.ItemFromID[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
                                                     (short)VisRowIndices.visRowOtherEffectProperties,
                                                     (short)VisCellIndices.visGlowColor].FormulaU = sStoredShapeGlowColorFormula;
-                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageID].Shapes[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
+                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageID].Shapes.ItemFromID[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
                                                     (short)VisRowIndices.visRowOtherEffectProperties,
                                                     (short)VisCellIndices.visGlowSize].FormulaU = sStoredShapeGlowSizeFormula;
             }
@@ -668,6 +693,45 @@ namespace ELRITRA
 
         public static void AlignAndGlue()
         {
+            if (Globals.ThisAddIn.Application.ActiveWindow == null)
+            {
+                System.Windows.Forms.MessageBox.Show("No document to work with.");
+                return;
+            }
+            Microsoft.Office.Interop.Visio.Selection vSel = Globals.ThisAddIn.Application.ActiveWindow.Selection;
+            List<Shape> boxes = vSel.Cast<Shape>().Where(s => s.OneD == 0).ToList();
+            if (boxes.Count == 0)
+            {
+                System.Windows.Forms.MessageBox.Show("Please select one or more 2-D shapes.");
+                return;
+            }
+            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
+
+            Shape primary = vSel.PrimaryItem;
+            if (primary == null || primary.OneD != 0) primary = boxes[0];
+            // Shapes spread out more across than down are put on the primary shape's horizontal
+            // centre line, the others on its vertical one.
+            bool alongX = boxes.Max(s => s.CellsU["PinX"].ResultIU) - boxes.Min(s => s.CellsU["PinX"].ResultIU)
+                       >= boxes.Max(s => s.CellsU["PinY"].ResultIU) - boxes.Min(s => s.CellsU["PinY"].ResultIU);
+            string pin = alongX ? "PinY" : "PinX";
+
+            int undoScope = Globals.ThisAddIn.Application.BeginUndoScope("Align and glue");
+            // Each end of a 1-D shape is glued to the 2-D shape whose pin is nearest to it.
+            foreach (Shape line in vSel.Cast<Shape>().Where(s => s.OneD != 0).ToList())
+            {
+                foreach (string end in new[] { "Begin", "End" })
+                {
+                    double x = line.CellsU[end + "X"].ResultIU, y = line.CellsU[end + "Y"].ResultIU;
+                    Shape nearest = boxes.OrderBy(b => Math.Pow(b.CellsU["PinX"].ResultIU - x, 2) + Math.Pow(b.CellsU["PinY"].ResultIU - y, 2)).First();
+                    line.CellsU[end + "X"].GlueTo(nearest.CellsU["PinX"]);
+                }
+            }
+            double centre = primary.CellsU[pin].ResultIU;
+            foreach (Shape box in boxes)
+            {
+                box.CellsU[pin].ResultIU = centre;
+            }
+            Globals.ThisAddIn.Application.EndUndoScope(undoScope, true);
         }
 
         public static void DoInstantIsometrics()

@@ -480,7 +480,7 @@ namespace ELRITRA
                                         }
                                         else
                                         {
-                                            l = ", " + S.get_Layer((short)k).Name;
+                                            l = l + ", " + S.get_Layer((short)k).Name;
                                         }
                                     } // Next k
 
@@ -499,6 +499,11 @@ namespace ELRITRA
                             {
                             }
 
+                            // Output.
+                            if (s != "")
+                            {
+                                OD.OutputTextnl(s);
+                            }
                         } // Pagelayers
 
                     } // shape loop

@@ -1,0 +1,45 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ELRITRA
+{
+    /// <summary>
+    /// "Please wait" notice shown modelessly while a job blocks the UI thread. It paints itself as
+    /// soon as it becomes visible, because no messages are pumped until the job ends.
+    /// </summary>
+    public class WaitForm : Form
+    {
+        private Label WaitLabel;
+
+        public WaitForm()
+        {
+            this.WaitLabel = new Label();
+            this.SuspendLayout();
+
+            // WaitLabel
+            this.WaitLabel.Dock = DockStyle.Fill;
+            this.WaitLabel.Name = "WaitLabel";
+            this.WaitLabel.Text = "Please wait...";
+            this.WaitLabel.TextAlign = ContentAlignment.MiddleCenter;
+
+            // WaitForm
+            this.ClientSize = new Size(240, 80);
+            this.ControlBox = false;
+            this.Controls.Add(this.WaitLabel);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.Name = "WaitForm";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "Please wait";
+            this.ResumeLayout(false);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible)
+                Refresh();
+        }
+    }
+}

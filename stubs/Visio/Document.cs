@@ -1,0 +1,230 @@
+// Stand-in for Microsoft Visio's interop library: not part of ELRITRA. Documents (drawings, stencils,
+// templates) and masters.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace Microsoft.Office.Interop.Visio
+{
+    public class Document
+    {
+        internal Application app; internal Pages pages; internal Masters masters; internal Shape sheet;
+        internal VisDocumentTypes type; internal string name, path = ""; internal bool saved = true; internal int nextPageId;
+
+        internal Document(Application a, VisDocumentTypes t, string name)
+        {
+            app = a; type = t; this.name = name;
+            pages = new Pages(this); masters = new Masters(this);
+            sheet = new Shape(this, null, 6, 0);
+        }
+
+        internal int NextPageId() { return nextPageId++; }
+        internal static VisDocumentTypes TypeOf(string file)
+        {
+            string e = System.IO.Path.GetExtension(file).ToLowerInvariant();
+            return e.StartsWith(".vss") ? VisDocumentTypes.visTypeStencil : e.StartsWith(".vst") ? VisDocumentTypes.visTypeTemplate : VisDocumentTypes.visTypeDrawing;
+        }
+
+        public Application Application { get { return app; } }
+        public VisDocumentTypes Type { get { return type; } }
+        public string Name { get { return name; } }
+        public string Path { get { return path; } }
+        public string FullName { get { return path + name; } }
+        public string Title { get; set; } = "";
+        public string Creator { get; set; } = "";
+        public string Description { get; set; } = "";
+        public bool Saved { get { return saved; } set { saved = value; } }
+        public Pages Pages { get { return pages; } }
+        public Masters Masters { get { return masters; } }
+        public Shape DocumentSheet { get { return sheet; } }
+        public short Index { get { return (short)(app.Documents.list.IndexOf(this) + 1); } }
+
+        public void Save() { if (path.Length == 0) throw new InvalidOperationException("The document has never been saved"); SaveAs(FullName); }
+        public short SaveAs(string FileName)
+        {
+            string full = System.IO.Path.GetFullPath(FileName);
+            VisioPackage.Write(this, full);
+            name = System.IO.Path.GetFileName(full);
+            path = System.IO.Path.GetDirectoryName(full) + System.IO.Path.DirectorySeparatorChar;
+            type = TypeOf(full);
+            saved = true;
+            return 0;
+        }
+        public short SaveAsEx(string NewFileName, short SaveFlags) { return SaveAs(NewFileName); }
+
+        public void Close()
+        {
+            app.Documents.list.Remove(this);
+            foreach (Window w in app.Windows.list.Where(x => x.doc == this).ToList()) w.Close();
+        }
+    }
+
+    public class Documents : IEnumerable
+    {
+        internal List<Document> list = new List<Document>(); readonly Application app;
+        internal Documents(Application a) { app = a; }
+        public short Count { get { return (short)list.Count; } }
+        public Document this[object Index]
+        {
+            get
+            {
+                if (Index is string)
+                    return list.FirstOrDefault(d => string.Equals(d.Name, (string)Index, StringComparison.OrdinalIgnoreCase))
+                        ?? list.FirstOrDefault(d => d.FullName == (string)Index) ?? throw new ArgumentException("No document " + Index);
+                int i = Convert.ToInt32(Index);
+                if (i < 1 || i > list.Count) throw new ArgumentException("Index out of range");
+                return list[i - 1];
+            }
+        }
+
+        string NewName(string stem, string ext)
+        {
+            int n = 1;
+            while (list.Any(d => d.Name == stem + n + ext)) n++;
+            return stem + n + ext;
+        }
+
+        internal Document Attach(Document d, bool hidden = false)
+        {
+            list.Add(d);
+            if (hidden) return d;
+            Window w = new Window(app, d);
+            app.Windows.list.Add(w);
+            if (d.type != VisDocumentTypes.visTypeStencil || app.active == null) w.Activate();
+            return d;
+        }
+
+        // A new document: "" gives a drawing with one page; a stencil or template name gives that type
+        // (a template that exists on disk is copied into the new drawing).
+        public Document Add(string FileName) { return AddEx(FileName, VisMeasurementSystem.visMSDefault, 0, 0); }
+
+        // Flags: visAddStencil makes a new stencil, visAddHidden a document without a window.
+        public Document AddEx(string FileName, VisMeasurementSystem MeasurementSystem, int Flags, int LangID)
+        {
+            VisDocumentTypes t = (Flags & (int)VisOpenSaveArgs.visAddStencil) != 0 ? VisDocumentTypes.visTypeStencil
+                : FileName.Length == 0 ? VisDocumentTypes.visTypeDrawing : Document.TypeOf(FileName);
+            Document d;
+            if (t == VisDocumentTypes.visTypeStencil) d = new Document(app, t, NewName("Stencil", ""));
+            else
+            {
+                d = File.Exists(FileName) ? VisioPackage.Read(app, FileName) : new Document(app, VisDocumentTypes.visTypeDrawing, "");
+                d.type = VisDocumentTypes.visTypeDrawing; d.name = NewName("Drawing", ""); d.path = "";
+                if (d.pages.Count == 0) d.pages.Add();
+            }
+            d.saved = true;
+            return Attach(d, (Flags & (int)VisOpenSaveArgs.visAddHidden) != 0);
+        }
+
+        public Document Open(string FileName) { return OpenEx(FileName, 0); }
+
+        public Document OpenEx(string FileName, short Flags)
+        {
+            string full = System.IO.Path.GetFullPath(FileName);
+            Document d = list.FirstOrDefault(x => x.FullName == full);
+            if (d != null) return d;
+            d = VisioPackage.Read(app, full);
+            d.type = Document.TypeOf(full);
+            d.name = System.IO.Path.GetFileName(full);
+            d.path = System.IO.Path.GetDirectoryName(full) + System.IO.Path.DirectorySeparatorChar;
+            d.saved = true;
+            Attach(d, (Flags & (short)VisOpenSaveArgs.visOpenHidden) != 0);
+            app.OnDocumentOpened(d);
+            return d;
+        }
+
+        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
+    }
+
+    public class Master
+    {
+        internal Document doc; internal Page page; internal int id; internal string name, nameU, baseID, uniqueID, prompt = "";
+        internal byte[] icon;
+
+        internal Master(Document d, int id, string name)
+        {
+            doc = d; this.id = id; this.name = nameU = name; page = new Page(d, -1, name);
+            BaseID = Guid.NewGuid().ToString("B").ToUpper(); UniqueID = Guid.NewGuid().ToString("B").ToUpper();
+        }
+
+        public Application Application { get { return doc.Application; } }
+        public Document Document { get { return doc; } }
+        public int ID { get { return id; } }
+        public short Index { get { return (short)(doc.masters.list.IndexOf(this) + 1); } }
+        public string Name { get { return name; } set { if (nameU == name) nameU = value; name = value; doc.saved = false; } }
+        public string NameU { get { return nameU; } set { nameU = value; doc.saved = false; } }
+        public string BaseID { get; set; }
+        public string UniqueID { get; set; }
+        public string Prompt { get; set; } = "";
+        public string Keywords { get; set; } = "";
+        public string Copyright { get; set; } = "";
+        public short Type { get { return 1; } }
+        public short IconSize { get; set; } = 2;
+        public Shapes Shapes { get { return page.shapes; } }
+        public Shape PageSheet { get { return page.sheet; } }
+        public void Delete() { doc.masters.list.Remove(this); doc.saved = false; }
+    }
+
+    public class Masters : IEnumerable
+    {
+        internal List<Master> list = new List<Master>(); readonly Document doc; int nextId = 2;
+        internal Masters(Document d) { doc = d; }
+        public short Count { get { return (short)list.Count; } }
+        public Master this[object Index]
+        {
+            get
+            {
+                if (Index is string) return list.FirstOrDefault(m => m.name == (string)Index) ?? list.FirstOrDefault(m => m.nameU == (string)Index) ?? throw new ArgumentException("No master " + Index);
+                int i = Convert.ToInt32(Index);
+                if (i < 1 || i > list.Count) throw new ArgumentException("Index out of range");
+                return list[i - 1];
+            }
+        }
+        public Master get_ItemU(object Index) { return Index is string ? list.FirstOrDefault(m => m.nameU == (string)Index) ?? this[Index] : this[Index]; }
+        public Indexed<object, Master> ItemU { get { return new Indexed<object, Master>(get_ItemU); } }
+        public Master get_ItemFromID(int nID) { return list.FirstOrDefault(m => m.id == nID) ?? throw new ArgumentException("No master with ID " + nID); }
+
+        internal Master New(string name, int id = 0)
+        {
+            Master m = new Master(doc, id > 0 ? id : nextId, name);
+            nextId = Math.Max(nextId, m.id) + 1;
+            list.Add(m);
+            doc.saved = false;
+            return m;
+        }
+
+        // The document's own copy of a master from another document (made on first use, as a drop does).
+        internal Master Local(Master src)
+        {
+            if (src.doc == doc) return src;
+            Master m = list.FirstOrDefault(x => x.UniqueID == src.UniqueID);
+            if (m != null) return m;
+            m = New(src.name);
+            m.nameU = src.nameU; m.BaseID = src.BaseID; m.UniqueID = src.UniqueID; m.Prompt = src.Prompt; m.Keywords = src.Keywords; m.Copyright = src.Copyright; m.IconSize = src.IconSize;
+            foreach (Shape s in src.page.shapes.list) m.page.shapes.list.Add(s.Clone(m.page, null));
+            return m;
+        }
+
+        // A new blank master.
+        public Master Add()
+        {
+            int n = list.Count + 1;
+            while (list.Any(m => m.name == "Master." + n)) n++;
+            return New("Master." + n);
+        }
+
+        // A new master made from a copy of a shape (or of another master's shapes), named after it.
+        public Master Drop(object ObjectToDrop, double xPos, double yPos)
+        {
+            Master src = ObjectToDrop as Master;
+            int n = list.Count + 1;
+            while (list.Any(x => x.name == "Master." + n)) n++;
+            Master m = New("Master." + n);
+            foreach (Shape s in src != null ? src.page.shapes.list : new List<Shape> { (Shape)ObjectToDrop }) m.page.shapes.list.Add(s.Clone(m.page, null));
+            return m;
+        }
+
+        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
+    }
+}
