@@ -72,7 +72,7 @@ namespace ELRITRA
             dialog.DisableSave();
             if (dialog.ShowDialog() != DialogResult.OK)
                 return new string[0];
-            return new string[] { dialog.GetSelectedItemString() };
+            return dialog.GetSelectedItems();
         }
 
         /// <summary>

@@ -53,10 +53,8 @@ namespace Microsoft.Office.Interop.Visio
         internal Cell(Row r, short c) { R = r; C = c; F = Names.Default(r.Sec.Index, (short)r.Index, c); }
 
         public Shape Shape { get { return R.Sec.Shape; } }
-        public Application Application { get { return Shape.Application; } }
-        public short Section { get { return R.Sec.Index; } }
+        internal short Section { get { return R.Sec.Index; } }
         public short Row { get { return R.Index; } }
-        public short Column { get { return C; } }
         public string Name { get { return Names.CellName(this); } }
         public string LocalName { get { return Names.CellName(this, true); } }
         // A row's local and universal names follow each other until each has been set on its own.
@@ -102,7 +100,6 @@ namespace Microsoft.Office.Interop.Visio
         }
         public Indexed<object, string> ResultStr { get { return new Indexed<object, string>(get_ResultStr); } }
         public int get_ResultInt(object units, short fRound) { double d = get_Result(units); return (int)(fRound != 0 ? Math.Round(d) : Math.Truncate(d)); }
-        public Indexed<object, short, int> ResultInt { get { return new Indexed<object, short, int>(get_ResultInt); } }
 
         // Glues this cell (BeginX/EndX of a 1-D shape) to another shape.
         public void GlueTo(Cell CellObject)
@@ -112,7 +109,6 @@ namespace Microsoft.Office.Interop.Visio
             from.connects.Add(new Connect(this, CellObject));
             Shape.Changed();
         }
-        public void GlueToPos(Shape SheetObject, double x, double y) { GlueTo(SheetObject.get_CellsU("PinX")); }
     }
 
     // Reads a formula as a number with units (internal units: inches, radians) or as a string.

@@ -39,7 +39,6 @@ namespace Microsoft.Office.Interop.Visio
         public Pages Pages { get { return pages; } }
         public Masters Masters { get { return masters; } }
         public Shape DocumentSheet { get { return sheet; } }
-        public short Index { get { return (short)(app.Documents.list.IndexOf(this) + 1); } }
 
         public void Save() { if (path.Length == 0) throw new InvalidOperationException("The document has never been saved"); SaveAs(FullName); }
         public short SaveAs(string FileName)
@@ -52,7 +51,6 @@ namespace Microsoft.Office.Interop.Visio
             saved = true;
             return 0;
         }
-        public short SaveAsEx(string NewFileName, short SaveFlags) { return SaveAs(NewFileName); }
 
         public void Close()
         {
@@ -181,9 +179,7 @@ namespace Microsoft.Office.Interop.Visio
                 return list[i - 1];
             }
         }
-        public Master get_ItemU(object Index) { return Index is string ? list.FirstOrDefault(m => m.nameU == (string)Index) ?? this[Index] : this[Index]; }
-        public Indexed<object, Master> ItemU { get { return new Indexed<object, Master>(get_ItemU); } }
-        public Master get_ItemFromID(int nID) { return list.FirstOrDefault(m => m.id == nID) ?? throw new ArgumentException("No master with ID " + nID); }
+        internal Master ItemFromID(int nID) { return list.FirstOrDefault(m => m.id == nID) ?? throw new ArgumentException("No master with ID " + nID); }
 
         internal Master New(string name, int id = 0)
         {

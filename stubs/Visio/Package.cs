@@ -140,7 +140,7 @@ namespace Microsoft.Office.Interop.Visio
             s.name = A(x, "name"); s.nameU = A(x, "nameU"); s.oneD = S(x, "oneD"); s.text = A(x, "text");
             if (x.Attribute("uid") != null) s.uid = A(x, "uid");
             if (x.Attribute("image") != null) { s.image = image(A(x, "image")); s.imageName = System.IO.Path.GetFileName(Uri.UnescapeDataString(A(x, "image"))); }
-            if (x.Attribute("master") != null) { int m = int.Parse(A(x, "master")); links.Add(() => s.master = s.doc.masters.get_ItemFromID(m)); }
+            if (x.Attribute("master") != null) { int m = int.Parse(A(x, "master")); links.Add(() => s.master = s.doc.masters.ItemFromID(m)); }
             foreach (XElement se in x.Elements("Section"))
             {
                 short i = S(se, "i");

@@ -45,12 +45,10 @@ namespace Microsoft.Office.Interop.Visio
             }
         }
         public short Background { get { return background; } set { background = value; doc.saved = false; } }
-        public object BackPage { get { return backPage; } set { backPage = value is string ? doc.pages[value] : (Page)value; doc.saved = false; } }
         public Shapes Shapes { get { return shapes; } }
         public Shape PageSheet { get { return sheet; } }
         public Layers Layers { get { return new Layers(this); } }
         public Comments Comments { get { return comments; } }
-        public Connects Connects { get { return new Connects(AllShapes().SelectMany(s => s.connects).ToList()); } }
 
         internal Shape NewShape(short type)
         {
@@ -133,7 +131,7 @@ namespace Microsoft.Office.Interop.Visio
             {
                 using (var ms = new MemoryStream(bytes)) using (Image img = Image.FromStream(ms)) { w = img.Width / 96.0; h = img.Height / 96.0; }
             }
-            catch (ArgumentException) { }
+            catch (Exception e) when (e is ArgumentException || e is OutOfMemoryException) { }
             Place(s, sheet.get_CellsU("PageWidth").ResultIU / 2, sheet.get_CellsU("PageHeight").ResultIU / 2, w, h);
             return s;
         }
@@ -165,13 +163,6 @@ namespace Microsoft.Office.Interop.Visio
             Window w = doc.Application.ActiveWindow;
             if (w != null && w.page == this) { w.sel.Clear(); w.sel.AddRange(pasted); doc.Application.OnSelectionChanged(w); }
         }
-
-        public void Delete(short fRenumberPages)
-        {
-            doc.pages.list.Remove(this);
-            foreach (Window w in doc.Application.Windows.list.Where(x => x.page == this).ToList()) { w.page = doc.pages.list.FirstOrDefault(); w.sel.Clear(); }
-            doc.saved = false;
-        }
     }
 
     public class Pages : IEnumerable
@@ -191,8 +182,6 @@ namespace Microsoft.Office.Interop.Visio
         }
         public Page get_ItemU(object Index) { return Index is string ? list.FirstOrDefault(p => p.nameU == (string)Index) ?? this[Index] : this[Index]; }
         public Indexed<object, Page> ItemU { get { return new Indexed<object, Page>(get_ItemU); } }
-        public Page get_ItemFromID(int ObjectID) { return list.FirstOrDefault(p => p.id == ObjectID) ?? throw new ArgumentException("No page with ID " + ObjectID); }
-        public Indexed<int, Page> ItemFromID { get { return new Indexed<int, Page>(get_ItemFromID); } }
         public Page Add()
         {
             int n = list.Count + 1;
@@ -238,14 +227,11 @@ namespace Microsoft.Office.Interop.Visio
     {
         readonly Page page; readonly Row row;
         internal Layer(Page p, Row r) { page = p; row = r; }
-        public short Index { get { return (short)(row.Index + 1); } }
-        public short Row { get { return row.Index; } }
         public string Name { get { return row.Get(0).get_ResultStr(""); } set { row.Get(0).Formula = Units.Quote(value); } }
         public string NameU { get { return row.Get(10).get_ResultStr(""); } set { row.Get(10).Formula = Units.Quote(value); } }
         public Cell get_CellsC(short Column) { return row.Get(Column); }
         public Indexed<short, Cell> CellsC { get { return new Indexed<short, Cell>(get_CellsC); } }
         public Cell this[short Column] { get { return row.Get(Column); } }
-        public Page Page { get { return page; } }
         public void Add(Shape SheetObject, short fPresMems)
         {
             var l = SheetObject.LayerIndices;
@@ -256,7 +242,6 @@ namespace Microsoft.Office.Interop.Visio
             var l = SheetObject.LayerIndices;
             if (l.Remove(row.Index)) SheetObject.LayerIndices = l;
         }
-        public void Delete(short fDeleteShapes) { page.sheet.DeleteRow(241, row.Index); }
     }
 
     public class Comments : IEnumerable

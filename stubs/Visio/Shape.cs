@@ -39,8 +39,6 @@ namespace Microsoft.Office.Interop.Visio
         public Application Application { get { return doc.Application; } }
         public Document Document { get { return doc; } }
         public Page ContainingPage { get { return page; } }
-        public int ContainingPageID { get { return page == null ? -1 : page.ID; } }
-        public Shape Parent { get { return parent; } }
         public int ID { get { return id; } }
         public string Name { get { return name; } set { if (nameU == name) nameU = value; name = value; Changed(); } }
         public string NameU { get { return nameU; } set { nameU = value; Changed(); } }
@@ -68,7 +66,6 @@ namespace Microsoft.Office.Interop.Visio
         }
         public short LayerCount { get { return (short)LayerIndices.Count; } }
         public Layer get_Layer(short Index) { return page.Layers[LayerIndices[Index - 1] + 1]; }
-        public Indexed<short, Layer> Layer { get { return new Indexed<short, Layer>(get_Layer); } }
 
         public string get_UniqueID(short fUniqueID)
         {
@@ -76,29 +73,19 @@ namespace Microsoft.Office.Interop.Visio
             if (fUniqueID == (short)VisGetSetArgs.visDeleteGUID) uid = null;
             return uid ?? "";
         }
-        public Indexed<short, string> UniqueID { get { return new Indexed<short, string>(get_UniqueID); } }
 
         // Cells by name and by section/row/column.
         public Cell get_CellsU(string localeIndependentCellName) { return Names.Find(this, localeIndependentCellName); }
-        public Cell get_Cells(string localeSpecificCellName) { return Names.Find(this, localeSpecificCellName); }
         public Indexed<string, Cell> CellsU { get { return new Indexed<string, Cell>(get_CellsU); } }
-        public Indexed<string, Cell> Cells { get { return new Indexed<string, Cell>(get_Cells); } }
         public Cell get_CellsSRC(short Section, short Row, short Column) { return Src(Section, Row, Column); }
         public Indexed<short, short, short, Cell> CellsSRC { get { return new Indexed<short, short, short, Cell>(get_CellsSRC); } }
         public short get_CellExistsU(string localeIndependentCellName, short fExistsLocally)
         {
             try { Names.Find(this, localeIndependentCellName); return -1; } catch (ArgumentException) { return 0; }
         }
-        public short get_CellExists(string localeSpecificCellName, short fExistsLocally) { return get_CellExistsU(localeSpecificCellName, fExistsLocally); }
-        public Indexed<string, short, short> CellExistsU { get { return new Indexed<string, short, short>(get_CellExistsU); } }
-        public Indexed<string, short, short> CellExists { get { return new Indexed<string, short, short>(get_CellExists); } }
-        public short get_CellsSRCExists(short Section, short Row, short Column, short fExistsLocally)
-        {
-            try { Src(Section, Row, Column); return -1; } catch (ArgumentException) { return 0; }
-        }
+        public Indexed<string, short, short> CellExists { get { return new Indexed<string, short, short>(get_CellExistsU); } }
         public short get_SectionExists(short Section, short fExistsLocally) { return (short)(Sec(Section) != null ? -1 : 0); }
         public Indexed<short, short, short> SectionExists { get { return new Indexed<short, short, short>(get_SectionExists); } }
-        public short get_RowExists(short Section, short Row, short fExistsLocally) { Section x = Sec(Section); return (short)(x != null && Row >= 0 && Row < x.Rows.Count ? -1 : 0); }
         public short get_RowCount(short Section) { Section x = Sec(Section); return (short)(x == null ? 0 : x.Rows.Count); }
         public Indexed<short, short> RowCount { get { return new Indexed<short, short>(get_RowCount); } }
         public short get_RowsCellCount(short Section, short Row)
@@ -189,13 +176,6 @@ namespace Microsoft.Office.Interop.Visio
             Changed();
         }
 
-        public Shape Duplicate()
-        {
-            Shape s = Clone(page, parent);
-            Container.list.Add(s);
-            return s;
-        }
-
         // Moves the sub-shapes out to the group's container and removes the group.
         public void Ungroup()
         {
@@ -217,7 +197,7 @@ namespace Microsoft.Office.Interop.Visio
         internal Shape Clone(Page target, Shape newParent)
         {
             Shape s = new Shape(target == null ? doc : target.doc, target, type, target == null ? 0 : target.NextId());
-            s.parent = newParent; s.master = master; s.text = text; s.oneD = oneD; s.image = image; s.imageName = imageName;
+            s.parent = newParent; s.master = master == null || target == null ? master : target.doc.masters.Local(master); s.text = text; s.oneD = oneD; s.image = image; s.imageName = imageName;
             s.secs.Clear();
             foreach (Section x in secs.Values)
             {
@@ -243,7 +223,6 @@ namespace Microsoft.Office.Interop.Visio
         readonly Shape shape;
         internal Characters(Shape s) { shape = s; }
         public string Text { get { return shape.Text; } set { shape.Text = value; } }
-        public Shape Shape { get { return shape; } }
     }
 
     public class Shapes : IEnumerable
@@ -283,10 +262,6 @@ namespace Microsoft.Office.Interop.Visio
         public Cell ToCell { get; private set; }
         public Shape FromSheet { get { return FromCell.Shape; } }
         public Shape ToSheet { get { return ToCell.Shape; } }
-        public object FromObject { get { return FromSheet; } }
-        public object ToObject { get { return ToSheet; } }
-        public Application Application { get { return FromSheet.Application; } }
-        public Document Document { get { return FromSheet.Document; } }
     }
 
     public class Connects : IEnumerable
@@ -300,22 +275,13 @@ namespace Microsoft.Office.Interop.Visio
     }
 
     // Hyperlinks are the rows of the shape's Hyperlink section; the collection is 0-based, as in Visio.
-    public class Hyperlinks : IEnumerable
+    public class Hyperlinks
     {
         readonly Shape shape;
         internal Hyperlinks(Shape s) { shape = s; }
         public short Count { get { return shape.get_RowCount(244); } }
-        public Hyperlink this[object Index]
-        {
-            get
-            {
-                Section x = shape.SecOrThrow(244);
-                if (Index is string) return new Hyperlink(x.Rows.First(r => r.NameU == (string)Index || r.Name == (string)Index));
-                return new Hyperlink(x.Rows[Convert.ToInt32(Index)]);
-            }
-        }
+        public Hyperlink this[object Index] { get { return new Hyperlink(shape.SecOrThrow(244).Rows[Convert.ToInt32(Index)]); } }
         public Hyperlink Add() { short r = shape.AddRow(244, -1, 0); return new Hyperlink(shape.Sec(244).Rows[r]); }
-        public IEnumerator GetEnumerator() { return (shape.Sec(244) == null ? new List<Row>() : shape.Sec(244).Rows).Select(r => new Hyperlink(r)).ToList().GetEnumerator(); }
     }
 
     public class Hyperlink
@@ -327,13 +293,6 @@ namespace Microsoft.Office.Interop.Visio
         public string Description { get { return Get(0); } set { Set(0, value); } }
         public string Address { get { return Get(1); } set { Set(1, value); } }
         public string SubAddress { get { return Get(2); } set { Set(2, value); } }
-        public string ExtraInfo { get { return Get(3); } set { Set(3, value); } }
-        public string Frame { get { return Get(4); } set { Set(4, value); } }
-        public short NewWindow { get { return (short)(row.Get(5).ResultIU != 0 ? -1 : 0); } set { row.Get(5).Formula = value != 0 ? "TRUE" : "FALSE"; } }
-        public string Name { get { return row.Name; } set { row.Name = value; } }
-        public string NameU { get { return row.NameU; } set { row.NameU = value; } }
-        public Shape Shape { get { return row.Sec.Shape; } }
         public string CreateURL(short CanonicalForm) { return Address + (SubAddress.Length > 0 ? "#" + SubAddress : ""); }
-        public void Delete() { Shape.DeleteRow(244, row.Index); }
     }
 }

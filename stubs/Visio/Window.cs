@@ -41,8 +41,6 @@ namespace Microsoft.Office.Interop.Visio
         }
         public Page PageAsObj { get { return page; } }
         public int WindowHandle32 { get { return 0; } }
-        public string Caption { get { return doc.Name + (page == null ? "" : ":" + page.Name); } }
-        public short Index { get { return (short)(app.Windows.list.IndexOf(this) + 1); } }
         public Selection Selection { get { return new Selection(this, sel.ToList()); } }
 
         public void Activate() { app.active = this; }
@@ -117,13 +115,9 @@ namespace Microsoft.Office.Interop.Visio
         }
         public Shape PrimaryItem { get { return items.FirstOrDefault(); } }
         public Page ContainingPage { get { return win.page; } }
-        public Application Application { get { return win.app; } }
-        public Document Document { get { return win.doc; } }
 
         // Keeps copies inside the stand-in (no system clipboard) for Page.Paste.
         public void Copy() { win.app.clipboard = items.Select(s => s.Clone(null, null)).ToList(); }
-
-        public void Delete() { foreach (Shape s in items) s.Delete(); }
 
         // Makes a group of the selected shapes; sub-shape pins become relative to the group.
         public Shape Group()

@@ -29,7 +29,7 @@ namespace ELRITRA.Tests
         static readonly Thread ui = new Thread(Loop) { IsBackground = true };
         static readonly List<KeyValuePair<string, Action<Form>>> answers = new List<KeyValuePair<string, Action<Form>>>();
         static readonly Queue<string[]> fileAnswers = new Queue<string[]>();
-        static readonly HashSet<Form> handled = new HashSet<Form>();
+        static readonly HashSet<Form> handled = new HashSet<Form>(), answered = new HashSet<Form>();
         static readonly Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
         static readonly List<string> errors = new List<string>();
         static Dictionary<string, string> actions;
@@ -86,7 +86,7 @@ namespace ELRITRA.Tests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                     f.Dispose();
-                answers.Clear(); fileAnswers.Clear(); handled.Clear(); seen.Clear(); errors.Clear(); Messages.Clear();
+                answers.Clear(); fileAnswers.Clear(); handled.Clear(); answered.Clear(); seen.Clear(); errors.Clear(); Messages.Clear();
                 MessageBoxAnswer = DialogResult.OK;
                 foreach (RegistryKey hive in new[] { Registry.CurrentUser, Registry.LocalMachine })
                     try { hive.DeleteSubKeyTree(@"Software\PrileLin\ELRITRA", false); } catch (Exception) { }
@@ -149,47 +149,52 @@ namespace ELRITRA.Tests
                 if (f.IsDisposed || !f.Visible || (modalOnly && !f.Modal))
                     continue;
                 string type = f.GetType().Name;
-                if (handled.Add(f))
+                bool first = handled.Add(f);
+                if (first && type == "MessageBoxForm")
+                    Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
+                int i = answered.Contains(f) ? -1 : answers.FindIndex(a => a.Key == type);
+                if (i >= 0)
                 {
-                    if (type == "MessageBoxForm")
-                        Messages.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
-                    int i = answers.FindIndex(a => a.Key == type);
-                    if (i >= 0)
+                    Action<Form> act = answers[i].Value;
+                    answers.RemoveAt(i);
+                    answered.Add(f);
+                    // Run outside this tick: a timer does not tick again inside its own handler,
+                    // so dialogs that the answer opens could not be answered.
+                    Action run = () =>
                     {
-                        Action<Form> act = answers[i].Value;
-                        answers.RemoveAt(i);
                         try { act(f); }
                         catch (Exception e) { errors.Add("Answer to " + type + " failed: " + e); if (f.Modal) f.DialogResult = DialogResult.Cancel; }
-                        continue;
-                    }
-                    if (type == "MessageBoxForm")
+                    };
+                    if (modalOnly) f.BeginInvoke(run); else run();
+                    continue;
+                }
+                if (first && type == "MessageBoxForm")
+                {
+                    var buttons = Regex.Matches(f.GetType().GetField("msgbox_buttons", Any).GetValue(f).ToString(), "OK|[A-Z][a-z]+")
+                        .Cast<Match>().Select(m => (DialogResult)Enum.Parse(typeof(DialogResult), m.Value)).ToList();
+                    f.DialogResult = buttons.Contains(MessageBoxAnswer) ? MessageBoxAnswer : buttons[0];
+                    continue;
+                }
+                object owner = type == "DialogForm" ? f.GetType().GetField("owner", Any).GetValue(f) : null;
+                if (first && owner != null && fileAnswers.Count > 0)
+                {
+                    string[] paths = fileAnswers.Dequeue();
+                    if (owner is FolderBrowserDialog)
+                        ((FolderBrowserDialog)owner).SelectedPath = paths[0];
+                    else
                     {
-                        var buttons = Regex.Matches(f.GetType().GetField("msgbox_buttons", Any).GetValue(f).ToString(), "OK|[A-Z][a-z]+")
-                            .Cast<Match>().Select(m => (DialogResult)Enum.Parse(typeof(DialogResult), m.Value)).ToList();
-                        f.DialogResult = buttons.Contains(MessageBoxAnswer) ? MessageBoxAnswer : buttons[0];
-                        continue;
+                        typeof(FileDialog).GetField("fileNames", Any).SetValue(owner, paths);
+                        typeof(FileDialog).GetMethod("CleanupOnClose", Any).Invoke(owner, null);
                     }
-                    object owner = type == "DialogForm" ? f.GetType().GetField("owner", Any).GetValue(f) : null;
-                    if (owner != null && fileAnswers.Count > 0)
-                    {
-                        string[] paths = fileAnswers.Dequeue();
-                        if (owner is FolderBrowserDialog)
-                            ((FolderBrowserDialog)owner).SelectedPath = paths[0];
-                        else
-                        {
-                            typeof(FileDialog).GetField("fileNames", Any).SetValue(owner, paths);
-                            typeof(FileDialog).GetMethod("CleanupOnClose", Any).Invoke(owner, null);
-                        }
-                        f.DialogResult = DialogResult.OK;
-                        continue;
-                    }
+                    f.DialogResult = DialogResult.OK;
+                    continue;
                 }
                 if (!f.Modal || f.IsDisposed)
                     continue;
-                DateTime first;
-                if (!seen.TryGetValue(f, out first))
+                DateTime since;
+                if (!seen.TryGetValue(f, out since))
                     seen[f] = DateTime.Now;
-                else if (DateTime.Now - first > TimeSpan.FromSeconds(20))
+                else if (DateTime.Now - since > TimeSpan.FromSeconds(20))
                 {
                     errors.Add("Unanswered dialog '" + f.Text + "' (" + type + ")");
                     f.DialogResult = DialogResult.Cancel;

@@ -129,12 +129,13 @@ namespace ELRITRA.Tests
         public void PageShapeDataReportListsRowsAndCountsProblems()
         {
             var sheet = NewPage().PageSheet;
-            sheet.AddNamedRow(Prop, "Cost", 0);
+            sheet.AddRow(Prop, 0, 0);
             sheet.CellsSRC[Prop, 0, 0].RowName = "Kosten";
+            sheet.CellsSRC[Prop, 0, 0].RowNameU = "Cost";
             Harness.Press("PageShapeDataReportMenuButton");
             string text = Out("Page shapedata report");
             Assert.Contains("  RowNameU  = Cost\n", text);
-            Assert.Contains("1 possible problem found.", text);
+            Assert.Contains("2 possible problems found.", text);
         }
 
         [Fact]

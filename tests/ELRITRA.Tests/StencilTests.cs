@@ -45,7 +45,14 @@ namespace ELRITRA.Tests
         {
             Start();
             string path = Stencil("start.vssx", "A").FullName;
-            Ok("ManageStartupStencilsForm", set: f => { Harness.AnswerFileDialog(path); Harness.Click(f, "AddButton"); Harness.Set(f, "ActiveCheckBox", true); });
+            Harness.AnswerFileDialog(path);
+            // Posted, so that the file dialog the Add button opens is answered outside this answer.
+            Harness.Answer("ManageStartupStencilsForm", f => f.BeginInvoke((Action)(() =>
+            {
+                Harness.Click(f, "AddButton");
+                Harness.Set(f, "ActiveCheckBox", true);
+                Harness.Click(f, "OKButton");
+            })));
             Harness.Press("ManageStartupStencilsMenuButton");
             var next = new Visio.Application();
             new ThisAddIn(next).Startup();
