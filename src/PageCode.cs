@@ -2026,7 +2026,7 @@ namespace ELRITRA
                                     {
                                         fromShapeNames = shp.Connects[1].ToSheet.Name;
                                     }
-                                    for (int k = 2; k <= actualConnections; k++)
+                                    for (short k = 2; k <= actualConnections; k++)
                                     {
                                         if (k > 1)
                                         {

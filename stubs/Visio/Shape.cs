@@ -269,8 +269,7 @@ namespace Microsoft.Office.Interop.Visio
         readonly List<Connect> list;
         internal Connects(List<Connect> l) { list = l; }
         public short Count { get { return (short)list.Count; } }
-        // Real Visio takes a short; int is accepted because the add-in indexes with an int variable.
-        public Connect this[int Index] { get { return list[Index - 1]; } }
+        public Connect this[short Index] { get { return list[Index - 1]; } }
         public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
     }
 

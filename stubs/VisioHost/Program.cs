@@ -90,7 +90,7 @@ namespace VisioHost
         {
             string id = (string)e.Attribute("id");
             Func<string, object> get = a => e.Attribute(a) == null ? null : Call(target, (string)e.Attribute(a), new RibbonControl { Id = id });
-            var item = new ToolStripMenuItem((string)(get("getLabel") ?? e.Attribute("label")), (Image)get("getImage"));
+            var item = new ToolStripMenuItem((string)get("getLabel") ?? (string)e.Attribute("label"), (Image)get("getImage"));
             item.Visible = (bool)(get("getVisible") ?? true);
             item.Enabled = e.Name.LocalName != "labelControl" && (bool)(get("getEnabled") ?? true);
             if (e.Name.LocalName == "menu")

@@ -117,7 +117,7 @@ namespace ELRITRA.Tests
                 pg.PageSheet.AddNamedRow(Prop, "Cost", 0);
             p2.PageSheet.get_CellsU("Prop.Cost").Formula = "2";
             string o = Run("CompareOtherDocPagePropertiesMenuButton", "Compare Page Properties Report");
-            Assert.True(o.Contains("Page Shapedata section row item different, Row = 0, Cell name = Value"), o);
+            Assert.Contains("Page Shapedata section row item different, Row = 0, Cell name = CustPropsValue\n  \n  2", o);
             Assert.Contains("1 difference\n", o);
         }
     }

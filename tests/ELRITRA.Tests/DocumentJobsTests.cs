@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using Xunit;
 using Visio = Microsoft.Office.Interop.Visio;
 
@@ -204,7 +203,7 @@ namespace ELRITRA.Tests
         public void ListGotoDocumentActivatesTheChosenDocument()
         {
             var d1 = NewDoc();
-            var d2 = app.Documents.Add("");
+            app.Documents.Add("");
             Harness.Answer("NewDocSelectForm", f => { Harness.Set(f, "ItemsListBox", 0); Harness.Click(f, "OKButton"); });
             Harness.Press("ListGotoDocumentMenuButton");
             Assert.Same(d1, app.ActiveDocument);
