@@ -17,14 +17,14 @@ namespace ELRITRA
 {
     public class PageCode
     {
-        static readonly string[]
+        internal static readonly string[]
         pagePropertiesToCopy2016 = new string[]
         {
             "PageLockReplace", // -OK
             "PageLockDuplicate" // -OK
         };
 
-        static readonly string[]
+        internal static readonly string[]
         pagePropertiesToCopy = new string[]
         {
             "PageWidth", // -OK

@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Office.Interop.Visio;
 
 namespace ELRITRA
@@ -8,16 +9,9 @@ namespace ELRITRA
     /// </summary>
     public static class PagePropertiesCompare
     {
-        // The page cells that PageCode copies with a page (pagePropertiesToCopy and
-        // pagePropertiesToCopy2016). A cell missing on both sheets is no difference.
-        static readonly string[] pageCellNames = ("PageWidth PageHeight InhibitSnap PageScale DrawingScale UIVisibility DrawingSizeType " +
-            "DrawingScaleType DrawingResizeType ShdwOffsetX ShdwOffsetY ShdwType ShdwObliqueAngle ShdwScaleFactor PlaceStyle PlaceDepth " +
-            "PlowCode ResizePage DynamicsOff EnableGrid CtrlAsInput LineAdjustFrom PlaceFlip AvoidPageBreaks BlockSizeX BlockSizeY " +
-            "AvenueSizeX AvenueSizeY RouteStyle PageLineJumpDirX PageLineJumpDirY LineAdjustTo LineRouteExt LineToNodeX LineToNodeY " +
-            "LineToLineX LineToLineY LineJumpFactorX LineJumpFactorY LineJumpCode LineJumpStyle PageShapeSplit XRulerOrigin YRulerOrigin " +
-            "XRulerDensity YRulerDensity XGridOrigin YGridOrigin XGridDensity YGridDensity XGridSpacing YGridSpacing PageLeftMargin " +
-            "PageRightMargin PageTopMargin PageBottomMargin ScaleX ScaleY PagesX PagesY CenterX CenterY OnPage PrintGrid " +
-            "PrintPageOrientation PaperKind PaperSource PageLockReplace PageLockDuplicate").Split(' ');
+        // The page cells that PageCode copies with a page. A cell missing on both sheets is no
+        // difference.
+        static readonly string[] pageCellNames = PageCode.pagePropertiesToCopy.Concat(PageCode.pagePropertiesToCopy2016).ToArray();
 
         static readonly VisSectionIndices[] sections = { VisSectionIndices.visSectionUser, VisSectionIndices.visSectionProp,
             VisSectionIndices.visSectionHyperlink, VisSectionIndices.visSectionScratch, VisSectionIndices.visSectionAction,
