@@ -43,18 +43,13 @@ namespace ELRITRA
 
             Document D = Globals.ThisAddIn.Application.ActiveDocument;
             string baseName = System.IO.Path.GetFileNameWithoutExtension(D.Name);
-            int StartIndex = Globals.ThisAddIn.Application.ActivePage.Index;
-            int EndIndex = StartIndex;
-            if (wholeDocument)
-            {
-                StartIndex = 1; EndIndex = D.Pages.Count;
-            }
+            System.Collections.Generic.List<Page> pages = CountShapesOnPage.JobPages(wholeDocument);
 
             StringBuilder body = new StringBuilder();
             int fileCount = 0;
-            for (int i = StartIndex; i <= EndIndex; i++)
+            for (int i = 0; i < pages.Count; i++)
             {
-                Page P = D.Pages[i];
+                Page P = pages[i];
                 string imageName = baseName + "-" + P.Index.ToString() + "." + imageExtension;
                 P.Export(System.IO.Path.Combine(path, imageName));
 
@@ -69,7 +64,7 @@ namespace ELRITRA
                 if (useSeparator) body.Append("<hr>\n");
 
                 // One file takes every page; otherwise each page gets its own file.
-                if (!oneFile || i == EndIndex)
+                if (!oneFile || i == pages.Count - 1)
                 {
                     string fileName = oneFile ? baseName : baseName + "-" + P.Index.ToString();
                     File.WriteAllText(System.IO.Path.Combine(path, fileName + "." + fileExtension),

@@ -29,13 +29,7 @@ namespace ELRITRA
             UseSeparatorCheckBox.Checked = ELRITRA_Registry.GetELRITRARegistryBool(key, ELRITRA_Registry.AlternativeWebpageOutputUseSeparator, true);
             DocumentRadioButton.Checked = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.AlternativeWebpageOutputOutputType, "Page") == "Document";
             MultipleFilesRadioButton.Checked = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.AlternativeWebpageOutputOneOrMultipleFiles, "One") == "Multiple";
-            string SLeft = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.AlternativeWebpageOutputDialogLeft, "");
-            string STop = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.AlternativeWebpageOutputDialogTop, "");
-            if (SLeft != "" && STop != "")
-            {
-                StartPosition = FormStartPosition.Manual;
-                Location = new Point(Convert.ToInt32(SLeft), Convert.ToInt32(STop));
-            }
+            ExportAsImagesForm.PlaceForm(this, key, ELRITRA_Registry.AlternativeWebpageOutputDialogLeft, ELRITRA_Registry.AlternativeWebpageOutputDialogTop);
         }
 
         private void OKButton_Click(object sender, EventArgs e)
@@ -57,9 +51,7 @@ namespace ELRITRA
 
         private void BrowseButton_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderDialog = new FolderBrowserDialog { SelectedPath = PathTextBox.Text, ShowNewFolderButton = true };
-            if (folderDialog.ShowDialog() == DialogResult.OK)
-                PathTextBox.Text = folderDialog.SelectedPath;
+            ExportAsImagesForm.BrowseFolder(PathTextBox);
         }
 
         private ComboBox ImageFormatComboBox;

@@ -15,13 +15,7 @@ namespace ELRITRA
 
             Vis.Addons addons = Globals.ThisAddIn.Application.Addons;
 
-            OutputDialog od = new OutputDialog();
-            od.Text = "Addons Report";
-            od.EnableExcelButton(false);
-            od.EnableStopButton(false);
-            od.EnableOutputSaveTextButton(false);
-            od.Show();
-            od.BringToFront();
+            OutputDialog od = CountShapesOnPage.OpenReport("Addons Report");
             od.OutputTextnl("Addons count = " + addons.Count.ToString());
             // Visio collections are 1-based.
             for (int i = 1; i <= addons.Count; i++)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Visio;
 
@@ -24,26 +25,11 @@ namespace ELRITRA
 
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false, null);
 
-            OutputDialog OD = new OutputDialog();
-            OD.Text = "Count shapes report";
-            OD.EnableExcelButton(false);
-            OD.EnableStopButton(false);
-            OD.EnableOutputSaveTextButton(false);
-            OD.Show();
-            OD.BringToFront();
-
-            Document D = Globals.ThisAddIn.Application.ActiveDocument;
-            int StartIndex = Globals.ThisAddIn.Application.ActivePage.Index;
-            int EndIndex = StartIndex;
-            if (pageOrDoc)
-            {
-                StartIndex = 1; EndIndex = D.Pages.Count;
-            }
+            OutputDialog OD = OpenReport("Count shapes report");
 
             int[] totals = new int[countNames.Length];
-            for (int i = StartIndex; i <= EndIndex; i++)
+            foreach (Page P in JobPages(pageOrDoc))
             {
-                Page P = D.Pages[i];
                 int[] counts = new int[countNames.Length];
                 counts[0] = P.Shapes.Count;
                 for (int j = 1; j <= P.Shapes.Count; j++)
@@ -71,6 +57,31 @@ namespace ELRITRA
             OD.EnableOutputSaveTextButton(true);
         }
 
+        // A report window with that title, its buttons off until the report has finished.
+        internal static OutputDialog OpenReport(string title)
+        {
+            OutputDialog OD = new OutputDialog();
+            OD.Text = title;
+            OD.EnableExcelButton(false);
+            OD.EnableStopButton(false);
+            OD.EnableOutputSaveTextButton(false);
+            OD.Show();
+            OD.BringToFront();
+            return OD;
+        }
+
+        // The pages a job covers: the active page, or every page of the active document.
+        internal static List<Page> JobPages(bool pageOrDoc)
+        {
+            List<Page> pages = new List<Page>();
+            foreach (Page P in Globals.ThisAddIn.Application.ActiveDocument.Pages)
+            {
+                if (pageOrDoc || P.Index == Globals.ThisAddIn.Application.ActivePage.Index)
+                    pages.Add(P);
+            }
+            return pages;
+        }
+
         // Counts one shape by kind, then every shape inside it as a sub-shape.
         private static void CountShape(Shape S, int[] counts, bool subShape)
         {
@@ -82,15 +93,8 @@ namespace ELRITRA
                 counts[2]++;
             if (S.OneD != 0)
                 counts[3]++;
-            // A shape without a master gives null or throws, depending on the host.
-            try
-            {
-                if (S.Master != null)
-                    counts[4]++;
-            }
-            catch
-            {
-            }
+            if (S.Master != null)
+                counts[4]++;
             for (int j = 1; j <= S.Shapes.Count; j++)
             {
                 CountShape(S.Shapes[j], counts, true);

@@ -32,19 +32,12 @@ namespace ELRITRA
             if (form.ShowDialog() != DialogResult.OK)
                 return;
 
-            Document D = Globals.ThisAddIn.Application.ActiveDocument;
-            int StartIndex = Globals.ThisAddIn.Application.ActivePage.Index;
-            int EndIndex = StartIndex;
-            if (form.DocumentRadioButton.Checked)
+            System.Collections.Generic.List<Page> pages = CountShapesOnPage.JobPages(form.DocumentRadioButton.Checked);
+            foreach (Page P in pages)
             {
-                StartIndex = 1; EndIndex = D.Pages.Count;
-            }
-            for (int i = StartIndex; i <= EndIndex; i++)
-            {
-                Page P = D.Pages[i];
                 P.Export(System.IO.Path.Combine(form.PathTextBox.Text, form.FileNameTextBox.Text + "-" + P.Index.ToString() + "." + form.FormatComboBox.Text));
             }
-            MessageBox.Show(Convert.ToString(EndIndex - StartIndex + 1) + " image(s) exported to " + form.PathTextBox.Text);
+            MessageBox.Show(pages.Count.ToString() + " image(s) exported to " + form.PathTextBox.Text);
         }
 
         private void ExportAsImagesForm_Load(object sender, EventArgs e)
@@ -55,12 +48,18 @@ namespace ELRITRA
                 System.IO.Path.GetFileNameWithoutExtension(Globals.ThisAddIn.Application.ActiveDocument.Name));
             PathTextBox.Text = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.ExportImagePath,
                 Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            string SLeft = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.ExportDialogLeft, "");
-            string STop = ELRITRA_Registry.GetELRITRARegistry(key, ELRITRA_Registry.ExportDialogTop, "");
+            PlaceForm(this, key, ELRITRA_Registry.ExportDialogLeft, ELRITRA_Registry.ExportDialogTop);
+        }
+
+        // Puts the form where it was left last time, when the registry holds that position.
+        internal static void PlaceForm(System.Windows.Forms.Form form, string key, string leftName, string topName)
+        {
+            string SLeft = ELRITRA_Registry.GetELRITRARegistry(key, leftName, "");
+            string STop = ELRITRA_Registry.GetELRITRARegistry(key, topName, "");
             if (SLeft != "" && STop != "")
             {
-                StartPosition = FormStartPosition.Manual;
-                Location = new Point(Convert.ToInt32(SLeft), Convert.ToInt32(STop));
+                form.StartPosition = FormStartPosition.Manual;
+                form.Location = new Point(Convert.ToInt32(SLeft), Convert.ToInt32(STop));
             }
         }
 
@@ -76,9 +75,15 @@ namespace ELRITRA
 
         private void BrowseButton_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folderDialog = new FolderBrowserDialog { SelectedPath = PathTextBox.Text, ShowNewFolderButton = true };
+            BrowseFolder(PathTextBox);
+        }
+
+        // Lets the user choose the folder named in pathTextBox.
+        internal static void BrowseFolder(TextBox pathTextBox)
+        {
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog { SelectedPath = pathTextBox.Text, ShowNewFolderButton = true };
             if (folderDialog.ShowDialog() == DialogResult.OK)
-                PathTextBox.Text = folderDialog.SelectedPath;
+                pathTextBox.Text = folderDialog.SelectedPath;
         }
 
         private RadioButton PageRadioButton;

@@ -94,7 +94,7 @@ namespace ELRITRA
                     }
                 }
             }
-            else if (whatToDo == "gotopage" && selected != "")
+            else if (whatToDo == "gotopage")
             {
                 app.ActiveWindow.Page = app.ActiveDocument.Pages[selected];
             }

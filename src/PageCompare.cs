@@ -72,13 +72,8 @@ namespace ELRITRA
             int errorCount = 0;
             int warningCount = 0;
             string outputText = "";
-            OutputDialog outputDlg = new OutputDialog { Text = title + " Report" };
-            outputDlg.EnableExcelButton(false);
-            outputDlg.EnableStopButton(false);
-            outputDlg.EnableOutputSaveTextButton(false);
+            OutputDialog outputDlg = CountShapesOnPage.OpenReport(title + " Report");
             outputDlg.OutputTextnl("Compare started");
-            outputDlg.Show();
-            outputDlg.BringToFront();
             try
             {
                 outputDlg.OutputTextnl("Page 1 = " + page1.Document.Name + ": " + page1.Name);

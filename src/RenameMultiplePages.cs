@@ -46,7 +46,7 @@ namespace ELRITRA
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
 
             RenameMultiplePages dialog = new RenameMultiplePages();
-            if (dialog.ShowDialog() != DialogResult.OK || dialog.FindTextBox.Text == "")
+            if (dialog.ShowDialog() != DialogResult.OK)
             {
                 return;
             }

@@ -41,9 +41,19 @@ namespace ELRITRA
             ELRITRA_Registry.SetELRITRARegistry(key, prefix + (items.Count + 1), "");
         }
 
-        private static List<Visio.Document> OpenStencils()
+        /// <summary>
+        /// The open stencils, after the registration check; none, with a message, when no stencil is
+        /// open or, when the job draws, the active document is not a drawing.
+        /// </summary>
+        private static List<Visio.Document> OpenStencils(bool drawingNeeded)
         {
             List<Visio.Document> stencils = new List<Visio.Document>();
+            Visio.Document doc = Globals.ThisAddIn.Application.ActiveDocument;
+            if (drawingNeeded && (doc == null || doc.Type != Visio.VisDocumentTypes.visTypeDrawing))
+            {
+                MessageBox.Show("Please open a drawing to work with.");
+                return stencils;
+            }
             Visio.Documents documents = Globals.ThisAddIn.Application.Documents;
             for (int index = 1; index <= documents.Count; index++)
             {
@@ -52,6 +62,8 @@ namespace ELRITRA
             }
             if (stencils.Count == 0)
                 MessageBox.Show("No stencils open.");
+            else
+                ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
             return stencils;
         }
 
@@ -81,23 +93,11 @@ namespace ELRITRA
         /// </summary>
         private static Visio.Document PickStencil(string title, string okCaption)
         {
-            List<Visio.Document> stencils = OpenStencils();
+            List<Visio.Document> stencils = OpenStencils(false);
             if (stencils.Count == 0)
                 return null;
-            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
             string[] chosen = PickFromList(title, okCaption, false, stencils.Select(doc => doc.Name));
             return stencils.FirstOrDefault(doc => chosen.Contains(doc.Name));
-        }
-
-        private static bool DrawingIsActive()
-        {
-            Visio.Document doc = Globals.ThisAddIn.Application.ActiveDocument;
-            if (doc == null || doc.Type != Visio.VisDocumentTypes.visTypeDrawing)
-            {
-                MessageBox.Show("Please open a drawing to work with.");
-                return false;
-            }
-            return true;
         }
 
         private static string Inches(double value)
@@ -150,6 +150,11 @@ namespace ELRITRA
             }
         }
 
+        private static string MRUSetting(string value, string defaultValue)
+        {
+            return ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilMRU, value, defaultValue);
+        }
+
         /// <summary>
         /// Handler of Application.DocumentOpened: puts an opened stencil first in the MRU list,
         /// without duplicates and capped at StencilMRUMaxCount, unless the list is switched off.
@@ -157,25 +162,25 @@ namespace ELRITRA
         public static void AddStencilToMRU(Visio.Document doc)
         {
             if (doc.Type != Visio.VisDocumentTypes.visTypeStencil
-                || ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUenabled, "True") == "False")
+                || MRUSetting(ELRITRA_Registry.StencilMRUenabled, "True") == "False")
                 return;
             List<string> items = GetRegistryList(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUItem);
             items.Remove(doc.FullName);
             items.Insert(0, doc.FullName);
-            int maxCount = Convert.ToInt32(ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUMaxCount, "3"));
+            int maxCount = Convert.ToInt32(MRUSetting(ELRITRA_Registry.StencilMRUMaxCount, "3"));
             SetRegistryList(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUItem, items.Take(maxCount).ToList());
         }
 
         public static void ProcesesStencilMRU()
         {
-            if (ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUenabled, "True") == "False")
+            if (MRUSetting(ELRITRA_Registry.StencilMRUenabled, "True") == "False")
             {
                 MessageBox.Show("The recent stencils list is switched off in Options.");
                 return;
             }
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
-            int maxCount = Convert.ToInt32(ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUMaxCount, "3"));
-            bool hideMissing = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUhideMissing, "True") != "False";
+            int maxCount = Convert.ToInt32(MRUSetting(ELRITRA_Registry.StencilMRUMaxCount, "3"));
+            bool hideMissing = MRUSetting(ELRITRA_Registry.StencilMRUhideMissing, "True") != "False";
             List<string> items = GetRegistryList(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUItem)
                 .Take(maxCount).Where(item => !hideMissing || File.Exists(item)).ToList();
             if (items.Count == 0)
@@ -224,10 +229,9 @@ namespace ELRITRA
 
         public static void StencilReport()
         {
-            List<Visio.Document> stencils = OpenStencils();
+            List<Visio.Document> stencils = OpenStencils(false);
             if (stencils.Count == 0)
                 return;
-            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
             if (new StencilReportOptionsForm().ShowDialog() != DialogResult.OK)
                 return;
 
@@ -296,12 +300,9 @@ namespace ELRITRA
         public static void StencilDisplay()
         {
             Visio.Application app = Globals.ThisAddIn.Application;
-            if (!DrawingIsActive())
-                return;
-            List<Visio.Document> stencils = OpenStencils();
+            List<Visio.Document> stencils = OpenStencils(true);
             if (stencils.Count == 0)
                 return;
-            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
             StencilDisplayForm form = new StencilDisplayForm();
             foreach (Visio.Document doc in stencils)
                 form.AddStencilName(doc.Name);
@@ -370,12 +371,9 @@ namespace ELRITRA
         public static void CreateStencilIllustration()
         {
             Visio.Application app = Globals.ThisAddIn.Application;
-            if (!DrawingIsActive())
-                return;
-            List<Visio.Document> stencils = OpenStencils();
+            List<Visio.Document> stencils = OpenStencils(true);
             if (stencils.Count == 0)
                 return;
-            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
 
             StencilIllustrationDialog dialog = new StencilIllustrationDialog();
             foreach (Visio.Document doc in stencils)
@@ -450,10 +448,9 @@ namespace ELRITRA
         /// </summary>
         private static void SaveStencilsAs(string extension)
         {
-            List<Visio.Document> stencils = OpenStencils();
+            List<Visio.Document> stencils = OpenStencils(false);
             if (stencils.Count == 0)
                 return;
-            ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
             int saved = 0;
             foreach (Visio.Document stencil in stencils)
             {
@@ -478,10 +475,14 @@ namespace ELRITRA
         public static void BulkConvertStencilFormat()
         {
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
-            if (new BulkConvertStencilForm().ShowDialog() != DialogResult.OK)
+            string[] formats = { "vss", "vssx", "vssm" };
+            if (new StencilFolderOptionsForm("Bulk convert stencil format", ELRITRA_Registry.BulkConvertStencil, "Stencil folder", ELRITRA_Registry.BulkConvertStencilStencilPath,
+                new[] { "Convert from", ELRITRA_Registry.InputStencilFormat, "vss" }.Concat(formats).ToArray(),
+                new[] { "Convert to", ELRITRA_Registry.OutputStencilFormat, "vssx" }.Concat(formats).ToArray()).ShowDialog() != DialogResult.OK)
                 return;
-            string input = "." + ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.InputStencilFormat, "vss");
-            string output = "." + ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.OutputStencilFormat, "vssx");
+            // The form has stored every choice.
+            string input = "." + ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.InputStencilFormat, "");
+            string output = "." + ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.OutputStencilFormat, "");
             string folder = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.BulkConvertStencilStencilPath, "");
             int converted = 0;
             foreach (string file in Directory.GetFiles(folder))
@@ -505,10 +506,13 @@ namespace ELRITRA
         {
             Visio.Application app = Globals.ThisAddIn.Application;
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
-            if (new StencilImportFromImagesForm().ShowDialog() != DialogResult.OK)
+            if (new StencilFolderOptionsForm("Stencil from images", ELRITRA_Registry.StencilImportFromImages, "Image folder", ELRITRA_Registry.StencilImportFromImagesPath,
+                new[] { "Units", ELRITRA_Registry.StencilImportFromImagesUnits, "US units", "US units", "Metric" },
+                new[] { "Image format", ELRITRA_Registry.StencilImportFromImagesFormat, "*.png", "*.png", "*.jpg", "*.bmp", "*.gif", "*.*" }).ShowDialog() != DialogResult.OK)
                 return;
-            string units = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilImportFromImages, ELRITRA_Registry.StencilImportFromImagesUnits, "US units");
-            string format = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilImportFromImages, ELRITRA_Registry.StencilImportFromImagesFormat, "*.png");
+            // The form has stored every choice.
+            string units = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilImportFromImages, ELRITRA_Registry.StencilImportFromImagesUnits, "");
+            string format = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.StencilImportFromImages, ELRITRA_Registry.StencilImportFromImagesFormat, "");
             OpenFileDialog imageFiles = new OpenFileDialog
             {
                 Multiselect = true,

@@ -24,26 +24,11 @@ namespace ELRITRA
         {
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false, null);
 
-            OutputDialog OD = new OutputDialog();
-            OD.Text = pageOrDoc ? "Document word count" : "Page word count";
-            OD.EnableExcelButton(false);
-            OD.EnableStopButton(false);
-            OD.EnableOutputSaveTextButton(false);
-            OD.Show();
-            OD.BringToFront();
-
-            Document D = Globals.ThisAddIn.Application.ActiveDocument;
-            int StartIndex = Globals.ThisAddIn.Application.ActivePage.Index;
-            int EndIndex = StartIndex;
-            if (pageOrDoc)
-            {
-                StartIndex = 1; EndIndex = D.Pages.Count;
-            }
+            OutputDialog OD = CountShapesOnPage.OpenReport(pageOrDoc ? "Document word count" : "Page word count");
 
             int total = 0;
-            for (int i = StartIndex; i <= EndIndex; i++)
+            foreach (Page P in CountShapesOnPage.JobPages(pageOrDoc))
             {
-                Page P = D.Pages[i];
                 int words = 0;
                 for (int j = 1; j <= P.Shapes.Count; j++)
                 {

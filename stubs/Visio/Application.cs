@@ -1,7 +1,6 @@
 // Stand-in for Microsoft Visio's interop library: not part of ELRITRA. The application, its events, undo
 // scopes, commands and add-ons.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Office.Core;
@@ -19,7 +18,7 @@ namespace Microsoft.Office.Interop.Visio
 
         public Application()
         {
-            Documents = new Documents(this); Windows = new Windows(this); Addons = new Addons(this);
+            Documents = new Documents(this); Windows = new Windows(); Addons = new Addons(this);
         }
 
         public Documents Documents { get; private set; }
@@ -67,7 +66,7 @@ namespace Microsoft.Office.Interop.Visio
     }
 
     // The add-ons installed: only the Org Chart add-on.
-    public class Addons : IEnumerable
+    public class Addons
     {
         readonly List<Addon> list;
         internal Addons(Application a) { list = new List<Addon> { new Addon(a) }; }
@@ -82,7 +81,6 @@ namespace Microsoft.Office.Interop.Visio
                 return list[i - 1];
             }
         }
-        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
     }
 
     // The Org Chart add-on: "/cmd=shiftright" swaps the last selected shape with the nearest 2-D shape to its

@@ -52,7 +52,7 @@ namespace Microsoft.Office.Interop.Visio
         internal Row R; internal short C; internal string F;
         internal Cell(Row r, short c) { R = r; C = c; F = Names.Default(r.Sec.Index, (short)r.Index, c); }
 
-        public Shape Shape { get { return R.Sec.Shape; } }
+        internal Shape Shape { get { return R.Sec.Shape; } }
         internal short Section { get { return R.Sec.Index; } }
         public short Row { get { return R.Index; } }
         public string Name { get { return Names.CellName(this); } }
@@ -80,11 +80,11 @@ namespace Microsoft.Office.Interop.Visio
             }
         }
         public string FormulaU { get { return Formula; } set { Formula = value; } }
-        public string FormulaForce { get { return Formula; } set { Formula = value; } }
-        public string FormulaForceU { get { return Formula; } set { Formula = value; } }
+        public string FormulaForce { set { Formula = value; } }
+        public string FormulaForceU { set { Formula = value; } }
 
         public double ResultIU { get { return Units.Eval(F, Shape, 0) ?? 0; } set { Formula = Units.Num(value); } }
-        public double get_Result(object units) { return ResultIU / Units.Factor(Units.Name(units)); }
+        internal double get_Result(object units) { return ResultIU / Units.Factor(Units.Name(units)); }
         public void set_Result(object units, double v)
         {
             string u = Units.Name(units);
@@ -111,7 +111,8 @@ namespace Microsoft.Office.Interop.Visio
         }
     }
 
-    // Reads a formula as a number with units (internal units: inches, radians) or as a string.
+    // Reads a formula as a number with units (internal units: inches, radians) or as a string; units are named
+    // by a string (or visNoCast: none).
     internal static class Units
     {
         static readonly Dictionary<string, double> factors = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase)
@@ -124,20 +125,7 @@ namespace Microsoft.Office.Interop.Visio
 
         internal static string Name(object units)
         {
-            if (units == null) return "";
-            if (units is string) return (string)units;
-            switch ((VisUnitCodes)Convert.ToInt32(units))
-            {
-                case VisUnitCodes.visInches: return "in";
-                case VisUnitCodes.visFeet: return "ft";
-                case VisUnitCodes.visMillimeters: return "mm";
-                case VisUnitCodes.visCentimeters: return "cm";
-                case VisUnitCodes.visMeters: return "m";
-                case VisUnitCodes.visPoints: return "pt";
-                case VisUnitCodes.visDegrees: return "deg";
-                case VisUnitCodes.visRadians: return "rad";
-                default: return "";
-            }
+            return units as string ?? "";
         }
 
         internal static double Factor(string unit)
@@ -158,7 +146,7 @@ namespace Microsoft.Office.Interop.Visio
         }
 
         static readonly Regex number = new Regex(@"\G\s*((\d+\.?\d*|\.\d+)([eE][+-]?\d+)?)"), unit = new Regex(@"\G\s*([a-zA-Z%]+\.?)"),
-            reference = new Regex(@"\G\s*(ThePage!|TheDoc!)?([A-Za-z_][\w.]*)");
+            reference = new Regex(@"\G\s*(ThePage!)?([A-Za-z_][\w.]*)");
 
         static int Skip(string f, ref int i) { while (i < f.Length && f[i] == ' ') i++; return i; }
         static bool Next(string f, ref int i, char c) { if (Skip(f, ref i) < f.Length && f[i] == c) { i++; return true; } return false; }
@@ -197,7 +185,7 @@ namespace Microsoft.Office.Interop.Visio
             m = reference.Match(f, i);
             if (!m.Success || d > 20 || (i + m.Length < f.Length && f[i + m.Length] == '(')) throw new FormatException();
             i += m.Length;
-            Shape t = m.Groups[1].Value == "ThePage!" ? s.page.sheet : m.Groups[1].Value == "TheDoc!" ? s.doc.sheet : s;
+            Shape t = m.Groups[1].Value.Length > 0 ? s.page.sheet : s;
             double? r = Eval(Names.Find(t, m.Groups[2].Value).F, t, d + 1);
             if (r == null) throw new FormatException();
             return r.Value;

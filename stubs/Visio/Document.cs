@@ -1,9 +1,8 @@
-// Stand-in for Microsoft Visio's interop library: not part of ELRITRA. Documents (drawings, stencils,
-// templates) and masters.
+// Stand-in for Microsoft Visio's interop library: not part of ELRITRA. Documents (drawings and stencils)
+// and masters.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace Microsoft.Office.Interop.Visio
@@ -24,7 +23,7 @@ namespace Microsoft.Office.Interop.Visio
         internal static VisDocumentTypes TypeOf(string file)
         {
             string e = System.IO.Path.GetExtension(file).ToLowerInvariant();
-            return e.StartsWith(".vss") ? VisDocumentTypes.visTypeStencil : e.StartsWith(".vst") ? VisDocumentTypes.visTypeTemplate : VisDocumentTypes.visTypeDrawing;
+            return e.StartsWith(".vss") ? VisDocumentTypes.visTypeStencil : VisDocumentTypes.visTypeDrawing;
         }
 
         public Application Application { get { return app; } }
@@ -40,7 +39,6 @@ namespace Microsoft.Office.Interop.Visio
         public Masters Masters { get { return masters; } }
         public Shape DocumentSheet { get { return sheet; } }
 
-        public void Save() { if (path.Length == 0) throw new InvalidOperationException("The document has never been saved"); SaveAs(FullName); }
         public short SaveAs(string FileName)
         {
             string full = System.IO.Path.GetFullPath(FileName);
@@ -59,7 +57,7 @@ namespace Microsoft.Office.Interop.Visio
         }
     }
 
-    public class Documents : IEnumerable
+    public class Documents
     {
         internal List<Document> list = new List<Document>(); readonly Application app;
         internal Documents(Application a) { app = a; }
@@ -77,11 +75,11 @@ namespace Microsoft.Office.Interop.Visio
             }
         }
 
-        string NewName(string stem, string ext)
+        string NewName(string stem)
         {
             int n = 1;
-            while (list.Any(d => d.Name == stem + n + ext)) n++;
-            return stem + n + ext;
+            while (list.Any(d => d.Name == stem + n)) n++;
+            return stem + n;
         }
 
         internal Document Attach(Document d, bool hidden = false)
@@ -94,23 +92,15 @@ namespace Microsoft.Office.Interop.Visio
             return d;
         }
 
-        // A new document: "" gives a drawing with one page; a stencil or template name gives that type
-        // (a template that exists on disk is copied into the new drawing).
+        // A new blank document (the add-in names no template: FileName is ""): a drawing with one page.
         public Document Add(string FileName) { return AddEx(FileName, VisMeasurementSystem.visMSDefault, 0, 0); }
 
         // Flags: visAddStencil makes a new stencil, visAddHidden a document without a window.
         public Document AddEx(string FileName, VisMeasurementSystem MeasurementSystem, int Flags, int LangID)
         {
-            VisDocumentTypes t = (Flags & (int)VisOpenSaveArgs.visAddStencil) != 0 ? VisDocumentTypes.visTypeStencil
-                : FileName.Length == 0 ? VisDocumentTypes.visTypeDrawing : Document.TypeOf(FileName);
-            Document d;
-            if (t == VisDocumentTypes.visTypeStencil) d = new Document(app, t, NewName("Stencil", ""));
-            else
-            {
-                d = File.Exists(FileName) ? VisioPackage.Read(app, FileName) : new Document(app, VisDocumentTypes.visTypeDrawing, "");
-                d.type = VisDocumentTypes.visTypeDrawing; d.name = NewName("Drawing", ""); d.path = "";
-                if (d.pages.Count == 0) d.pages.Add();
-            }
+            bool stencil = (Flags & (int)VisOpenSaveArgs.visAddStencil) != 0;
+            Document d = new Document(app, stencil ? VisDocumentTypes.visTypeStencil : VisDocumentTypes.visTypeDrawing, NewName(stencil ? "Stencil" : "Drawing"));
+            if (!stencil) d.pages.Add();
             d.saved = true;
             return Attach(d, (Flags & (int)VisOpenSaveArgs.visAddHidden) != 0);
         }
@@ -132,13 +122,11 @@ namespace Microsoft.Office.Interop.Visio
             return d;
         }
 
-        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
     }
 
     public class Master
     {
-        internal Document doc; internal Page page; internal int id; internal string name, nameU, baseID, uniqueID, prompt = "";
-        internal byte[] icon;
+        internal Document doc; internal Page page; internal int id; internal string name, nameU;
 
         internal Master(Document d, int id, string name)
         {
@@ -146,9 +134,6 @@ namespace Microsoft.Office.Interop.Visio
             BaseID = Guid.NewGuid().ToString("B").ToUpper(); UniqueID = Guid.NewGuid().ToString("B").ToUpper();
         }
 
-        public Application Application { get { return doc.Application; } }
-        public Document Document { get { return doc; } }
-        public int ID { get { return id; } }
         public short Index { get { return (short)(doc.masters.list.IndexOf(this) + 1); } }
         public string Name { get { return name; } set { if (nameU == name) nameU = value; name = value; doc.saved = false; } }
         public string NameU { get { return nameU; } set { nameU = value; doc.saved = false; } }
@@ -159,8 +144,6 @@ namespace Microsoft.Office.Interop.Visio
         public string Copyright { get; set; } = "";
         public short Type { get { return 1; } }
         public short IconSize { get; set; } = 2;
-        public Shapes Shapes { get { return page.shapes; } }
-        public Shape PageSheet { get { return page.sheet; } }
         public void Delete() { doc.masters.list.Remove(this); doc.saved = false; }
     }
 
@@ -210,14 +193,11 @@ namespace Microsoft.Office.Interop.Visio
             return New("Master." + n);
         }
 
-        // A new master made from a copy of a shape (or of another master's shapes), named after it.
+        // A new master made from a copy of a shape.
         public Master Drop(object ObjectToDrop, double xPos, double yPos)
         {
-            Master src = ObjectToDrop as Master;
-            int n = list.Count + 1;
-            while (list.Any(x => x.name == "Master." + n)) n++;
-            Master m = New("Master." + n);
-            foreach (Shape s in src != null ? src.page.shapes.list : new List<Shape> { (Shape)ObjectToDrop }) m.page.shapes.list.Add(s.Clone(m.page, null));
+            Master m = Add();
+            m.page.shapes.list.Add(((Shape)ObjectToDrop).Clone(m.page, null));
             return m;
         }
 

@@ -46,7 +46,7 @@ namespace Microsoft.Office.Interop.Visio
         static XElement PageX(Page p, Func<Shape, string> image)
         {
             return new XElement("Page", new XAttribute("id", p.id), new XAttribute("name", p.name), new XAttribute("nameU", p.nameU),
-                new XAttribute("background", p.background), new XAttribute("nextId", p.nextId), new XAttribute("backPage", p.backPage == null ? "" : p.backPage.nameU),
+                new XAttribute("background", p.background), new XAttribute("nextId", p.nextId),
                 SheetX(p.sheet, "Sheet", image), p.shapes.list.Select(s => SheetX(s, "Shape", image)),
                 p.comments.list.Select(c => new XElement("Comment", new XAttribute("text", c.Text), new XAttribute("author", c.AuthorName),
                     new XAttribute("initials", c.AuthorInitials), new XAttribute("created", c.CreateDate.ToString("o")), new XAttribute("edited", c.EditDate.ToString("o")),
@@ -57,7 +57,7 @@ namespace Microsoft.Office.Interop.Visio
         {
             return new XElement(tag, new XAttribute("id", s.id), new XAttribute("type", s.type), new XAttribute("name", s.name), new XAttribute("nameU", s.nameU),
                 new XAttribute("oneD", s.oneD), new XAttribute("text", s.text),
-                s.master == null ? null : new XAttribute("master", s.master.id), s.uid == null ? null : new XAttribute("uid", s.uid),
+                s.master == null ? null : new XAttribute("master", s.master.id),
                 s.image == null ? null : new XAttribute("image", image(s)),
                 s.secs.Values.Select(x => new XElement("Section", new XAttribute("i", x.Index),
                     x.Rows.Select((r, i) => new XElement("Row", new XAttribute("i", i), new XAttribute("nameU", r.NameU), new XAttribute("name", r.Name), new XAttribute("tag", r.Tag),
@@ -102,8 +102,6 @@ namespace Microsoft.Office.Interop.Visio
                     d.pages.list.Add(pg);
                     LoadPage(pg, p, image, links);
                 }
-                foreach (XElement p in x.Elements("Page").Where(p => A(p, "backPage").Length > 0))
-                    d.pages.get_ItemU(A(p, "nameU")).backPage = d.pages.get_ItemU(A(p, "backPage"));
                 foreach (Action a in links) a();
                 return d;
             }
@@ -138,7 +136,6 @@ namespace Microsoft.Office.Interop.Visio
         static void LoadSheet(Shape s, XElement x, Func<string, byte[]> image, List<Action> links)
         {
             s.name = A(x, "name"); s.nameU = A(x, "nameU"); s.oneD = S(x, "oneD"); s.text = A(x, "text");
-            if (x.Attribute("uid") != null) s.uid = A(x, "uid");
             if (x.Attribute("image") != null) { s.image = image(A(x, "image")); s.imageName = System.IO.Path.GetFileName(Uri.UnescapeDataString(A(x, "image"))); }
             if (x.Attribute("master") != null) { int m = int.Parse(A(x, "master")); links.Add(() => s.master = s.doc.masters.ItemFromID(m)); }
             foreach (XElement se in x.Elements("Section"))

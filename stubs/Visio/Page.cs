@@ -15,7 +15,7 @@ namespace Microsoft.Office.Interop.Visio
     public class Page : IVPage
     {
         internal Document doc; internal int id, nextId = 1; internal string name, nameU; internal short background;
-        internal Shapes shapes; internal Shape sheet; internal Comments comments; internal Page backPage;
+        internal Shapes shapes; internal Shape sheet; internal Comments comments;
 
         internal Page(Document d, int id, string name)
         {
@@ -29,7 +29,6 @@ namespace Microsoft.Office.Interop.Visio
         internal static IEnumerable<Shape> Nested(IEnumerable<Shape> l) { return l.SelectMany(s => new[] { s }.Concat(Nested(s.shapes.list))); }
         internal IEnumerable<Shape> AllShapes() { return Nested(shapes.list).ToList(); }
 
-        public Application Application { get { return doc.Application; } }
         public Document Document { get { return doc; } }
         public int ID { get { return id; } }
         public string Name { get { return name; } set { if (nameU == name) nameU = value; name = value; doc.saved = false; } }
@@ -97,12 +96,11 @@ namespace Microsoft.Office.Interop.Visio
             return s;
         }
 
-        // Drops a master (or a copy of a shape) with its pin at x, y.
+        // Drops a master with its pin at x, y.
         public Shape Drop(object ObjectToDrop, double xPos, double yPos)
         {
-            Master m = ObjectToDrop as Master;
-            if (m != null) m = doc.masters.Local(m);
-            List<Shape> src = m != null ? m.page.shapes.list : new List<Shape> { (Shape)ObjectToDrop };
+            Master m = doc.masters.Local((Master)ObjectToDrop);
+            List<Shape> src = m.page.shapes.list;
             Shape s;
             if (src.Count == 1) { s = src[0].Clone(this, null); shapes.list.Add(s); }
             else
@@ -110,12 +108,8 @@ namespace Microsoft.Office.Interop.Visio
                 s = NewShape((short)VisShapeTypes.visTypeGroup);
                 foreach (Shape c in src) s.shapes.list.Add(c.Clone(this, s));
             }
-            if (m != null)
-            {
-                s.master = m;
-                string n = AllShapes().Any(o => o != s && o.name == m.nameU) ? m.nameU + "." + s.id : m.nameU;
-                s.name = s.nameU = n;
-            }
+            s.master = m;
+            s.name = s.nameU = AllShapes().Any(o => o != s && o.name == m.nameU) ? m.nameU + "." + s.id : m.nameU;
             Set(s, "PinX", xPos); Set(s, "PinY", yPos);
             return s;
         }
@@ -180,7 +174,7 @@ namespace Microsoft.Office.Interop.Visio
                 return list[i - 1];
             }
         }
-        public Page get_ItemU(object Index) { return Index is string ? list.FirstOrDefault(p => p.nameU == (string)Index) ?? this[Index] : this[Index]; }
+        public Page get_ItemU(object Index) { return this[Index]; }
         public Indexed<object, Page> ItemU { get { return new Indexed<object, Page>(get_ItemU); } }
         public Page Add()
         {
@@ -195,7 +189,7 @@ namespace Microsoft.Office.Interop.Visio
     }
 
     // Layers are the rows of the page sheet's Layer section (241).
-    public class Layers : IEnumerable
+    public class Layers
     {
         readonly Page page;
         internal Layers(Page p) { page = p; }
@@ -205,46 +199,37 @@ namespace Microsoft.Office.Interop.Visio
         {
             get
             {
-                if (Index is string) return new Layer(page, Rows.First(r => new Layer(page, r).Name == (string)Index || new Layer(page, r).NameU == (string)Index));
                 int i = Convert.ToInt32(Index);
                 if (i < 1 || i > Rows.Count) throw new ArgumentException("Index out of range");
-                return new Layer(page, Rows[i - 1]);
+                return new Layer(Rows[i - 1]);
             }
         }
         public Layer Add(string LayerName)
         {
             short r = page.sheet.AddRow(241, -1, 0);
-            Layer l = new Layer(page, page.sheet.Sec(241).Rows[r]);
+            Layer l = new Layer(page.sheet.Sec(241).Rows[r]);
             l.Name = l.NameU = LayerName;
             foreach (int c in new[] { 4, 5, 8, 9 }) l[(short)c].Formula = "1";
             l[2].Formula = "255";
             return l;
         }
-        public IEnumerator GetEnumerator() { return Rows.Select(r => new Layer(page, r)).ToList().GetEnumerator(); }
     }
 
     public class Layer
     {
-        readonly Page page; readonly Row row;
-        internal Layer(Page p, Row r) { page = p; row = r; }
+        readonly Row row;
+        internal Layer(Row r) { row = r; }
         public string Name { get { return row.Get(0).get_ResultStr(""); } set { row.Get(0).Formula = Units.Quote(value); } }
         public string NameU { get { return row.Get(10).get_ResultStr(""); } set { row.Get(10).Formula = Units.Quote(value); } }
-        public Cell get_CellsC(short Column) { return row.Get(Column); }
-        public Indexed<short, Cell> CellsC { get { return new Indexed<short, Cell>(get_CellsC); } }
         public Cell this[short Column] { get { return row.Get(Column); } }
         public void Add(Shape SheetObject, short fPresMems)
         {
             var l = SheetObject.LayerIndices;
             if (!l.Contains(row.Index)) { l.Add(row.Index); SheetObject.LayerIndices = l; }
         }
-        public void Remove(Shape SheetObject, short fPresMems)
-        {
-            var l = SheetObject.LayerIndices;
-            if (l.Remove(row.Index)) SheetObject.LayerIndices = l;
-        }
     }
 
-    public class Comments : IEnumerable
+    public class Comments
     {
         internal List<Comment> list = new List<Comment>(); readonly Page page;
         internal Comments(Page p) { page = p; }
@@ -259,7 +244,6 @@ namespace Microsoft.Office.Interop.Visio
             page.doc.saved = false;
             return c;
         }
-        public IEnumerator GetEnumerator() { return list.ToList().GetEnumerator(); }
     }
 
     public class Comment

@@ -11,7 +11,7 @@ namespace Microsoft.Office.Interop.Visio
     {
         internal Document doc; internal Page page; internal Shape parent; internal Master master;
         internal SortedDictionary<short, Section> secs = new SortedDictionary<short, Section>();
-        internal short type; internal int id; internal string name = "", nameU = "", text = "", uid;
+        internal short type; internal int id; internal string name = "", nameU = "", text = "";
         internal short oneD; internal byte[] image; internal string imageName;
         internal List<Connect> connects = new List<Connect>();
         internal Shapes shapes;
@@ -36,7 +36,6 @@ namespace Microsoft.Office.Interop.Visio
             return x.Rows[r].Get(c);
         }
 
-        public Application Application { get { return doc.Application; } }
         public Document Document { get { return doc; } }
         public Page ContainingPage { get { return page; } }
         public int ID { get { return id; } }
@@ -45,7 +44,7 @@ namespace Microsoft.Office.Interop.Visio
         public string NameID { get { return "Sheet." + id; } }
         public short Index { get { return (short)(Container == null ? 0 : Container.list.IndexOf(this) + 1); } }
         public short Type { get { return type; } }
-        public short OneD { get { return oneD; } set { oneD = value; Changed(); } }
+        public short OneD { get { return oneD; } }
         public string Text { get { return text; } set { text = value; Changed(); } }
         public Characters Characters { get { return new Characters(this); } }
         public Shapes Shapes { get { return shapes; } }
@@ -54,7 +53,6 @@ namespace Microsoft.Office.Interop.Visio
         public short GeometryCount { get { return (short)secs.Keys.Count(k => k >= 10 && k < 240); } }
         public Hyperlinks Hyperlinks { get { return new Hyperlinks(this); } }
         public Connects Connects { get { return new Connects(connects); } }
-        public Connects FromConnects { get { return new Connects(page == null ? new List<Connect>() : page.AllShapes().SelectMany(s => s.connects).Where(c => c.ToSheet == this).ToList()); } }
 
         internal Shapes Container { get { return parent != null ? parent.shapes : page != null && type != 1 ? page.shapes : null; } }
 
@@ -67,12 +65,8 @@ namespace Microsoft.Office.Interop.Visio
         public short LayerCount { get { return (short)LayerIndices.Count; } }
         public Layer get_Layer(short Index) { return page.Layers[LayerIndices[Index - 1] + 1]; }
 
-        public string get_UniqueID(short fUniqueID)
-        {
-            if (uid == null && fUniqueID == (short)VisGetSetArgs.visGetOrMakeGUID) { uid = Guid.NewGuid().ToString("B").ToUpper(); Changed(); }
-            if (fUniqueID == (short)VisGetSetArgs.visDeleteGUID) uid = null;
-            return uid ?? "";
-        }
+        // Only asked for with visGetGUID (0): no shape here is ever given a unique ID, so there is none to return.
+        public string get_UniqueID(short fUniqueID) { return ""; }
 
         // Cells by name and by section/row/column.
         public Cell get_CellsU(string localeIndependentCellName) { return Names.Find(this, localeIndependentCellName); }
@@ -94,7 +88,6 @@ namespace Microsoft.Office.Interop.Visio
             if (Row < 0 || Row >= x.Rows.Count) throw new ArgumentException("No row " + Row);
             return (short)x.Rows[Row].Cells.Length;
         }
-        public Indexed<short, short, short> RowsCellCount { get { return new Indexed<short, short, short>(get_RowsCellCount); } }
 
         public short get_RowType(short Section, short Row)
         {
@@ -102,7 +95,6 @@ namespace Microsoft.Office.Interop.Visio
             if (Row < 0 || Row >= x.Rows.Count) throw new ArgumentException("No row " + Row);
             return x.Rows[Row].Tag;
         }
-        public Indexed<short, short, short> RowType { get { return new Indexed<short, short, short>(get_RowType); } }
 
         public short AddSection(short Section)
         {
@@ -151,18 +143,15 @@ namespace Microsoft.Office.Interop.Visio
 
         public void DeleteSection(short Section) { if (secs.Remove(Section)) Changed(); }
 
-        // Shape IDs of the shapes glued through a 1-D connector: outgoing = at its end, incoming = at its begin.
+        // Shape IDs of the outgoing nodes (the only flag asked for): the shapes glued at the end of a 1-D connector
+        // whose begin is glued to this shape.
         public Array ConnectedShapes(VisConnectedShapesFlags Flags, string CategoryFilter)
         {
             var ids = new List<int>();
-            foreach (Connect c in FromConnects)
-            {
-                bool begin = c.FromCell.C < 2;
-                if (Flags == VisConnectedShapesFlags.visConnectedShapesOutgoingNodes && !begin) continue;
-                if (Flags == VisConnectedShapesFlags.visConnectedShapesIncomingNodes && begin) continue;
-                foreach (Connect o in c.FromSheet.connects)
-                    if ((o.FromCell.C < 2) != begin && o.ToSheet != this && !ids.Contains(o.ToSheet.id)) ids.Add(o.ToSheet.id);
-            }
+            foreach (Connect c in page.AllShapes().SelectMany(s => s.connects))
+                if (c.ToSheet == this && c.FromCell.C < 2)
+                    foreach (Connect o in c.FromSheet.connects)
+                        if (o.FromCell.C >= 2 && o.ToSheet != this && !ids.Contains(o.ToSheet.id)) ids.Add(o.ToSheet.id);
             return ids.ToArray();
         }
 
@@ -222,7 +211,7 @@ namespace Microsoft.Office.Interop.Visio
     {
         readonly Shape shape;
         internal Characters(Shape s) { shape = s; }
-        public string Text { get { return shape.Text; } set { shape.Text = value; } }
+        public string Text { get { return shape.Text; } }
     }
 
     public class Shapes : IEnumerable
@@ -240,15 +229,11 @@ namespace Microsoft.Office.Interop.Visio
                 return list[i - 1];
             }
         }
-        public Shape get_ItemU(object Index)
-        {
-            if (Index is string) return list.FirstOrDefault(s => s.nameU == (string)Index) ?? this[Index];
-            return this[Index];
-        }
+        public Shape get_ItemU(object Index) { return this[Index]; }
         public Indexed<object, Shape> ItemU { get { return new Indexed<object, Shape>(get_ItemU); } }
         public Shape get_ItemFromID(int nID)
         {
-            IEnumerable<Shape> all = owner != null && owner.type != 1 ? Page.Nested(list) : page.AllShapes();
+            IEnumerable<Shape> all = owner.type != 1 ? Page.Nested(list) : page.AllShapes();
             return all.FirstOrDefault(s => s.id == nID) ?? throw new ArgumentException("No shape with ID " + nID);
         }
         public Indexed<int, Shape> ItemFromID { get { return new Indexed<int, Shape>(get_ItemFromID); } }
@@ -258,9 +243,8 @@ namespace Microsoft.Office.Interop.Visio
     public class Connect
     {
         internal Connect(Cell from, Cell to) { FromCell = from; ToCell = to; }
-        public Cell FromCell { get; private set; }
-        public Cell ToCell { get; private set; }
-        public Shape FromSheet { get { return FromCell.Shape; } }
+        internal Cell FromCell, ToCell;
+        internal Shape FromSheet { get { return FromCell.Shape; } }
         public Shape ToSheet { get { return ToCell.Shape; } }
     }
 
@@ -289,7 +273,6 @@ namespace Microsoft.Office.Interop.Visio
         internal Hyperlink(Row r) { row = r; }
         string Get(int c) { return row.Get(c).get_ResultStr(""); }
         void Set(int c, string v) { row.Get(c).Formula = Units.Quote(v); }
-        public string Description { get { return Get(0); } set { Set(0, value); } }
         public string Address { get { return Get(1); } set { Set(1, value); } }
         public string SubAddress { get { return Get(2); } set { Set(2, value); } }
         public string CreateURL(short CanonicalForm) { return Address + (SubAddress.Length > 0 ? "#" + SubAddress : ""); }

@@ -14,11 +14,10 @@ namespace Microsoft.Office.Interop.Visio
 
         internal Window(Application a, Document d, int id = 0)
         {
-            app = a; doc = d; this.id = id; page = d.pages.list.FirstOrDefault(); children = new Windows(a);
+            app = a; doc = d; this.id = id; page = d.pages.list.FirstOrDefault(); children = new Windows();
             if (id == 0 && d.type != VisDocumentTypes.visTypeStencil) children.list.Add(new Window(a, d, (int)VisWinTypes.visWinIDShapeSearch));
         }
 
-        public int ID { get { return id; } }
         public bool Visible { get; set; } = true;
         // The windows anchored in this one (a drawing window holds a shape search window).
         public Windows Windows { get { return children; } }
@@ -27,10 +26,9 @@ namespace Microsoft.Office.Interop.Visio
         public Document Document { get { return doc; } }
         public object Page
         {
-            get { return page; }
             set
             {
-                Page p = value is string ? doc.pages[value] : (Page)value;
+                Page p = (Page)value;
                 if (p.doc != doc) throw new ArgumentException("The page is not in this window's document");
                 if (p == page) return;
                 page = p;
@@ -45,7 +43,7 @@ namespace Microsoft.Office.Interop.Visio
 
         public void Activate() { app.active = this; }
 
-        public void Close()
+        internal void Close()
         {
             app.Windows.list.Remove(this);
             if (app.active == this) app.active = app.Windows.list.LastOrDefault();
@@ -55,10 +53,8 @@ namespace Microsoft.Office.Interop.Visio
         {
             var old = sel.ToList();
             if ((SelectAction & (short)VisSelectArgs.visDeselectAll) != 0) sel.Clear();
-            if ((SelectAction & (short)VisSelectArgs.visDeselect) != 0) sel.Remove(SheetObject);
             if ((SelectAction & ((short)VisSelectArgs.visSelect | (short)VisSelectArgs.visSubSelect)) != 0) { sel.Remove(SheetObject); sel.Add(SheetObject); }
-            if ((SelectAction & (short)VisSelectArgs.visSelectAll) != 0) SelectAll();
-            else if (!old.SequenceEqual(sel)) app.OnSelectionChanged(this);
+            if (!old.SequenceEqual(sel)) app.OnSelectionChanged(this);
         }
 
         public void SelectAll()
@@ -81,8 +77,7 @@ namespace Microsoft.Office.Interop.Visio
 
     public class Windows : IEnumerable
     {
-        internal List<Window> list = new List<Window>(); readonly Application app;
-        internal Windows(Application a) { app = a; }
+        internal List<Window> list = new List<Window>();
         public short Count { get { return (short)list.Count; } }
         public Window this[short Index]
         {

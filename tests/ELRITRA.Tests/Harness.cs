@@ -34,7 +34,6 @@ namespace ELRITRA.Tests
         static readonly List<string> errors = new List<string>();
         static Dictionary<string, string> actions;
 
-        public static ThisAddIn AddIn { get; private set; }
         public static Ribbon1 Ribbon { get; private set; }
         public static string RibbonXml { get; private set; }
         public static List<string> Messages { get; } = new List<string>();
@@ -91,9 +90,9 @@ namespace ELRITRA.Tests
                 foreach (RegistryKey hive in new[] { Registry.CurrentUser, Registry.LocalMachine })
                     try { hive.DeleteSubKeyTree(@"Software\PrileLin\ELRITRA", false); } catch (Exception) { }
                 var app = new Visio.Application();
-                AddIn = new ThisAddIn(app);
-                AddIn.Startup();
-                Ribbon = (Ribbon1)AddIn.CreateRibbonExtensibilityObject();
+                var addIn = new ThisAddIn(app);
+                addIn.Startup();
+                Ribbon = (Ribbon1)addIn.CreateRibbonExtensibilityObject();
                 RibbonXml = Ribbon.GetCustomUI("Microsoft.Visio.Drawing");
                 Ribbon.OnRibbonLoad(new RibbonUI());
                 actions = XDocument.Parse(RibbonXml).Descendants().Where(e => e.Attribute("onAction") != null)
@@ -230,13 +229,8 @@ namespace ELRITRA.Tests
             return OnUi(() =>
             {
                 Form f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o is OutputDialog && (title == null || o.Text == title));
-                return f == null ? "" : All(f).OfType<RichTextBox>().First().Text;
+                return f == null ? "" : Find(f, "richTextBox").Text;
             });
-        }
-
-        static IEnumerable<Control> All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
     }
 }

@@ -1,21 +1,13 @@
 using System.IO;
 using System.Linq;
 using Xunit;
+using static ELRITRA.Tests.ShapeJobsTests;
 using Visio = Microsoft.Office.Interop.Visio;
 
 namespace ELRITRA.Tests
 {
     public class OrgChartTests
     {
-        static Visio.Application app;
-
-        static Visio.Page NewPage()
-        {
-            app = Harness.Start();
-            app.Documents.Add("");
-            return app.ActivePage;
-        }
-
         // An org chart box as the Org Chart template makes it; type 0 Executive ... 6 Staff.
         static Visio.Shape Person(Visio.Page page, double x, double y, int type, string start = null)
         {
@@ -34,13 +26,6 @@ namespace ELRITRA.Tests
             var line = page.DrawLine(0, 0, 1, 1);
             line.CellsU["BeginX"].GlueTo(boss.CellsU["PinX"]);
             line.CellsU["EndX"].GlueTo(sub.CellsU["PinX"]);
-        }
-
-        static void Select(params Visio.Shape[] shapes)
-        {
-            app.ActiveWindow.DeselectAll();
-            foreach (var s in shapes)
-                app.ActiveWindow.Select(s, (short)Visio.VisSelectArgs.visSelect);
         }
 
         // Executive, manager, two positions and an assistant on page 1, a staff member on page 2.

@@ -7,16 +7,17 @@ namespace ELRITRA.Tests
 {
     public class ShapeJobsTests
     {
-        static Visio.Application app;
+        // Also used by OrgChartTests.
+        internal static Visio.Application app;
 
-        static Visio.Page NewPage()
+        internal static Visio.Page NewPage()
         {
             app = Harness.Start();
             app.Documents.Add("");
             return app.ActivePage;
         }
 
-        static void Select(params Visio.Shape[] shapes)
+        internal static void Select(params Visio.Shape[] shapes)
         {
             app.ActiveWindow.DeselectAll();
             foreach (var s in shapes)

@@ -10,7 +10,7 @@ namespace ELRITRA.Tests
         public void StartReadsLicenceWritesVersionAndHandsOverRibbon()
         {
             var app = Harness.Start();
-            Assert.Same(Harness.AddIn, Globals.ThisAddIn);
+            Assert.Same(app, Globals.ThisAddIn.Application);
             Assert.False(Globals.ThisAddIn.LicenseInfo.IsValid);
             Assert.Equal(app.Version.Split('.')[0], ELRITRA_Registry.GetELRITRARegistry("Misc", "VisioVersion", "none"));
             var xml = XDocument.Parse(Harness.RibbonXml).Descendants();

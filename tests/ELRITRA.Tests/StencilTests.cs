@@ -200,12 +200,7 @@ namespace ELRITRA.Tests
             foreach (string name in new[] { "bulk/a.vss", "bulk/b.vss", "bulk/c.vssx" })
                 Stencil(name, "A");
             Harness.Press("CloseAllStencilsMenuButton");
-            Ok("BulkConvertStencilForm", set: f =>
-            {
-                Harness.Set(f, "InputFormatComboBox", "vss");
-                Harness.Set(f, "OutputFormatComboBox", "vssx");
-                Harness.Set(f, "FolderTextBox", folder);
-            });
+            Ok("StencilFolderOptionsForm", set: f => Harness.Set(f, "FolderTextBox", folder));
             Harness.Press("BulkConvertStencilFormat");
             Assert.Equal(new[] { "a.vss", "a.vssx", "b.vss", "b.vssx", "c.vssx" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal(1, app.Documents.Count);
@@ -220,7 +215,7 @@ namespace ELRITRA.Tests
             foreach (string image in new[] { red, blue })
                 using (var bitmap = new System.Drawing.Bitmap(8, 8))
                     bitmap.Save(image, System.Drawing.Imaging.ImageFormat.Png);
-            Ok("StencilImportFromImagesForm", set: f => Harness.Set(f, "UnitsComboBox", "Metric"));
+            Ok("StencilFolderOptionsForm");
             Harness.AnswerFileDialog(red, blue);
             Harness.AnswerFileDialog(saved);
             Harness.Press("CreateStencilFromImages");
