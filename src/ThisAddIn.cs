@@ -3,14 +3,6 @@ using Microsoft.Office.Interop.Visio;
 namespace ELRITRA
 {
     /// <summary>
-    /// Gives every part of the add-in the running add-in, set when the add-in starts.
-    /// </summary>
-    public static class Globals
-    {
-        public static ThisAddIn ThisAddIn { get; internal set; }
-    }
-
-    /// <summary>
     /// The add-in as Visio loads it: Visio creates it with its Application, starts it, and asks it
     /// for the ribbon.
     /// </summary>
