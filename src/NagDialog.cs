@@ -92,10 +92,10 @@ namespace ELRITRA
 
             // NagDialog
             this.ClientSize = new Size(324, 119);
-            this.ControlBox = false;
             this.Controls.Add(this.RegistrationLabel);
             this.Controls.Add(this.CloseButton);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.ControlBox = false;
             this.Name = "NagDialog";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "ELRITRA";
