@@ -73,12 +73,11 @@ namespace ELRITRA
         // The pages a job covers: the active page, or every page of the active document.
         internal static List<Page> JobPages(bool pageOrDoc)
         {
+            if (!pageOrDoc)
+                return new List<Page> { Globals.ThisAddIn.Application.ActivePage };
             List<Page> pages = new List<Page>();
             foreach (Page P in Globals.ThisAddIn.Application.ActiveDocument.Pages)
-            {
-                if (pageOrDoc || P.Index == Globals.ThisAddIn.Application.ActivePage.Index)
-                    pages.Add(P);
-            }
+                pages.Add(P);
             return pages;
         }
 
