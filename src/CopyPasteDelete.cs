@@ -1523,11 +1523,15 @@ namespace ELRITRA
 
         // Target MUST BE one or more shape(s)
         Visio.Selection selObj = Globals.ThisAddIn.Application.ActiveWindow.Selection;
-        // There is no check that connection point data was copied. With an empty list, the first
-        // read happens with nothing saved.
         if (selObj.Count < 1)
             {
             MessageBox.Show("Select one or more shapes to paste connection point data to.");
+            return;
+            }
+
+        if (MyGlobalData.GetConnectionPointsSize() == 0)
+            {
+            MessageBox.Show("No connection point data to paste.");
             return;
             }
 

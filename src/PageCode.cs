@@ -1821,8 +1821,8 @@ namespace ELRITRA
                 {
                     if (folderDlg.SelectedPath != "")
                     {
-                        // If the folder dialog is cancelled, docSaveFolder stays "". The path then
-                        // starts with "\" and resolves against the root of the current drive.
+                        // If the folder dialog is cancelled, docSaveFolder stays "" and the files are
+                        // saved in the current folder.
                         docSaveFolder = folderDlg.SelectedPath;
                     }
                 }
@@ -1865,7 +1865,7 @@ namespace ELRITRA
                 {
                     // Page names that contain characters not allowed in file names make SaveAs
                     // throw, which stops the loop.
-                    string docName = docSaveFolder + "\\" + newPag.Name + saveExt;
+                    string docName = Path.Combine(docSaveFolder, newPag.Name + saveExt);
                     newDocObj.SaveAs(docName);
                 }
 

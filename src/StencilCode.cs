@@ -189,7 +189,16 @@ namespace ELRITRA
                 return;
             }
             foreach (string stencil in PickFromList("Recent stencils", "Open", true, items))
-                Globals.ThisAddIn.Application.Documents.OpenEx(stencil, (short)(Visio.VisOpenSaveArgs.visOpenDocked | Visio.VisOpenSaveArgs.visOpenRO));
+            {
+                try
+                {
+                    Globals.ThisAddIn.Application.Documents.OpenEx(stencil, (short)(Visio.VisOpenSaveArgs.visOpenDocked | Visio.VisOpenSaveArgs.visOpenRO));
+                }
+                catch
+                {
+                    MessageBox.Show("Could not open " + stencil);
+                }
+            }
         }
 
         public static void ManageStartupStencils()
@@ -431,10 +440,19 @@ namespace ELRITRA
                 if (icons)
                 {
                     double iconX = under ? x + cellWidth / 2 - 0.2 : x + 0.1;
+                    Visio.Shape icon;
                     if (actualShape)
-                        FitShape(page.Drop(master, iconX + 0.2, y - 0.3), 0.4, true);
+                        icon = page.Drop(master, iconX + 0.2, y - 0.3);
                     else
-                        page.DrawRectangle(iconX, y - 0.5, iconX + 0.4, y - 0.1);
+                    {
+                        string iconFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmp");
+                        master.ExportIcon(iconFile, (short)Visio.VisMasterProperties.visIconFormatBMP);
+                        icon = page.Import(iconFile);
+                        File.Delete(iconFile);
+                        icon.CellsU["PinX"].ResultIU = iconX + 0.2;
+                        icon.CellsU["PinY"].ResultIU = y - 0.3;
+                    }
+                    FitShape(icon, 0.4, true);
                 }
                 if (names)
                     TextShape(page, under || !icons ? x : x + 0.6, y - cellHeight + 0.05, x + cellWidth, under ? y - 0.55 : y - 0.05,

@@ -145,6 +145,14 @@ namespace Microsoft.Office.Interop.Visio
         public short Type { get { return 1; } }
         public short IconSize { get; set; } = 2;
         public void Delete() { doc.masters.list.Remove(this); doc.saved = false; }
+
+        // No renderer: writes a blank 32 x 32 icon in the format Flags asks for; BMP is the one format here.
+        public void ExportIcon(string FileName, short Flags)
+        {
+            if (Flags != (short)VisMasterProperties.visIconFormatBMP)
+                throw new ArgumentException("Unknown icon format " + Flags);
+            Page.SaveBlank(FileName, 32, 32, System.Drawing.Imaging.ImageFormat.Bmp);
+        }
     }
 
     public class Masters : IEnumerable

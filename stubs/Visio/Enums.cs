@@ -4,6 +4,8 @@ namespace Microsoft.Office.Interop.Visio
 {
     public enum VisDocumentTypes { visTypeDrawing = 1, visTypeStencil = 2 }
 
+    public enum VisMasterProperties { visIconFormatBMP = 1 }
+
     // 2 and 4 are fixed by the add-in's literals, as is 6, the type of a document sheet here (a page sheet's is 1).
     public enum VisShapeTypes { visTypeGroup = 2, visTypeShape = 3, visTypeForeignObject = 4 }
 

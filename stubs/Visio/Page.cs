@@ -142,6 +142,11 @@ namespace Microsoft.Office.Interop.Visio
             }
             ImageFormat f = ext == ".jpg" || ext == ".jpeg" ? ImageFormat.Jpeg : ext == ".gif" ? ImageFormat.Gif : ext == ".bmp" ? ImageFormat.Bmp
                 : ext == ".tif" || ext == ".tiff" ? ImageFormat.Tiff : ImageFormat.Png;
+            SaveBlank(FileName, w, h, f);
+        }
+
+        internal static void SaveBlank(string FileName, int w, int h, ImageFormat f)
+        {
             using (Bitmap b = new Bitmap(w, h))
             {
                 using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.White);

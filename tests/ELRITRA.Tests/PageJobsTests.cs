@@ -222,9 +222,8 @@ namespace ELRITRA.Tests
             Harness.AnswerFileDialog(dir);
             Harness.Press("PageCopyAllPagesToSeparateDocumentsMenuButton");
             Assert.Equal(3, app.Documents.Count);
-            // The code joins folder and page name with "\\", as on Windows.
-            Assert.True(File.Exists(dir + "\\Plan.vsdx"));
-            Assert.True(File.Exists(dir + "\\Site.vsdx"));
+            Assert.True(File.Exists(Path.Combine(dir, "Plan.vsdx")));
+            Assert.True(File.Exists(Path.Combine(dir, "Site.vsdx")));
         }
 
         [Fact]

@@ -106,6 +106,14 @@ namespace ELRITRA.Tests
                 a.CellsSRC[sec, r, 0].RowNameU = "R" + r;
                 a.CellsSRC[sec, r, 0].Formula = (r + 5).ToString();
             }
+            if (kind == "ConnectionPoints")
+            {
+                // Nothing copied yet, as at start.
+                typeof(Ribbon1).Assembly.GetType("ELRITRA.MyGlobalData").GetMethod("DoConnectionPointsClearAll").Invoke(null, null);
+                Select(b);
+                Harness.Press("ShapePasteConnectionPointsMenuButton");
+                Assert.Equal("No connection point data to paste.", Harness.Messages.Last());
+            }
             Select(a);
             Harness.Press("ShapeCopy" + kind + "MenuButton");
             Select(b);

@@ -85,6 +85,13 @@ namespace ELRITRA.Tests
             // The missing file is hidden; the first entry is chosen and opened.
             Assert.Equal(2, listed);
             Assert.Equal(files[3], app.Documents[2].FullName);
+            // Shown when not hidden: a missing file picked is skipped and the others open.
+            ELRITRA_Registry.SetELRITRARegistry("StencilMRU", "StencilMRUhideMissing", "False");
+            Harness.Press("CloseAllStencilsMenuButton");
+            Ok("NewDocSelectForm", set: f => { var list = (ListBox)f.Controls.Find("ItemsListBox", true)[0]; list.ClearSelected(); list.SetSelected(1, true); list.SetSelected(2, true); });
+            Harness.Press("StencilMRUButton");
+            Assert.Equal("Could not open " + files[2], Harness.Messages.Last());
+            Assert.Equal(files[0], app.Documents[2].FullName);
         }
 
         [Fact]
@@ -177,6 +184,11 @@ namespace ELRITRA.Tests
             Assert.Equal(new[] { "A", "B", "C" }, shapes.Where(s => s.Text != "").Select(s => s.Text));
             Assert.Equal(3, shapes.Count(s => s.Master != null));
             Assert.Equal("NamesUnderIcons", ELRITRA_Registry.GetELRITRARegistry("StencilIllustration", "StencilIllustrationStyle", ""));
+            // The master's icon (the default) is an imported picture.
+            Ok("StencilIllustrationDialog", "button1");
+            Harness.Press("CreateStencilIllustrationMenuButton");
+            var icons = app.ActivePage.Shapes.Cast<Visio.Shape>().Where(s => s.Text == "");
+            Assert.Equal(new short[] { 4, 4, 4 }, icons.Select(s => s.Type));
         }
 
         [Fact]
