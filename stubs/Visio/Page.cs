@@ -28,11 +28,13 @@ namespace Microsoft.Office.Interop.Visio
         internal int NextId() { return nextId++; }
         internal static IEnumerable<Shape> Nested(IEnumerable<Shape> l) { return l.SelectMany(s => new[] { s }.Concat(Nested(s.shapes.list))); }
         internal IEnumerable<Shape> AllShapes() { return Nested(shapes.list).ToList(); }
+        // As in Visio, a name that another page of the document has is refused.
+        void Free(string n, Func<Page, string> key) { if (doc.pages.list.Any(p => p != this && key(p) == n)) throw new ArgumentException("Page name already in use: " + n); }
 
         public Document Document { get { return doc; } }
         public int ID { get { return id; } }
-        public string Name { get { return name; } set { if (nameU == name) nameU = value; name = value; doc.saved = false; } }
-        public string NameU { get { return nameU; } set { nameU = value; doc.saved = false; } }
+        public string Name { get { return name; } set { Free(value, p => p.name); if (nameU == name) nameU = value; name = value; doc.saved = false; } }
+        public string NameU { get { return nameU; } set { Free(value, p => p.nameU); nameU = value; doc.saved = false; } }
         public short Index
         {
             get { return (short)(doc.pages.list.IndexOf(this) + 1); }
@@ -152,7 +154,7 @@ namespace Microsoft.Office.Interop.Visio
         // Pastes the shapes last copied inside this stand-in and selects them when the page is showing.
         public void Paste()
         {
-            var pasted = doc.Application.clipboard.Select(c => c.Clone(this, null)).ToList();
+            var pasted = Shape.CloneGlued(doc.Application.clipboard, this);
             shapes.list.AddRange(pasted);
             Window w = doc.Application.ActiveWindow;
             if (w != null && w.page == this) { w.sel.Clear(); w.sel.AddRange(pasted); doc.Application.OnSelectionChanged(w); }

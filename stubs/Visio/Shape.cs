@@ -205,6 +205,20 @@ namespace Microsoft.Office.Interop.Visio
             if (target != null) s.Changed();
             return s;
         }
+
+        // Clones of the shapes, with the glue between shapes cloned together moved onto their clones.
+        internal static List<Shape> CloneGlued(IEnumerable<Shape> src, Page target)
+        {
+            List<Shape> clones = src.Select(s => s.Clone(target, null)).ToList();
+            List<Shape> from = Page.Nested(src).ToList(), to = Page.Nested(clones).ToList();
+            for (int i = 0; i < from.Count; i++)
+                foreach (Connect c in from[i].connects)
+                {
+                    int j = from.IndexOf(c.ToSheet);
+                    if (j >= 0) to[i].connects.Add(new Connect(to[i].Src(c.FromCell.Section, c.FromCell.Row, c.FromCell.C), to[j].Src(c.ToCell.Section, c.ToCell.Row, c.ToCell.C)));
+                }
+            return clones;
+        }
     }
 
     public class Characters

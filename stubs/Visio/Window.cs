@@ -112,7 +112,7 @@ namespace Microsoft.Office.Interop.Visio
         public Page ContainingPage { get { return win.page; } }
 
         // Keeps copies inside the stand-in (no system clipboard) for Page.Paste.
-        public void Copy() { win.app.clipboard = items.Select(s => s.Clone(null, null)).ToList(); }
+        public void Copy() { win.app.clipboard = Shape.CloneGlued(items, null); }
 
         // Makes a group of the selected shapes; sub-shape pins become relative to the group.
         public Shape Group()

@@ -1,5 +1,5 @@
-// Stand-in for Visio, the program that loads the add-in: not part of ELRITRA. It opens the drawings
-// named on its command line, starts the add-in on them, builds menus from the add-in's ribbon XML,
+// Stand-in for Visio, the program that loads the add-in: not part of ELRITRA. It starts the add-in, opens
+// the drawings named on its command line, builds menus from the add-in's ribbon XML,
 // calls the ribbon's callbacks by name, and shows the active page's shapes.
 using System;
 using System.Collections.Generic;
@@ -29,13 +29,13 @@ namespace VisioHost
 
         HostForm(string[] files)
         {
+            ThisAddIn addIn = new ThisAddIn(app);
+            addIn.Startup();
+            ribbon = addIn.CreateRibbonExtensibilityObject();
             foreach (string f in files)
                 app.Documents.Open(Path.GetFullPath(f));
             if (files.Length == 0)
                 app.Documents.Add("");
-            ThisAddIn addIn = new ThisAddIn(app);
-            addIn.Startup();
-            ribbon = addIn.CreateRibbonExtensibilityObject();
             Text = "VisioHost (stand-in for Visio)";
             Size = new Size(900, 600);
             shapes.Columns.Add("ID", 60);
@@ -86,10 +86,21 @@ namespace VisioHost
             }
         }
 
+        // A get-callback that throws counts as having returned nothing, as in Office.
         ToolStripItem Item(object target, XElement e)
         {
             string id = (string)e.Attribute("id");
-            Func<string, object> get = a => e.Attribute(a) == null ? null : Call(target, (string)e.Attribute(a), new RibbonControl { Id = id });
+            Func<string, object> get = a =>
+            {
+                try
+                {
+                    return e.Attribute(a) == null ? null : Call(target, (string)e.Attribute(a), new RibbonControl { Id = id });
+                }
+                catch (System.Reflection.TargetInvocationException)
+                {
+                    return null;
+                }
+            };
             var item = new ToolStripMenuItem((string)get("getLabel") ?? (string)e.Attribute("label"), (Image)get("getImage"));
             item.Visible = (bool)(get("getVisible") ?? true);
             item.Enabled = e.Name.LocalName != "labelControl" && (bool)(get("getEnabled") ?? true);

@@ -190,13 +190,21 @@ namespace ELRITRA.Tests
         [Fact]
         public void PageCopyToOtherDocumentAddsPageToChosenDocument()
         {
-            NewPage().DrawRectangle(0, 0, 1, 1).Text = "box";
+            var page = NewPage();
+            var a = page.DrawRectangle(0, 0, 1, 1);
+            var b = page.DrawRectangle(3, 0, 4, 1);
+            var c = page.DrawLine(1, 0.5, 3, 0.5);
+            a.Text = "box";
+            c.CellsU["BeginX"].GlueTo(a.CellsU["PinX"]);
+            c.CellsU["EndX"].GlueTo(b.CellsU["PinX"]);
             var target = app.Documents.Add("");
             app.Windows[1].Activate();
             Harness.Answer("NewDocSelectForm", f => { Harness.Set(f, "ItemsListBox", 1); Harness.Click(f, "OKButton"); });
             Harness.Press("PageCopyToOtherDocumentMenuButton");
             Assert.Equal(2, target.Pages.Count);
-            Assert.Equal("box", target.Pages[2].Shapes[1].Text);
+            var copy = target.Pages[2].Shapes;
+            Assert.Equal("box", copy[1].Text);
+            Assert.Equal(new[] { copy[1], copy[2] }, copy[3].Connects.Cast<Visio.Connect>().Select(x => x.ToSheet));
             Assert.Contains("Copy complete", Harness.Messages);
         }
 
