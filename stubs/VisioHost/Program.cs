@@ -24,7 +24,8 @@ namespace VisioHost
         readonly IRibbonExtensibility ribbon;
         readonly Dictionary<object, XDocument> ribbonXml = new Dictionary<object, XDocument>();
         readonly MenuStrip menu = new MenuStrip();
-        readonly ListView shapes = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true };
+        readonly ListView shapes = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false };
+        bool showing;
         readonly ToolStripStatusLabel status = new ToolStripStatusLabel();
 
         HostForm(string[] files)
@@ -48,6 +49,15 @@ namespace VisioHost
             Controls.Add(menu);
             MainMenuStrip = menu;
             Activated += (s, e) => ShowModel();
+            // Selecting shapes in the list selects them in the active window, as clicking them in Visio does.
+            shapes.SelectedIndexChanged += (s, e) =>
+            {
+                if (showing)
+                    return;
+                app.ActiveWindow.DeselectAll();
+                foreach (ListViewItem item in shapes.SelectedItems)
+                    app.ActiveWindow.Select((Visio.Shape)item.Tag, (short)Visio.VisSelectArgs.visSelect);
+            };
             ShowModel();
         }
 
@@ -128,14 +138,19 @@ namespace VisioHost
                 windows.DropDownItems.Add(item);
             }
             menu.Items.Add(windows);
+            showing = true;
             shapes.Items.Clear();
             Visio.Page page = app.ActivePage;
             if (page != null)
+            {
+                List<Visio.Shape> selected = app.ActiveWindow.Selection.Cast<Visio.Shape>().ToList();
                 for (int i = 1; i <= page.Shapes.Count; i++)
                 {
                     Visio.Shape s = page.Shapes[i];
-                    shapes.Items.Add(new ListViewItem(new[] { s.ID.ToString(), s.Name, s.Text }));
+                    shapes.Items.Add(new ListViewItem(new[] { s.ID.ToString(), s.Name, s.Text }) { Tag = s }).Selected = selected.Contains(s);
                 }
+            }
+            showing = false;
             status.Text = (page == null ? "No page" : app.ActiveDocument.Name + " - " + page.Name) + "    Last DoCmd: " + app.LastDoCmd;
         }
 
