@@ -6,7 +6,7 @@ namespace ELRITRA
 {
     /// <summary>
     /// The size limits for "Remove small details": a shape smaller than both is deleted. The units
-    /// are Visio unit names such as "mm", read back as typed or chosen.
+    /// are Visio unit names such as "mm", chosen from a list.
     /// </summary>
     public class DetailSizeForm : Form
     {
@@ -26,14 +26,45 @@ namespace ELRITRA
             InitializeComponent();
         }
 
-        public void SetWidth(string width) { WidthUpDown.Value = Convert.ToDecimal(width); }
-        public void SetHeight(string height) { HeightUpDown.Value = Convert.ToDecimal(height); }
-        public void SetWidthUnits(string widthUnits) { WidthUnitsComboBox.Text = widthUnits; }
-        public void SetHeightUnits(string heightUnits) { HeightUnitsComboBox.Text = heightUnits; }
-        public string GetWidth() { return WidthUpDown.Value.ToString(); }
-        public string GetHeight() { return HeightUpDown.Value.ToString(); }
-        public string GetWidthUnits() { return WidthUnitsComboBox.Text; }
-        public string GetHeightUnits() { return HeightUnitsComboBox.Text; }
+        public void SetWidth(string width)
+        {
+            WidthUpDown.Value = Convert.ToDecimal(width);
+        }
+
+        public void SetHeight(string height)
+        {
+            HeightUpDown.Value = Convert.ToDecimal(height);
+        }
+
+        public void SetWidthUnits(string widthUnits)
+        {
+            WidthUnitsComboBox.Text = widthUnits;
+        }
+
+        public void SetHeightUnits(string heightUnits)
+        {
+            HeightUnitsComboBox.Text = heightUnits;
+        }
+
+        public string GetWidth()
+        {
+            return WidthUpDown.Value.ToString();
+        }
+
+        public string GetHeight()
+        {
+            return HeightUpDown.Value.ToString();
+        }
+
+        public string GetWidthUnits()
+        {
+            return WidthUnitsComboBox.Text;
+        }
+
+        public string GetHeightUnits()
+        {
+            return HeightUnitsComboBox.Text;
+        }
 
         private void InitializeComponent()
         {
@@ -72,11 +103,13 @@ namespace ELRITRA
             this.HeightUpDown.TabIndex = 2;
 
             // WidthUnitsComboBox, HeightUnitsComboBox
+            this.WidthUnitsComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.WidthUnitsComboBox.Items.AddRange(units);
             this.WidthUnitsComboBox.Location = new Point(185, 12);
             this.WidthUnitsComboBox.Name = "WidthUnitsComboBox";
             this.WidthUnitsComboBox.Size = new Size(60, 21);
             this.WidthUnitsComboBox.TabIndex = 1;
+            this.HeightUnitsComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             this.HeightUnitsComboBox.Items.AddRange(units);
             this.HeightUnitsComboBox.Location = new Point(185, 42);
             this.HeightUnitsComboBox.Name = "HeightUnitsComboBox";

@@ -56,6 +56,26 @@ namespace ELRITRA
             Globals.ThisAddIn.Application.EndUndoScope(undoScope, true);
         }
 
+        private void UpButton_Click(object sender, System.EventArgs e)
+        {
+            MoveShapes("PinY", 1);
+        }
+
+        private void DownButton_Click(object sender, System.EventArgs e)
+        {
+            MoveShapes("PinY", -1);
+        }
+
+        private void LeftButton_Click(object sender, System.EventArgs e)
+        {
+            MoveShapes("PinX", -1);
+        }
+
+        private void RightButton_Click(object sender, System.EventArgs e)
+        {
+            MoveShapes("PinX", 1);
+        }
+
         private void InitializeComponent()
         {
             this.DistanceUpDown = new NumericUpDown();
@@ -85,22 +105,22 @@ namespace ELRITRA
             this.UpButton.Name = "UpButton";
             this.UpButton.Size = new Size(40, 23);
             this.UpButton.Text = "Up";
-            this.UpButton.Click += (sender, e) => MoveShapes("PinY", 1);
+            this.UpButton.Click += new System.EventHandler(this.UpButton_Click);
             this.DownButton.Location = new Point(50, 94);
             this.DownButton.Name = "DownButton";
             this.DownButton.Size = new Size(40, 23);
             this.DownButton.Text = "Down";
-            this.DownButton.Click += (sender, e) => MoveShapes("PinY", -1);
+            this.DownButton.Click += new System.EventHandler(this.DownButton_Click);
             this.LeftButton.Location = new Point(8, 68);
             this.LeftButton.Name = "LeftButton";
             this.LeftButton.Size = new Size(40, 23);
             this.LeftButton.Text = "Left";
-            this.LeftButton.Click += (sender, e) => MoveShapes("PinX", -1);
+            this.LeftButton.Click += new System.EventHandler(this.LeftButton_Click);
             this.RightButton.Location = new Point(92, 68);
             this.RightButton.Name = "RightButton";
             this.RightButton.Size = new Size(40, 23);
             this.RightButton.Text = "Right";
-            this.RightButton.Click += (sender, e) => MoveShapes("PinX", 1);
+            this.RightButton.Click += new System.EventHandler(this.RightButton_Click);
 
             // Nudge
             this.ClientSize = new Size(142, 128);

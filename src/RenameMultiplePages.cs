@@ -20,21 +20,7 @@ namespace ELRITRA
 
         public RenameMultiplePages()
         {
-            label1 = new Label { Text = "Find in page names", Location = new Point(12, 15), Size = new Size(110, 20) };
-            label2 = new Label { Text = "Replace with", Location = new Point(12, 43), Size = new Size(110, 20) };
-            FindTextBox = new TextBox { Name = "FindTextBox", Location = new Point(125, 12), Size = new Size(150, 20) };
-            ReplaceTextBox = new TextBox { Name = "ReplaceTextBox", Location = new Point(125, 40), Size = new Size(150, 20) };
-            OKButton = new Button { Name = "OKButton", Text = "Rename", DialogResult = DialogResult.OK, Location = new Point(60, 75), Size = new Size(75, 23) };
-            CancelButton1 = new Button { Name = "CancelButton1", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(150, 75), Size = new Size(75, 23) };
-            Controls.AddRange(new Control[] { label1, label2, FindTextBox, ReplaceTextBox, OKButton, CancelButton1 });
-            AcceptButton = OKButton;
-            CancelButton = CancelButton1;
-            ClientSize = new Size(290, 110);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Text = "Rename pages";
+            InitializeComponent();
         }
 
         /// <summary>
@@ -75,6 +61,60 @@ namespace ELRITRA
             }
             Globals.ThisAddIn.Application.EndUndoScope(undoScopeID1, true);
             MessageBox.Show(renamed.ToString() + " pages renamed");
+        }
+
+        private void InitializeComponent()
+        {
+            this.label1 = new Label();
+            this.label2 = new Label();
+            this.FindTextBox = new TextBox();
+            this.ReplaceTextBox = new TextBox();
+            this.OKButton = new Button();
+            this.CancelButton1 = new Button();
+            this.SuspendLayout();
+
+            // label1, label2
+            this.label1.Location = new Point(12, 15);
+            this.label1.Size = new Size(110, 20);
+            this.label1.Text = "Find in page names";
+            this.label2.Location = new Point(12, 43);
+            this.label2.Size = new Size(110, 20);
+            this.label2.Text = "Replace with";
+
+            // FindTextBox, ReplaceTextBox
+            this.FindTextBox.Location = new Point(125, 12);
+            this.FindTextBox.Name = "FindTextBox";
+            this.FindTextBox.Size = new Size(150, 20);
+            this.ReplaceTextBox.Location = new Point(125, 40);
+            this.ReplaceTextBox.Name = "ReplaceTextBox";
+            this.ReplaceTextBox.Size = new Size(150, 20);
+
+            // OKButton
+            this.OKButton.DialogResult = DialogResult.OK;
+            this.OKButton.Location = new Point(60, 75);
+            this.OKButton.Name = "OKButton";
+            this.OKButton.Size = new Size(75, 23);
+            this.OKButton.Text = "Rename";
+
+            // CancelButton1
+            this.CancelButton1.DialogResult = DialogResult.Cancel;
+            this.CancelButton1.Location = new Point(150, 75);
+            this.CancelButton1.Name = "CancelButton1";
+            this.CancelButton1.Size = new Size(75, 23);
+            this.CancelButton1.Text = "Cancel";
+
+            // RenameMultiplePages
+            this.AcceptButton = this.OKButton;
+            this.CancelButton = this.CancelButton1;
+            this.ClientSize = new Size(290, 110);
+            this.Controls.AddRange(new Control[] { this.label1, this.label2, this.FindTextBox, this.ReplaceTextBox, this.OKButton,
+                this.CancelButton1 });
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Rename pages";
+            this.ResumeLayout(false);
         }
     }
 }

@@ -16,13 +16,7 @@ namespace ELRITRA
 
         public SelectByMasterForm()
         {
-            MastersListBox = new ListBox { Name = "MastersListBox", Location = new Point(12, 12), Size = new Size(220, 160) };
-            SelectButton = new Button { Name = "SelectButton", Text = "Select", Location = new Point(80, 180), Size = new Size(75, 23) };
-            SelectButton.Click += new EventHandler(this.SelectButton_Click);
-            Controls.AddRange(new Control[] { MastersListBox, SelectButton });
-            ClientSize = new Size(244, 215);
-            FormBorderStyle = FormBorderStyle.FixedToolWindow;
-            Text = "Select by master";
+            InitializeComponent();
 
             foreach (Visio.Shape shp in Globals.ThisAddIn.Application.ActivePage.Shapes)
             {
@@ -56,6 +50,32 @@ namespace ELRITRA
                     window.Select(shp, (short)Visio.VisSelectArgs.visSelect);
                 }
             }
+        }
+
+        private void InitializeComponent()
+        {
+            this.MastersListBox = new ListBox();
+            this.SelectButton = new Button();
+            this.SuspendLayout();
+
+            // MastersListBox
+            this.MastersListBox.Location = new Point(12, 12);
+            this.MastersListBox.Name = "MastersListBox";
+            this.MastersListBox.Size = new Size(220, 160);
+
+            // SelectButton
+            this.SelectButton.Location = new Point(80, 180);
+            this.SelectButton.Name = "SelectButton";
+            this.SelectButton.Size = new Size(75, 23);
+            this.SelectButton.Text = "Select";
+            this.SelectButton.Click += new EventHandler(this.SelectButton_Click);
+
+            // SelectByMasterForm
+            this.ClientSize = new Size(244, 215);
+            this.Controls.AddRange(new Control[] { this.MastersListBox, this.SelectButton });
+            this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
+            this.Text = "Select by master";
+            this.ResumeLayout(false);
         }
     }
 }

@@ -14,6 +14,11 @@ namespace ELRITRA
 
         public WaitForm()
         {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
             this.WaitLabel = new Label();
             this.SuspendLayout();
 

@@ -80,7 +80,8 @@ namespace ELRITRA.Tests
             var small = page.DrawRectangle(0, 0, 0.02, 0.02);
             var thin = page.DrawRectangle(1, 0, 1.02, 2);
             Select(small, thin);
-            Harness.Answer("DetailSizeForm", f => { Harness.Set(f, "WidthUpDown", 1); Harness.Click(f, "OKButton"); });
+            // The units are chosen from the list: a typed "mmm" leaves the stored "mm".
+            Harness.Answer("DetailSizeForm", f => { Harness.Set(f, "WidthUpDown", 1); Harness.Set(f, "WidthUnitsComboBox", "mmm"); Harness.Click(f, "OKButton"); });
             Harness.Press("RemoveSmallDetailsFromShapesMenuButton");
             Assert.Equal("1 shapes deleted.", Harness.Messages.Last());
             Assert.Same(thin, page.Shapes[1]);
