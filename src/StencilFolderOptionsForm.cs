@@ -43,9 +43,7 @@ namespace ELRITRA
 
         private void BrowseButton_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog folder = new FolderBrowserDialog { SelectedPath = FolderTextBox.Text };
-            if (folder.ShowDialog() == DialogResult.OK)
-                FolderTextBox.Text = folder.SelectedPath;
+            ExportAsImagesForm.BrowseFolder(FolderTextBox);
         }
 
         private void OKButton_Click(object sender, EventArgs e)

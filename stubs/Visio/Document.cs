@@ -186,7 +186,7 @@ namespace Microsoft.Office.Interop.Visio
         }
 
         // A new blank master.
-        public Master Add()
+        internal Master Add()
         {
             int n = list.Count + 1;
             while (list.Any(m => m.name == "Master." + n)) n++;

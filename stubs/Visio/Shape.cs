@@ -125,14 +125,6 @@ namespace Microsoft.Office.Interop.Visio
             return Row;
         }
 
-        public short AddNamedRow(short Section, string RowName, short RowTag)
-        {
-            Section x = Sec(Section) ?? Sec(AddSection(Section));
-            short r = AddRow(Section, (short)x.Rows.Count, RowTag);
-            x.Rows[r].NameU = x.Rows[r].Name = RowName;
-            return r;
-        }
-
         public void DeleteRow(short Section, short Row)
         {
             Section x = SecOrThrow(Section);
@@ -264,7 +256,6 @@ namespace Microsoft.Office.Interop.Visio
         internal Hyperlinks(Shape s) { shape = s; }
         public short Count { get { return shape.get_RowCount(244); } }
         public Hyperlink this[object Index] { get { return new Hyperlink(shape.SecOrThrow(244).Rows[Convert.ToInt32(Index)]); } }
-        public Hyperlink Add() { short r = shape.AddRow(244, -1, 0); return new Hyperlink(shape.Sec(244).Rows[r]); }
     }
 
     public class Hyperlink
@@ -272,9 +263,8 @@ namespace Microsoft.Office.Interop.Visio
         readonly Row row;
         internal Hyperlink(Row r) { row = r; }
         string Get(int c) { return row.Get(c).get_ResultStr(""); }
-        void Set(int c, string v) { row.Get(c).Formula = Units.Quote(v); }
-        public string Address { get { return Get(1); } set { Set(1, value); } }
-        public string SubAddress { get { return Get(2); } set { Set(2, value); } }
+        public string Address { get { return Get(1); } }
+        public string SubAddress { get { return Get(2); } }
         public string CreateURL(short CanonicalForm) { return Address + (SubAddress.Length > 0 ? "#" + SubAddress : ""); }
     }
 }

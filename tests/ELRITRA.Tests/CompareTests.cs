@@ -100,7 +100,7 @@ namespace ELRITRA.Tests
         public void ComparePagePropertiesLeavesShapesOut()
         {
             var p = OneDoc();
-            p[1].PageSheet.AddNamedRow(User, "Color", 0);
+            Harness.NamedRow(p[1].PageSheet, User, "Color");
             p[1].Shapes[1].Text = "b";
             string o = Run("ComparePagePropertiesMenuButton", "Compare Page Properties Report");
             Assert.Contains("Page User section existence different", o);
@@ -114,7 +114,7 @@ namespace ELRITRA.Tests
             Visio.Page p1, p2;
             Two(out p1, out p2);
             foreach (var pg in new[] { p1, p2 })
-                pg.PageSheet.AddNamedRow(Prop, "Cost", 0);
+                Harness.NamedRow(pg.PageSheet, Prop, "Cost");
             p2.PageSheet.get_CellsU("Prop.Cost").Formula = "2";
             string o = Run("CompareOtherDocPagePropertiesMenuButton", "Compare Page Properties Report");
             Assert.Contains("Page Shapedata section row item different, Row = 0, Cell name = CustPropsValue\n  \n  2", o);

@@ -55,7 +55,7 @@ namespace ELRITRA.Tests
             var d = NewDoc();
             d.Pages[1].DrawRectangle(0, 0, 1, 1);
             var stencil = app.Documents.AddEx("", Visio.VisMeasurementSystem.visMSDefault, (int)Visio.VisOpenSaveArgs.visAddStencil, 0);
-            stencil.Masters.Add();
+            stencil.Masters.Drop(d.Pages[1].Shapes[1], 0, 0);
             Harness.Press("MarkAllDocumentsSavedMenuButton");
             Assert.True(d.Saved);
             Assert.False(stencil.Saved);
@@ -263,7 +263,7 @@ namespace ELRITRA.Tests
             var sheet = NewDoc().DocumentSheet;
             foreach (short sec in new[] { Prop, User })
                 foreach (string row in new[] { "Cost", "Owner" })
-                    sheet.get_CellsSRC(sec, sheet.AddNamedRow(sec, row, 0), 0).Formula = "\"" + row + " value\"";
+                    sheet.get_CellsSRC(sec, Harness.NamedRow(sheet, sec, row), 0).Formula = "\"" + row + " value\"";
             Harness.Press("DocumentCopyShapeDataMenuButton");
             Harness.Press("DocumentCopyUserDefinedCellsMenuButton");
             var target = app.Documents.Add("").DocumentSheet;

@@ -129,6 +129,14 @@ namespace ELRITRA.Tests
             });
         }
 
+        // Adds a row at the end of the section and names it, with the members the add-in calls.
+        public static short NamedRow(Visio.Shape s, short section, string name)
+        {
+            short r = s.AddRow(section, s.RowCount[section], 0);
+            s.CellsSRC[section, r, 0].RowNameU = name;
+            return r;
+        }
+
         public static void Answer(string formTypeName, Action<Form> act)
         {
             answers.Add(new KeyValuePair<string, Action<Form>>(formTypeName, act));

@@ -39,11 +39,12 @@ namespace ELRITRA.Tests
 
         public void Dispose() { server.Close(); }
 
+        // A row of the Hyperlink section (244), whose columns 1 and 2 are Address and SubAddress.
         static void Link(Visio.Shape s, string address, string subAddress)
         {
-            Visio.Hyperlink h = s.Hyperlinks.Add();
-            h.Address = address;
-            h.SubAddress = subAddress;
+            short r = s.AddRow(244, s.RowCount[244], 0);
+            s.CellsSRC[244, r, 1].Formula = "\"" + address + "\"";
+            s.CellsSRC[244, r, 2].Formula = "\"" + subAddress + "\"";
         }
 
         static string[] Statuses(int count)

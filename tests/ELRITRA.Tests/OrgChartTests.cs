@@ -13,10 +13,10 @@ namespace ELRITRA.Tests
         {
             var s = page.DrawRectangle(x - 0.4, y - 0.3, x + 0.4, y + 0.3);
             foreach (string n in new[] { "HasSubordinates", "ShowSubordinates", "ShapeType", "Solsh" })
-                s.AddNamedRow((short)Visio.VisSectionIndices.visSectionUser, n, 0);
+                Harness.NamedRow(s, (short)Visio.VisSectionIndices.visSectionUser, n);
             s.CellsU["User.ShapeType"].FormulaU = type.ToString();
             s.CellsU["User.Solsh"].FormulaU = "\"{0BF98B35-200C-41D5-8A23-20EF77CBC94A}\"";
-            s.AddNamedRow((short)Visio.VisSectionIndices.visSectionProp, "Start", 0);
+            Harness.NamedRow(s, (short)Visio.VisSectionIndices.visSectionProp, "Start");
             s.CellsU["Prop.Start"].FormulaU = "\"" + start + "\"";
             return s;
         }
@@ -73,7 +73,7 @@ namespace ELRITRA.Tests
             using (var bmp = new System.Drawing.Bitmap(2, 2)) bmp.Save(file);
             Select(page.DrawRectangle(0, 0, 1, 1), page.Import(file));
             var box = app.ActiveWindow.Selection.Group();
-            box.AddNamedRow((short)Visio.VisSectionIndices.visSectionUser, "HasSubordinates", 0);
+            Harness.NamedRow(box, (short)Visio.VisSectionIndices.visSectionUser, "HasSubordinates");
             Harness.Press("OrgChartDocumentRemoveAllPictures");
             Assert.Equal("1 pictures removed.", Harness.Messages.Last());
             Assert.Equal((short)Visio.VisShapeTypes.visTypeShape, box.Shapes.Cast<Visio.Shape>().Single().Type);

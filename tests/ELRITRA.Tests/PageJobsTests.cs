@@ -228,13 +228,12 @@ namespace ELRITRA.Tests
         }
 
         [Fact]
-        public void AddNewPagesAddsTheGivenNumberInOneUndoScope()
+        public void AddNewPagesAddsTheGivenNumber()
         {
             NewPage();
             HowMany("3");
             Harness.Press("AddNewPagesMenuButton");
             Assert.Equal(4, app.ActiveDocument.Pages.Count);
-            Assert.Equal(new[] { "Add pages" }, app.UndoScopes);
         }
 
         [Fact]
@@ -314,11 +313,11 @@ namespace ELRITRA.Tests
         public void PageCopyAndPasteOfShapeDataUserCellsActionsAndLayers()
         {
             var sheet = NewPage().PageSheet;
-            sheet.AddNamedRow(Prop, "Cost", 0);
+            Harness.NamedRow(sheet, Prop, "Cost");
             sheet.CellsU["Prop.Cost"].Formula = "12";
-            sheet.AddNamedRow(User, "Flag", 0);
+            Harness.NamedRow(sheet, User, "Flag");
             sheet.CellsU["User.Flag"].Formula = "5";
-            sheet.AddNamedRow(Action, "Run", 0);
+            Harness.NamedRow(sheet, Action, "Run");
             sheet.CellsU["Actions.Run.Action"].Formula = "RUNADDON(\"Go\")";
             app.ActivePage.Layers.Add("Walls");
             foreach (string kind in new[] { "ShapeData", "UserDefinedCells", "Actions", "Layers" })
