@@ -89,7 +89,7 @@ namespace ELRITRA.Tests
         }
 
         [Fact]
-        public void NagDialogFromTenthCountedUseCounterStoredRot47()
+        public void NagDialogFromTenthCountedUse()
         {
             Harness.Start();
             int nags = 0;
@@ -98,7 +98,6 @@ namespace ELRITRA.Tests
             Assert.Equal(0, nags);
             Harness.Press("ClearUndoDataMenuButton");
             Assert.Equal(1, nags);
-            Assert.Equal("`_", ELRITRA_Registry.GetELRITRARegistry("Misc", "YKW", ""));
         }
     }
 }

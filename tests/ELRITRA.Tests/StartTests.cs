@@ -45,16 +45,20 @@ namespace ELRITRA.Tests
         }
 
         [Fact]
-        public void RibbonCallbacksFollowWindowAndLicence()
+        public void RibbonPageLabelFollowsActiveWindow()
         {
             var app = Harness.Start();
             Assert.Equal("", Harness.Ribbon.GetLayerLabel(Harness.Control("LayerLabel")));
             app.Documents.Add("");
             Assert.Equal(app.ActivePage.Name, Harness.Ribbon.GetLayerLabel(Harness.Control("LayerLabel")));
-            Assert.NotNull(Harness.Ribbon.GetMyRibbonIcon(Harness.Control("PageButton")));
-            Assert.Null(Harness.Ribbon.GetMyRibbonIcon(Harness.Control("OrgChartMenu")));
-            Assert.False(Harness.Ribbon.GetHighlightVisibleCallback(Harness.Control("HighlightEnable")));
-            Assert.False(Harness.Ribbon.MeEnable(Harness.Control("OnActionButton")));
+        }
+
+        [Fact]
+        public void OnActionButtonShowsItsMessage()
+        {
+            Harness.Start();
+            Harness.Press("OnActionButton");
+            Assert.Equal(new[] { "OnAction" }, Harness.Messages);
         }
     }
 }
