@@ -42,7 +42,7 @@ namespace Microsoft.Office.Interop.Visio
 
     public enum VisExistsFlags { visExistsAnywhere = 0, visExistsLocally = 1 }
 
-    public enum VisRowTags { visTagDefault = 0 }
+    public enum VisRowTags { visTagDefault = 0, visTagInfiniteLine = 141, visTagEllipse = 143, visTagEllipticalArcTo = 144 }
 
     public enum VisRowTypes { }
 

@@ -72,12 +72,12 @@ namespace Microsoft.Office.Interop.Visio
             Place(s, (x1 + x2) / 2, (y1 + y2) / 2, w, h);
             short g = s.AddSection((short)VisSectionIndices.visSectionFirstComponent);
             s.AddRow(g, 0, 0);
-            double[] xs = { 0, w, w, 0, 0 }, ys = { 0, 0, h, h, 0 };
+            double[] xs = { 0, 1, 1, 0, 0 }, ys = { 0, 0, 1, 1, 0 };
             for (short i = 0; i < 5; i++)
             {
                 s.AddRow(g, (short)(i + 1), 0);
-                s.get_CellsSRC(g, (short)(i + 1), 0).ResultIU = xs[i];
-                s.get_CellsSRC(g, (short)(i + 1), 1).ResultIU = ys[i];
+                s.get_CellsSRC(g, (short)(i + 1), 0).Formula = "Width*" + xs[i];
+                s.get_CellsSRC(g, (short)(i + 1), 1).Formula = "Height*" + ys[i];
             }
             return s;
         }

@@ -189,16 +189,26 @@ namespace ELRITRA.Tests
             Assert.Equal(new[] { a, b }, line.Connects.Cast<Visio.Connect>().Select(c => c.ToSheet));
         }
 
-        [Fact]
-        public void InstantIsometricsTurnsSelectedShapeIntoTopFace()
+        // The corners of a selected square land on the face: for Top a rhombus with edges at 30 and
+        // 150 degrees, for Right upright sides with the others sloping at +30 degrees.
+        [Theory]
+        [InlineData("TopButton", new[] { 0.8660254, 1.7320508, 0.8660254, 0 }, new[] { 0, 0.5, 1, 0.5 })]
+        [InlineData("RightButton", new[] { 0, 0.8660254, 0.8660254, 0 }, new[] { 0, 0.5, 1.5, 1 })]
+        public void InstantIsometricsMapsSelectedShapeOntoFace(string button, double[] xs, double[] ys)
         {
             var page = NewPage();
             var a = page.DrawRectangle(0, 0, 1, 1);
+            var b = page.DrawRectangle(2, 0, 3, 1);
             Select(a);
-            Harness.Answer("InstantIsometricsForm", f => Harness.Click(f, "TopButton"));
+            Harness.Answer("InstantIsometricsForm", f => Harness.Click(f, button));
             Harness.Press("InstantIsometricsMenuButton");
-            Assert.Equal(45, a.CellsU["Angle"].Result["deg"], 6);
-            Assert.Equal(Math.Tan(Math.PI / 6), a.CellsU["Height"].ResultIU, 6);
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.Equal(xs[i], a.CellsU["Geometry1.X" + (i + 1)].ResultIU, 6);
+                Assert.Equal(ys[i], a.CellsU["Geometry1.Y" + (i + 1)].ResultIU, 6);
+            }
+            Assert.Equal(0, a.CellsU["Angle"].ResultIU);
+            Assert.Equal(1, b.CellsU["Height"].ResultIU);
         }
 
         [Theory]
