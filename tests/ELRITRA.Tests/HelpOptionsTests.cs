@@ -36,13 +36,21 @@ namespace ELRITRA.Tests
         }
 
         [Fact]
-        public void CheckForUpdatesShowsVersion()
+        public void CheckForUpdatesSaysAvailableOrCouldNotCheck()
         {
             Harness.Start();
-            string text = null;
+            string text = null, file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(file, "3.11.29106.0\n");
+            ELRITRA_Registry.SetELRITRARegistry("UpdatePath", "UpdatePath", new System.Uri(file).AbsoluteUri);
             Harness.Answer("UpdateForm", f => { text = Texts(f); Harness.Click(f, "OKButton"); });
             Harness.Press("CheckForUpdatesMenuButton");
             Assert.Contains("3.11.29105.0", text);
+            Assert.Contains("Version 3.11.29106.0 is available", text);
+            File.Delete(file);
+            Harness.Answer("UpdateForm", f => { text = Texts(f); Harness.Click(f, "OKButton"); });
+            Harness.Press("CheckForUpdatesMenuButton");
+            Assert.Contains("Could not check for updates", text);
+            ELRITRA_Registry.SetELRITRARegistry("UpdatePath", "UpdatePath", "");
         }
 
         [Fact]
