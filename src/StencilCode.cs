@@ -139,14 +139,22 @@ namespace ELRITRA
             if (!ELRITRA_Registry.GetELRITRARegistryBool(ELRITRA_Registry.StencilsStartup, ELRITRA_Registry.StencilStartupActive, false))
                 return;
             foreach (string stencil in GetRegistryList(ELRITRA_Registry.StencilsStartup, ELRITRA_Registry.StencilStartupItem))
+                OpenDocked(stencil);
+        }
+
+        /// <summary>
+        /// Opens a stencil docked and read-only; false when it doesn't open.
+        /// </summary>
+        private static bool OpenDocked(string stencil)
+        {
+            try
             {
-                try
-                {
-                    Globals.ThisAddIn.Application.Documents.OpenEx(stencil, (short)(Visio.VisOpenSaveArgs.visOpenDocked | Visio.VisOpenSaveArgs.visOpenRO));
-                }
-                catch
-                {
-                }
+                Globals.ThisAddIn.Application.Documents.OpenEx(stencil, (short)(Visio.VisOpenSaveArgs.visOpenDocked | Visio.VisOpenSaveArgs.visOpenRO));
+                return true;
+            }
+            catch
+            {
+                return false;
             }
         }
 
@@ -189,16 +197,8 @@ namespace ELRITRA
                 return;
             }
             foreach (string stencil in PickFromList("Recent stencils", "Open", true, items))
-            {
-                try
-                {
-                    Globals.ThisAddIn.Application.Documents.OpenEx(stencil, (short)(Visio.VisOpenSaveArgs.visOpenDocked | Visio.VisOpenSaveArgs.visOpenRO));
-                }
-                catch
-                {
+                if (!OpenDocked(stencil))
                     MessageBox.Show("Could not open " + stencil);
-                }
-            }
         }
 
         public static void ManageStartupStencils()

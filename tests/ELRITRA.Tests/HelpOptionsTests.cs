@@ -50,7 +50,6 @@ namespace ELRITRA.Tests
             Harness.Answer("UpdateForm", f => { text = Texts(f); Harness.Click(f, "OKButton"); });
             Harness.Press("CheckForUpdatesMenuButton");
             Assert.Contains("Could not check for updates", text);
-            ELRITRA_Registry.SetELRITRARegistry("UpdatePath", "UpdatePath", "");
         }
 
         [Fact]
