@@ -509,6 +509,7 @@ namespace ELRITRA
                 // The wait form is owned by the main Visio window, so it stays on top of Visio
                 // while the extraction blocks.
                 waitForm.Show(NativeWindow.FromHandle((IntPtr)windowHandle));
+                System.Windows.Forms.Application.DoEvents();
                 ImageExtractor.ExtractMediaFromVisio(doc.FullName, folderDialog.SelectedPath);
                 // Opens the chosen folder in Explorer, but only after the extraction returns
                 // without an error.

@@ -29,9 +29,11 @@ namespace ELRITRA
                 for (short r = 1; r < shape.get_RowCount(sec); r++)
                 {
                     short type = shape.get_RowType(sec, r);
-                    bool ab = type == (short)VisRowTags.visTagEllipse || type == (short)VisRowTags.visTagEllipticalArcTo
-                        || type == (short)VisRowTags.visTagInfiniteLine;
-                    for (short col = 0; col < (ab ? 4 : 2); col++)
+                    // An ellipse's X,Y is its centre and A,B and C,D are two points on it; an
+                    // elliptical arc and an infinite line hold a second point in A,B.
+                    short points = (short)(type == (short)VisRowTags.visTagEllipse ? 3 : type == (short)VisRowTags.visTagEllipticalArcTo
+                        || type == (short)VisRowTags.visTagInfiniteLine ? 2 : 1);
+                    for (short col = 0; col < points * 2; col++)
                     {
                         Cell cell = shape.get_CellsSRC(sec, r, col);
                         cells.Add(cell);

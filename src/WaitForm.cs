@@ -1,12 +1,10 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace ELRITRA
 {
     /// <summary>
-    /// "Please wait" notice shown modelessly while a job blocks the UI thread. It paints itself as
-    /// soon as it becomes visible, because no messages are pumped until the job ends.
+    /// "Please wait" notice shown modelessly while a job blocks the UI thread.
     /// </summary>
     public class WaitForm : Form
     {
@@ -38,13 +36,6 @@ namespace ELRITRA
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "Please wait";
             this.ResumeLayout(false);
-        }
-
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            if (Visible)
-                Refresh();
         }
     }
 }

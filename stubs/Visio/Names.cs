@@ -60,7 +60,7 @@ namespace Microsoft.Office.Interop.Visio
             { 246, A("X,Y,ReviewerID,MarkerIndex,Date,Comment,LangID") },
             { 247, A("X,Y,TagName,XJustify,YJustify,DisplayMode,ButtonFace,Disabled,-,-,-,-,-,-,-,Description") }
         };
-        static readonly string[] geo0 = A("NoFill,NoLine,NoShow,NoSnap,NoRelayout,NoQuickDrag"), geoV = A("X,Y");
+        static readonly string[] geo0 = A("NoFill,NoLine,NoShow,NoSnap,NoRelayout,NoQuickDrag"), geoV = A("X,Y,A,B,C,D");
 
         // Name prefixes of sections with rows named by the user, and of sections with numbered rows.
         static readonly Dictionary<string, short> named = new Dictionary<string, short>

@@ -208,13 +208,29 @@ namespace ELRITRA.Tests
             var page = NewPage();
             var a = page.DrawRectangle(0, 0, 1, 1);
             var b = page.DrawRectangle(2, 0, 3, 1);
-            Select(a);
+            // A circle: one Ellipse row with its centre in X,Y and two points on it in A,B and C,D.
+            var e = page.DrawRectangle(4, 0, 5, 1);
+            e.DeleteSection(10);
+            short g = e.AddSection(10);
+            e.AddRow(g, 0, 0);
+            e.AddRow(g, 1, (short)Visio.VisRowTags.visTagEllipse);
+            double[] circle = { 0.5, 0.5, 1, 0.5, 0.5, 1 };
+            for (short c = 0; c < 6; c++)
+                e.get_CellsSRC(g, 1, c).ResultIU = circle[c];
+            Select(a, e);
             Harness.Answer("InstantIsometricsForm", f => Harness.Click(f, button));
             Harness.Press("InstantIsometricsMenuButton");
             for (int i = 0; i < 4; i++)
             {
                 Assert.Equal(xs[i], a.CellsU["Geometry1.X" + (i + 1)].ResultIU, 6);
                 Assert.Equal(ys[i], a.CellsU["Geometry1.Y" + (i + 1)].ResultIU, 6);
+            }
+            // The circle's three points take the same map as the square's corners.
+            for (short c = 0; c < 6; c++)
+            {
+                double[] v = c % 2 == 0 ? xs : ys;
+                double x = circle[c - c % 2], y = circle[c - c % 2 + 1];
+                Assert.Equal(v[0] + x * (v[1] - v[0]) + y * (v[3] - v[0]), e.get_CellsSRC(g, 1, c).ResultIU, 6);
             }
             Assert.Equal(0, a.CellsU["Angle"].ResultIU);
             Assert.Equal(1, b.CellsU["Height"].ResultIU);
