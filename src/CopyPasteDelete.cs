@@ -49,13 +49,6 @@ namespace ELRITRA
                 }
             }
 
-            // This popup also shows in the Do* callers, so a copy with popups on shows "Copy
-            // done." twice.
-            if (ELRITRA_Registry.GetELRITRARegistry("Misc", "CopyPastePopup", "False") == "True")
-            {
-                MessageBox.Show("Copy done.");
-            }
-
             return;
         }
 
@@ -1227,22 +1220,22 @@ namespace ELRITRA
             {
             string nameNew = MyGlobalData.DoLayersGet(getdat++);
             // Add the new layer
+            Visio.Layer layObj;
             try
                 {
-                // If Add throws, for example because a layer with that name already exists, the
-                // layer at shpStart + ir is still written below.
-                pagObj.Layers.Add(nameNew);
+                layObj = pagObj.Layers.Add(nameNew);
                 }
             catch
-                { }
+                {
+                // A layer with that name is already on the page, so its cells are written below.
+                layObj = pagObj.Layers[nameNew];
+                }
 
             string nameSaved = MyGlobalData.DoLayersGet(getdat++);
             // Set the name
             try
                 {
-                // New layers are expected at positions shpStart + 1 to shpStart + savedRowCount.
-                // This holds only if each Add appended one layer at the end of the collection.
-                pagObj.Layers[shpStart + ir].Name = nameSaved;
+                layObj.Name = nameSaved;
                 }
             catch
                 { } 
@@ -1250,32 +1243,32 @@ namespace ELRITRA
             // FormulaForceU and then FormulaForce are written into the same cell, so the local
             // formula is the one that is kept. FormulaForce also writes into cells that are
             // guarded.
-            pagObj.Layers[shpStart + ir][2].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][2].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[2].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[2].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][3].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][3].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[3].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[3].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][4].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][4].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[4].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[4].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][5].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][5].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[5].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[5].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][6].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][6].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[6].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[6].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][7].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][7].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[7].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[7].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][8].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][8].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[8].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[8].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][9].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][9].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[9].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[9].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
 
-            pagObj.Layers[shpStart + ir][11].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            pagObj.Layers[shpStart + ir][11].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[11].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
+            layObj[11].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
             }
 
         return;

@@ -164,7 +164,7 @@ namespace ELRITRA
             Visio.Document sourceDoc = app.ActiveDocument;
             string targetName = selectForm.GetSelectedItemString();
             // Finds the target through its window, matched by full name. If more than one window
-            // shows the target, its pages are copied once for each such window.
+            // shows the target, its pages are copied through the first one only.
             for (int windowIndex = 1; windowIndex <= app.Windows.Count; windowIndex++)
             {
                 if (app.Windows[(short)windowIndex].Document.FullName != targetName)
@@ -203,6 +203,7 @@ namespace ELRITRA
                         }
                     }
                 }
+                break;
             }
             MessageBox.Show("Success - Document\n" + sourceDoc.Name + "\nmerged into \n" + targetName);
         }
@@ -435,24 +436,29 @@ namespace ELRITRA
             // document.
             int undoScope = Globals.ThisAddIn.Application.BeginUndoScope("Convert document comments to text boxes");
             Visio.Document doc = Globals.ThisAddIn.Application.ActiveDocument;
-            for (int pageIndex = 1; pageIndex <= doc.Pages.Count; pageIndex++)
+            try
             {
-                Visio.Page page = doc.Pages[pageIndex];
-                // The version check runs on each page, but the version is read only once above, so
-                // every page takes the same branch.
-                if (Convert.ToUInt32(visioVersion) <= 14u)
+                for (int pageIndex = 1; pageIndex <= doc.Pages.Count; pageIndex++)
                 {
-                    if (page.PageSheet.SectionExists[(short)Visio.VisSectionIndices.visSectionAnnotation, 0] != 0)
-                        PageCode.PageConvertCommentsToTextBoxesPre2013(page);
-                }
-                else if (page.Comments.Count > 0)
-                {
-                    PageCode.PageConvertCommentsToTextBoxesPost2013(page);
+                    Visio.Page page = doc.Pages[pageIndex];
+                    // The version check runs on each page, but the version is read only once above, so
+                    // every page takes the same branch.
+                    if (Convert.ToUInt32(visioVersion) <= 14u)
+                    {
+                        if (page.PageSheet.SectionExists[(short)Visio.VisSectionIndices.visSectionAnnotation, 0] != 0)
+                            PageCode.PageConvertCommentsToTextBoxesPre2013(page);
+                    }
+                    else if (page.Comments.Count > 0)
+                    {
+                        PageCode.PageConvertCommentsToTextBoxesPost2013(page);
+                    }
                 }
             }
-            // The scope is always committed with true. If a conversion throws, this line is
-            // skipped and the scope is never closed.
-            Globals.ThisAddIn.Application.EndUndoScope(undoScope, true);
+            finally
+            {
+                // The scope is always committed with true, also when a conversion throws.
+                Globals.ThisAddIn.Application.EndUndoScope(undoScope, true);
+            }
             MessageBox.Show("Done.");
         }
 

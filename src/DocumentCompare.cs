@@ -115,6 +115,18 @@ namespace ELRITRA
             }
         }
 
+        // The cell count of row 0 in the first sheet whose section has a row, or 0 when neither
+        // has one, so a section on one side only is still compared.
+        static short RowCellCount(IVisShape p1, IVisShape p2, short section)
+        {
+            foreach (IVisShape p in new[] { p1, p2 })
+            {
+                if (p.get_RowCount(section) > 0)
+                    return p.get_RowsCellCount(section, 0);
+            }
+            return 0;
+        }
+
         /// <summary>
         /// Compares the document sheet cells and the User, Shape Data, Hyperlink and Scratch
         /// sections. Each difference found adds to errorCount.
@@ -142,28 +154,28 @@ namespace ELRITRA
             // and the other sections are still compared.
             try
             {
-                // The cell range ends at the cell count of row 0 in the first document, so both
-                // documents are read over that one range. For example, a count of 3 compares cells
-                // 0 to 3.
+                // The cell range ends at the cell count of row 0 in the first document that has a
+                // row, so both documents are read over that one range. For example, a count of 3
+                // compares cells 0 to 3.
                 CompareDocPageSection(ref outputText, p1, p2, (int)(Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionUser),
-                    0, p1.get_RowsCellCount((short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionUser, 0), 0, "Document User section existence different", "Document User section row count different", "Document User section row item different", ref errorCount);
+                    0, RowCellCount(p1, p2, (short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionUser), 0, "Document User section existence different", "Document User section row count different", "Document User section row item different", ref errorCount);
             }
             catch { outputText += "*** Exception comparing Document User section\n"; }
             try
             {
                 CompareDocPageSection(ref outputText, p1, p2, (int)(Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionProp),
-                    0, p1.get_RowsCellCount((short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionProp, 0), 0, "Document Shapedata section existence different", "Document Shapedata section row count different", "Document Shapedata section row item different", ref errorCount);
+                    0, RowCellCount(p1, p2, (short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionProp), 0, "Document Shapedata section existence different", "Document Shapedata section row count different", "Document Shapedata section row item different", ref errorCount);
             }
             catch { outputText += "*** Exception comparing Document Shapedata section\n"; }
             try
             {
                 CompareDocPageSection(ref outputText, p1, p2, (int)(Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionHyperlink),
-                    0, p1.get_RowsCellCount((short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionHyperlink, 0), 0, "Document Hyperlink section existence different", "Document Hyperlink section row count different", "Document Hyperlink section row item different", ref errorCount);
+                    0, RowCellCount(p1, p2, (short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionHyperlink), 0, "Document Hyperlink section existence different", "Document Hyperlink section row count different", "Document Hyperlink section row item different", ref errorCount);
             }
             catch { outputText += "*** Exception comparing Document Hyperlink section\n"; }
             try
             {
-                CompareDocPageSection(ref outputText, p1, p2, (int)(Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionScratch), 0, p1.get_RowsCellCount((short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionScratch, 0), 0, "Document Scratch section existence different", "Document Scratch section row count different", "Document Scratch section row item different", ref errorCount);
+                CompareDocPageSection(ref outputText, p1, p2, (int)(Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionScratch), 0, RowCellCount(p1, p2, (short)Microsoft.Office.Interop.Visio.VisSectionIndices.visSectionScratch), 0, "Document Scratch section existence different", "Document Scratch section row count different", "Document Scratch section row item different", ref errorCount);
             }
             catch { outputText += "*** Exception comparing Document Scratch section\n"; }
         }
@@ -214,7 +226,7 @@ namespace ELRITRA
                     // name in different folders are still both listed.
                     if (Globals.ThisAddIn.Application.ActiveDocument.FullName != fullFileName)
                     {
-                        string item = Globals.ThisAddIn.Application.Documents[i].Name;
+                        string item = Globals.ThisAddIn.Application.Documents[i].FullName;
                         fileSelectForm.AddToListBox(item);
                     }
                 }
@@ -235,8 +247,8 @@ namespace ELRITRA
                 Microsoft.Office.Interop.Visio.Document doc1 = Globals.ThisAddIn.Application.ActiveDocument;
 
                 string fileName = fileSelectForm.GetSelectedItemString();
-                // The collection is indexed by the name shown in the list. This is the document's
-                // Name, not its full path.
+                // The collection is indexed by the full path shown in the list, so two files with
+                // the same name in different folders are told apart.
                 Microsoft.Office.Interop.Visio.Document doc2 = Globals.ThisAddIn.Application.Documents[fileName];
 
                 int errorCount = 0;

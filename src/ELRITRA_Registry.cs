@@ -180,17 +180,27 @@ namespace ELRITRA
         }
 
         /// <summary>
-        /// Removes the subkey inkey, and everything beneath it, under path. Returns false only when
-        /// path itself cannot be opened for writing.
+        /// Removes the subkey inkey, and everything beneath it, under path. Returns false when
+        /// path cannot be opened for writing or holds no subkey inkey.
         /// </summary>
         private static bool DeleteKey(bool isAdmin, string path, string inkey)
         {
             RegistryKey rk = (isAdmin ? Registry.LocalMachine : Registry.CurrentUser).OpenSubKey(path, true);
             if (rk != null)
             {
-                rk.DeleteSubKeyTree(inkey);
-                rk.Close();
-                return true;
+                try
+                {
+                    rk.DeleteSubKeyTree(inkey);
+                    return true;
+                }
+                catch (ArgumentException)
+                {
+                    return false;
+                }
+                finally
+                {
+                    rk.Close();
+                }
             }
 
             return false;
@@ -276,9 +286,9 @@ namespace ELRITRA
 
         public static bool DeleteELRITRARegistrySection(string inkey)
         {
-            // The old root is tried only when the new root cannot be opened. Success at the new
-            // root stops the search.
-            return DeleteKey(false, rootNew, inkey) || DeleteKey(false, rootOld, inkey);
+            // Both roots are cleared, so a copy under the old root cannot be read back once the
+            // section is deleted.
+            return DeleteKey(false, rootNew, inkey) | DeleteKey(false, rootOld, inkey);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace ELRITRA
                             string linktype3 = "https://";
                             if (completeString.StartsWith(linktype1))
                             {
-                                completeString = completeString.Substring(linktype1.Length); // chop chars off front
+                                completeString = new Uri(completeString).LocalPath; // the file's path, without the escapes of the URL
                                 textOutput += "   " + completeString + "\n";
                                 if (File.Exists(completeString) == true)
                                 {

@@ -43,7 +43,11 @@ namespace ELRITRA
                         string imageFileName = Path.GetFileName(part.Uri.ToString());
 
                         // Read binary content of the image
-                        byte[] imageBytes = ReadAllBytesFromStream(part.GetStream());
+                        byte[] imageBytes;
+                        using (Stream partStream = part.GetStream())
+                        {
+                            imageBytes = ReadAllBytesFromStream(partStream);
+                        }
 
                         // Save image to the destination folder
                         File.WriteAllBytes(Path.Combine(destinationFolder, imageFileName), imageBytes);

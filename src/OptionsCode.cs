@@ -128,6 +128,8 @@ namespace ELRITRA
 				// larger stored count.
 				ELRITRA_Registry.SetELRITRARegistry("StencilMRU", "StencilMRUMaxCount", MRURetVal.ToString());
 			}
+			// A form shown with ShowDialog is not disposed when it closes.
+			optionsForm.Dispose();
 		}
 	}
 	public class OrgChartProp

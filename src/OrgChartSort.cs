@@ -61,8 +61,8 @@ namespace ELRITRA
         {
             var idList = coordinates.Values.Select(x => x.id).ToList();
             idList.Sort((a, b) => CompareShapeLocation(a, b, coordinates));
-            // With an empty set this returns 0, not null.
-            return idList.FirstOrDefault();
+            // With an empty set there is no primary item, so this returns null.
+            return idList.Count > 0 ? idList[0] : (int?)null;
         }
 
         public static void Execute()
@@ -237,7 +237,8 @@ namespace ELRITRA
                     // place per swap and the local list mirrors the chart after every step.
                     if (descending ? compareValue < 0 : compareValue > 0)
                     {
-                        window.Select(info1.shape, (short)((int)VisSelectArgs.visSelect | (int)VisSelectArgs.visSubSelect));
+                        // The box is selected alone, so the shift moves no box selected before.
+                        window.Select(info1.shape, (short)((int)VisSelectArgs.visDeselectAll | (int)VisSelectArgs.visSelect | (int)VisSelectArgs.visSubSelect));
                         app.Addons["Orgc11"].Run("/cmd=shiftright");
                         // DoEvents lets the host finish the shift before the next selection is
                         // made; without it, later shifts may act on a stale selection.

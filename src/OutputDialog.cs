@@ -94,7 +94,7 @@ namespace ELRITRA
             ls = str1.LinkStatus;
         }
 
-        static private HyperlinkdataStruct HyperlinksTableFetch(short index)
+        static private HyperlinkdataStruct HyperlinksTableFetch(int index)
         {
             return hyperlinksTable[index];
         }
@@ -174,7 +174,7 @@ namespace ELRITRA
                     {
                         var ws = package.Workbook.Worksheets.Add("Hyperlinks");
                         HyperlinkdataStruct str1;
-                        for (Int16 i = 0; i < hyperlinksTable.Count; i++)
+                        for (int i = 0; i < hyperlinksTable.Count; i++)
                         {
                             str1 = HyperlinksTableFetch(i);
                             // EPPlus cells are 1-based, so entry 0 goes to row 1; there is no

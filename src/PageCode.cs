@@ -1343,11 +1343,17 @@ namespace ELRITRA
             {
                 if (pagObj.PageSheet.get_SectionExists((Int16)VisSectionIndices.visSectionAnnotation, (Int16)VisExistsFlags.visExistsAnywhere) != 0)
                 {
-                    // The whole conversion is one undo step. If the inner call throws,
-                    // EndUndoScope is never reached.
+                    // The whole conversion is one undo step. It is ended also when the inner call
+                    // throws.
                     int undoScopeID1 = Globals.ThisAddIn.Application.BeginUndoScope("Convert page comments to text boxes");
-                    PageConvertCommentsToTextBoxesPre2013(pagObj);
-                    Globals.ThisAddIn.Application.EndUndoScope(undoScopeID1, true);
+                    try
+                    {
+                        PageConvertCommentsToTextBoxesPre2013(pagObj);
+                    }
+                    finally
+                    {
+                        Globals.ThisAddIn.Application.EndUndoScope(undoScopeID1, true);
+                    }
                 }
                 else
                 {
@@ -1359,8 +1365,14 @@ namespace ELRITRA
                 if (pagObj.Comments.Count > 0)
                 {
                     int undoScopeID1 = Globals.ThisAddIn.Application.BeginUndoScope("Convert page comments to text boxes");
-                    PageConvertCommentsToTextBoxesPost2013(pagObj);
-                    Globals.ThisAddIn.Application.EndUndoScope(undoScopeID1, true);
+                    try
+                    {
+                        PageConvertCommentsToTextBoxesPost2013(pagObj);
+                    }
+                    finally
+                    {
+                        Globals.ThisAddIn.Application.EndUndoScope(undoScopeID1, true);
+                    }
                 }
                 else
                 {
@@ -1681,7 +1693,7 @@ namespace ELRITRA
                 string selDoc = pagesSelForm.GetSelectedItemString();
                 // The selected document is matched against open windows. If it has no window,
                 // nothing is copied and no message is shown. If it has several windows, the copy
-                // runs once for each match.
+                // runs for the first match only.
                 for (int iD = 1; iD <= Globals.ThisAddIn.Application.Windows.Count; iD++)
                 {
                     if (selDoc == Globals.ThisAddIn.Application.Windows[(short)iD].Document.FullName)
@@ -1704,6 +1716,7 @@ namespace ELRITRA
                         Globals.ThisAddIn.Application.Window.DeselectAll();
 
                         MessageBox.Show("Copy complete");
+                        break;
                     }
                 }
 
@@ -1821,10 +1834,14 @@ namespace ELRITRA
                 {
                     if (folderDlg.SelectedPath != "")
                     {
-                        // If the folder dialog is cancelled, docSaveFolder stays "" and the files are
-                        // saved in the current folder.
                         docSaveFolder = folderDlg.SelectedPath;
                     }
+                }
+                // A cancelled folder dialog or an empty path ends the command before any page is
+                // copied.
+                if (docSaveFolder == "")
+                {
+                    return;
                 }
                 if (Convert.ToUInt32(ELRITRA_Registry.GetELRITRARegistry("Misc", "VisioVersion", "1")) > 14)
                 {

@@ -35,12 +35,12 @@ namespace ELRITRA
 
        
         /// <summary>
-        /// Label callback for the page name. When no drawing window is open it returns an empty
-        /// string and never reads ActivePage. The page name is read only when a window exists.
+        /// Label callback for the page name. When no window is open, or the active window shows
+        /// no page (a stencil), it returns an empty string.
         /// </summary>
         public string GetLayerLabel(IRibbonControl a)
         {
-            if (Globals.ThisAddIn.Application.ActiveWindow == null)
+            if (Globals.ThisAddIn.Application.ActiveWindow == null || Globals.ThisAddIn.Application.ActivePage == null)
             {
                 return "";
             }

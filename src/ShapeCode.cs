@@ -119,10 +119,12 @@ namespace ELRITRA
                         foreach (string filename in chosenFiles)
                         {
                             // A file that fails to open or read is skipped silently, and the
-                            // export goes on with the remaining files.
+                            // export goes on with the remaining files. A file that opened is
+                            // closed again, also when reading it fails.
+                            Microsoft.Office.Interop.Visio.Document oDoc = null;
                             try
                             {
-                                Microsoft.Office.Interop.Visio.Document oDoc = Globals.ThisAddIn.Application.Documents.Open(filename);
+                                oDoc = Globals.ThisAddIn.Application.Documents.Open(filename);
                                 foreach (Microsoft.Office.Interop.Visio.Page page in oDoc.Pages)
                                 {
                                     foreach (Microsoft.Office.Interop.Visio.Shape shape in page.Shapes)
@@ -130,13 +132,19 @@ namespace ELRITRA
                                         DoShapeText(shape, dlg);
                                     }
                                 }
-                                // Saved is set to true so Close discards any changes made while
-                                // opening the file and does not show a save prompt for each file.
-                                oDoc.Saved = true;
-                                oDoc.Close();
                             }
                             catch
                             {
+                            }
+                            finally
+                            {
+                                if (oDoc != null)
+                                {
+                                    // Saved is set to true so Close discards any changes made while
+                                    // opening the file and does not show a save prompt for each file.
+                                    oDoc.Saved = true;
+                                    oDoc.Close();
+                                }
                             }
                         }
                     }

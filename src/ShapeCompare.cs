@@ -517,10 +517,9 @@ namespace ELRITRA
 							catch { }
 							if (c1f != c2f)
 							{ 
-								// The label turns the section index back into a VisSectionIndices
-								// name, offset from visSectionFirstComponent, so the report names
-								// a section rather than showing a raw number.
-								GenericCompare.A_difference(ref outputText, "Geometry sections differ - Geometry section " + System.Convert.ToString((VisSectionIndices)(geomSecNumber - (int)VisSectionIndices.visSectionFirstComponent + 1)) + " row " + j + " cell " + k , c1f, c2f, ref errorCount);
+								// The label numbers the geometry sections from 1, offset from
+								// visSectionFirstComponent.
+								GenericCompare.A_difference(ref outputText, "Geometry sections differ - Geometry section " + System.Convert.ToString(geomSecNumber - (int)VisSectionIndices.visSectionFirstComponent + 1) + " row " + j + " cell " + k , c1f, c2f, ref errorCount);
 							}
 						}
 					}

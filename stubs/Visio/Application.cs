@@ -83,7 +83,7 @@ namespace Microsoft.Office.Interop.Visio
         }
     }
 
-    // The Org Chart add-on: "/cmd=shiftright" swaps the last selected shape with the nearest 2-D shape to its
+    // The Org Chart add-on: "/cmd=shiftright" swaps each selected shape in turn with the nearest 2-D shape to its
     // right on the same row (same PinY); "/cmd=relayout" does nothing here.
     public class Addon
     {
@@ -95,15 +95,17 @@ namespace Microsoft.Office.Interop.Visio
         {
             if (ArgString != "/cmd=shiftright") return;
             Window w = app.ActiveWindow;
-            Shape s = w == null ? null : w.sel.LastOrDefault();
-            if (s == null) return;
-            Cell x = s.get_CellsU("PinX"), y = s.get_CellsU("PinY");
-            Shape right = w.page.shapes.list.Where(o => o != s && o.oneD == 0 && o.get_CellsU("PinY").ResultIU == y.ResultIU && o.get_CellsU("PinX").ResultIU > x.ResultIU)
-                .OrderBy(o => o.get_CellsU("PinX").ResultIU).FirstOrDefault();
-            if (right == null) return;
-            string f = x.Formula;
-            x.Formula = right.get_CellsU("PinX").Formula;
-            right.get_CellsU("PinX").Formula = f;
+            if (w == null) return;
+            foreach (Shape s in w.sel.ToList())
+            {
+                Cell x = s.get_CellsU("PinX"), y = s.get_CellsU("PinY");
+                Shape right = w.page.shapes.list.Where(o => o != s && o.oneD == 0 && o.get_CellsU("PinY").ResultIU == y.ResultIU && o.get_CellsU("PinX").ResultIU > x.ResultIU)
+                    .OrderBy(o => o.get_CellsU("PinX").ResultIU).FirstOrDefault();
+                if (right == null) continue;
+                string f = x.Formula;
+                x.Formula = right.get_CellsU("PinX").Formula;
+                right.get_CellsU("PinX").Formula = f;
+            }
         }
     }
 }

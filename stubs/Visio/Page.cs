@@ -206,13 +206,17 @@ namespace Microsoft.Office.Interop.Visio
         {
             get
             {
+                if (Index is string)
+                    return Rows.Select(r => new Layer(r)).FirstOrDefault(l => l.Name == (string)Index) ?? throw new ArgumentException("No layer " + Index);
                 int i = Convert.ToInt32(Index);
                 if (i < 1 || i > Rows.Count) throw new ArgumentException("Index out of range");
                 return new Layer(Rows[i - 1]);
             }
         }
+        // Layer names are unique on a page; a blank name is not checked.
         public Layer Add(string LayerName)
         {
+            if (LayerName.Length > 0 && Rows.Any(o => new Layer(o).Name == LayerName)) throw new ArgumentException("Layer " + LayerName + " exists");
             short r = page.sheet.AddRow(241, -1, 0);
             Layer l = new Layer(page.sheet.Sec(241).Rows[r]);
             l.Name = l.NameU = LayerName;

@@ -44,12 +44,14 @@ namespace ELRITRA.Tests
             Visio.Page p1, p2;
             Two(out p1, out p2);
             p2.Document.DocumentSheet.get_CellsU("DocLangID").Formula = "1031";
+            Harness.NamedRow(p2.Document.DocumentSheet, User, "Color");
             p2.NameU = "Other";
             p2.Shapes[1].Text = "b";
             string o = Run("CompareDocumentsMenuButton", "Document Compare Report");
             Assert.Contains("Document Language ID cells are different\n  1033\n  1031", o);
+            Assert.Contains("Document User section existence different\n", o);
             Assert.Contains("Text different.", o);
-            Assert.Contains("2 differences\n1 warning", o);
+            Assert.Contains("3 differences\n1 warning", o);
         }
 
         [Fact]

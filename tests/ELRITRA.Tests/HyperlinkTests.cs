@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -88,16 +89,19 @@ namespace ELRITRA.Tests
             s.Text = "go";
             Link(s, url + "gone", "");
             Link(s, "", "/Nowhere");
+            string file = Path.Combine(Path.GetTempPath(), "elritra link.txt");
+            File.WriteAllText(file, "");
+            Link(s, new Uri(file).AbsoluteUri, "");
             Link(p.PageSheet, "", "Page-2");
 
             Harness.Press("HyperlinkReportCurrentPageMenuButton");
             string o = Harness.Output("Page hyperlink Report").Replace("\r", "");
             Assert.Contains("From Drawing1#Page-1/ThePage to #Page-2\n", o);
-            Assert.Contains("3 hyperlinks found\n", o);
+            Assert.Contains("4 hyperlinks found\n", o);
 
             Harness.Press("HyperlinkCheckCurrentPageMenuButton");
             Assert.Contains("2 errors found\n", Harness.Output("Page hyperlink Check").Replace("\r", ""));
-            Assert.Equal(new[] { "#Page-2 hyperlink OK", url + "gone hyperlink failure", "#/Nowhere hyperlink failure" }, Statuses(3));
+            Assert.Equal(new[] { "#Page-2 hyperlink OK", url + "gone hyperlink failure", "#/Nowhere hyperlink failure", new Uri(file).AbsoluteUri + " hyperlink OK" }, Statuses(4));
         }
     }
 }

@@ -79,13 +79,14 @@ namespace ELRITRA.Tests
             Assert.Equal((short)Visio.VisShapeTypes.visTypeShape, box.Shapes.Cast<Visio.Shape>().Single().Type);
         }
 
-        // Sorted as dates (chosen in the type dialog) the order differs from the text order.
+        // Sorted as dates (chosen in the type dialog) the order differs from the text order. Each
+        // shift moves only the box being sorted, not the one moved before it.
         [Fact]
         public void SortReordersSubordinatesByChosenDateProperty()
         {
             var page = NewPage();
             var exec = Person(page, 2, 5, 0, "1/1/2000");
-            var people = new[] { "2/1/2020", "1/15/2020", "12/1/2019" }.Select((d, i) => Person(page, i + 1, 3, 2, d)).ToList();
+            var people = new[] { "1/15/2020", "12/1/2019", "3/1/2020", "2/1/2020" }.Select((d, i) => Person(page, i + 1, 3, 2, d)).ToList();
             foreach (var p in people)
                 Link(page, exec, p);
             Select(exec);
@@ -93,7 +94,7 @@ namespace ELRITRA.Tests
             // Posted, so the type dialog opens in the sort form's own loop and the harness can answer it.
             Harness.Answer("OrgChartSortForm", f => f.BeginInvoke((System.Action)(() => { Harness.Click(f, "buttonPropType1"); Harness.Click(f, "buttonOk"); })));
             Harness.Press("OrgChartSort");
-            Assert.Equal(new[] { people[2], people[1], people[0] }, people.OrderBy(p => p.CellsU["PinX"].ResultIU));
+            Assert.Equal(new[] { people[1], people[0], people[3], people[2] }, people.OrderBy(p => p.CellsU["PinX"].ResultIU));
             Assert.Equal("5", ELRITRA_Registry.GetELRITRARegistry("OrgChart", "OrgChartSortProperty1_Prop.Start_Type", ""));
         }
     }

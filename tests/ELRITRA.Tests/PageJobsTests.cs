@@ -227,6 +227,10 @@ namespace ELRITRA.Tests
             app.ActiveDocument.Pages.Add().Name = "Site";
             string dir = TempDir();
             Harness.MessageBoxAnswer = DialogResult.Yes;
+            // No folder chosen: nothing is copied or saved.
+            Harness.AnswerFileDialog("");
+            Harness.Press("PageCopyAllPagesToSeparateDocumentsMenuButton");
+            Assert.Equal(1, app.Documents.Count);
             Harness.AnswerFileDialog(dir);
             Harness.Press("PageCopyAllPagesToSeparateDocumentsMenuButton");
             Assert.Equal(3, app.Documents.Count);
@@ -336,6 +340,11 @@ namespace ELRITRA.Tests
             Assert.Equal("5", p2.PageSheet.CellsU["User.Flag"].Formula);
             Assert.Equal("RUNADDON(\"Go\")", p2.PageSheet.CellsU["Actions.Run.Action"].Formula);
             Assert.Equal("Walls", p2.Layers[1].Name);
+            // Pasted again onto the same layer, which keeps it and takes its cells back.
+            p2.Layers[1][4].Formula = "0";
+            Harness.Press("PagePasteLayersMenuButton");
+            Assert.Equal(1, p2.Layers.Count);
+            Assert.Equal("1", p2.Layers[1][4].Formula);
         }
     }
 }
