@@ -117,7 +117,7 @@ namespace ELRITRA
 
         // The cell count of row 0 in the first sheet whose section has a row, or 0 when neither
         // has one, so a section on one side only is still compared.
-        static short RowCellCount(IVisShape p1, IVisShape p2, short section)
+        internal static short RowCellCount(IVisShape p1, IVisShape p2, short section)
         {
             foreach (IVisShape p in new[] { p1, p2 })
             {

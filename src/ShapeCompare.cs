@@ -547,11 +547,10 @@ namespace ELRITRA
 			// Actions section - compare the row count and the contents of each row
 			try
 			{
-				// endCell comes from shape 1's cell count for row 0, and CompareSection treats it
-				// as inclusive. Shape 1 therefore decides how many columns are read in every row
-				// of both shapes. If get_RowsCellCount throws, the catch below reports the whole
-				// section as an exception.
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionAction, 0, (short)s1.get_RowsCellCount((int)VisSectionIndices.visSectionAction, 0), 0,
+				// endCell comes from the cell count for row 0 of shape 1, or of shape 2 when shape 1
+				// has no row, and CompareSection treats it as inclusive. That shape therefore
+				// decides how many columns are read in every row of both shapes.
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionAction, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionAction), 0,
 							   "Actions section existence different", "Actions section row count different", "Actions section row item different", ref errorCount);
 			}
 			catch
@@ -703,7 +702,7 @@ namespace ELRITRA
 			// Character section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionCharacter, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionCharacter, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionCharacter, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionCharacter), 0,
 							   "Character section existence different", "Character section row count different", "Character section row item different", ref errorCount);
 			}
 			catch
@@ -714,7 +713,7 @@ namespace ELRITRA
 			// Connections points section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionConnectionPts, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionConnectionPts, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionConnectionPts, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionConnectionPts), 0,
 							   "Connection points section existence different", "Connection points section row count different", "Connection points section row item different", ref errorCount);
 			}
 			catch
@@ -725,7 +724,7 @@ namespace ELRITRA
 			// Controls section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionControls, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionControls, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionControls, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionControls), 0,
 							   "Controls section existence different", "Controls section row count different", "Controls section row item different", ref errorCount);
 			}
 			catch
@@ -736,7 +735,7 @@ namespace ELRITRA
 			// Custom Properties section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionProp, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionProp, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionProp, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionProp), 0,
 							   "Shapedata section existence different", "Shapedata section row count different", "Shapedata section row item different", ref errorCount);
 			}
 			catch
@@ -750,15 +749,14 @@ namespace ELRITRA
 				int rowsCellCount1 = 0;
 				try
 				{
-					rowsCellCount1 = s1.get_RowsCellCount((int)VisSectionIndices.visSectionHyperlink, 0);
+					rowsCellCount1 = DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionHyperlink);
 				}
 				catch { }
-				// Hyperlinks are compared only when shape 1's first hyperlink row has cells. If
-				// shape 1 has no hyperlink row, this whole check is skipped, even when shape 2 has
-				// hyperlinks.
+				// Hyperlinks are compared only when the first hyperlink row of either shape has
+				// cells.
 				if (rowsCellCount1 > 0)
 				{
-					CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionHyperlink, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionHyperlink, 0), 0,
+					CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionHyperlink, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionHyperlink), 0,
 									"Hyperlink section existence different", "Hyperlink section row count different", "Hyperlink section row item different", ref errorCount);
 				}
 			}
@@ -770,7 +768,7 @@ namespace ELRITRA
 			// Paragraph section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionParagraph, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionParagraph, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionParagraph, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionParagraph), 0,
 							   "Paragraph section existence different", "Paragraph section row count different", "Paragraph section row item different", ref errorCount);
 			}
 			catch
@@ -781,7 +779,7 @@ namespace ELRITRA
 			// Scratch section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionScratch, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionScratch, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionScratch, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionScratch), 0,
 							   "Scratch section existence different", "Scratch section row count different", "Scratch section row item different", ref errorCount);
 			}
 			catch
@@ -792,7 +790,7 @@ namespace ELRITRA
 			// Text Field section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionTextField, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionTextField, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionTextField, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionTextField), 0,
 							   "Text Field section existence different", "Text Field section row count different", "Text Field section row item different", ref errorCount);
 			}
 			catch
@@ -803,7 +801,7 @@ namespace ELRITRA
 			// User section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionUser, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionUser, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionUser, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionUser), 0,
 							   "User Defined section existence different", "User Defined section row count different", "User Defined section row item different", ref errorCount);
 			}
 			catch
@@ -814,7 +812,7 @@ namespace ELRITRA
 			// Smart Tags section - compare the row count and the contents of each row
 			try
 			{
-				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionSmartTag, 0, s1.get_RowsCellCount((int)VisSectionIndices.visSectionSmartTag, 0), 0,
+				CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionSmartTag, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionSmartTag), 0,
 							   "Smart Tags section existence different", "Smart Tags section row count different", "Smart Tags section row item different", ref errorCount);
 			}
 			catch

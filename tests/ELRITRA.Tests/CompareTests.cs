@@ -62,13 +62,16 @@ namespace ELRITRA.Tests
             var a = app.ActivePage.DrawRectangle(0, 0, 1, 1);
             var b = app.ActivePage.DrawRectangle(2, 0, 3, 1);
             b.Text = "b";
+            Harness.NamedRow(b, User, "Color");
             app.ActiveWindow.Select(a, (short)Visio.VisSelectArgs.visSelect);
             app.ActiveWindow.Select(b, (short)Visio.VisSelectArgs.visSelect);
             Harness.Press("CompareShapesMenuButton");
             string o = Harness.Output("Shape compare report").Replace("\r", "");
             Assert.Contains("Master names different\n  Sheet.1\n  Sheet.2", o);
             Assert.Contains("Text different.\n  \n  b", o);
-            Assert.Contains("2 differences", o);
+            Assert.Contains("User Defined section existence different\n", o);
+            Assert.DoesNotContain("Exception", o);
+            Assert.Contains("3 differences", o);
         }
 
         [Fact]
