@@ -1187,9 +1187,6 @@ namespace ELRITRA
         // Paste a layer data rowset
         public static void PasteLayerDataCommon(Visio.Page pagObj, string errmsg)
         {
-        // Start add rows at this row
-        short shpStart = 0;
-
         // Check if this page contains a layer data section, create if needed
         if (pagObj.PageSheet.get_SectionExists((short)Visio.VisSectionIndices.visSectionLayer, 0) == 0)
             {
@@ -1202,11 +1199,6 @@ namespace ELRITRA
                 {
                 MessageBox.Show("Exception creating Layer data section");
                 }
-            }
-        else
-            {
-            // Layer data section already exists; append to existing rows
-            shpStart = pagObj.PageSheet.get_RowCount((short)Visio.VisSectionIndices.visSectionLayer);
             }
 
         // Get the data

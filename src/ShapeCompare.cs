@@ -756,7 +756,7 @@ namespace ELRITRA
 				// cells.
 				if (rowsCellCount1 > 0)
 				{
-					CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionHyperlink, 0, DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionHyperlink), 0,
+					CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionHyperlink, 0, (short)rowsCellCount1, 0,
 									"Hyperlink section existence different", "Hyperlink section row count different", "Hyperlink section row item different", ref errorCount);
 				}
 			}
