@@ -503,6 +503,8 @@ namespace ELRITRA
             string output = "." + ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.OutputStencilFormat, "");
             string folder = ELRITRA_Registry.GetELRITRARegistry(ELRITRA_Registry.BulkConvertStencil, ELRITRA_Registry.BulkConvertStencilStencilPath, "");
             int converted = 0;
+            // The stencils opened here are not the user's, so the recent stencils list is put back after them.
+            List<string> recent = GetRegistryList(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUItem);
             foreach (string file in Directory.GetFiles(folder))
             {
                 // Compared by extension, as a "*.vss" search pattern also finds ".vssx" files on Windows.
@@ -513,6 +515,7 @@ namespace ELRITRA
                 stencil.Close();
                 converted++;
             }
+            SetRegistryList(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUItem, recent);
             MessageBox.Show(converted + " stencils converted to " + output + ".");
         }
 

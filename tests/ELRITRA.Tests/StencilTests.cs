@@ -211,12 +211,17 @@ namespace ELRITRA.Tests
             Directory.CreateDirectory(folder);
             foreach (string name in new[] { "bulk/a.vss", "bulk/b.vss", "bulk/c.vssx" })
                 Stencil(name, "A");
+            string mine = Stencil("mine.vssx").FullName;
+            Harness.Press("CloseAllStencilsMenuButton");
+            app.Documents.Open(mine);
             Harness.Press("CloseAllStencilsMenuButton");
             Ok("StencilFolderOptionsForm", set: f => Harness.Set(f, "FolderTextBox", folder));
             Harness.Press("BulkConvertStencilFormat");
             Assert.Equal(new[] { "a.vss", "a.vssx", "b.vss", "b.vssx", "c.vssx" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n));
             Assert.Equal(1, app.Documents.Count);
             Assert.Contains("2 stencils converted to .vssx.", Harness.Messages);
+            // The converted stencils are not added to the recent stencils list.
+            Assert.Equal(new[] { mine }, StencilCode.GetRegistryList("StencilMRU", "StencilMRUItem"));
         }
 
         [Fact]
