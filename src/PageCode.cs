@@ -504,7 +504,7 @@ namespace ELRITRA
             // on into whatever rows are there.
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, 0) != 0)
             {
-                Int16 propCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionProp);
+                Int16 propCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionProp);
                 try
                 {
                     newPage.PageSheet.AddSection((short)VisSectionIndices.visSectionProp);
@@ -524,7 +524,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, 0) != 0)
             {
-                Int16 udCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
+                Int16 udCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
                 try
                 {
                     newPage.PageSheet.AddSection((short)VisSectionIndices.visSectionUser);
@@ -541,7 +541,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, 0) != 0)
             {
-                Int16 actionCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionAction);
+                Int16 actionCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionAction);
                 try
                 {
                     newPage.PageSheet.AddSection((short)VisSectionIndices.visSectionAction);
@@ -558,7 +558,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, 0) != 0)
             {
-                Int16 stRowCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionSmartTag);
+                Int16 stRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionSmartTag);
                 try
                 {
                     newPage.PageSheet.AddSection((short)VisSectionIndices.visSectionSmartTag);
@@ -575,7 +575,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
             {
-                Int16 couCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
+                Int16 couCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
                 try
                 {
                     newPage.PageSheet.AddSection((short)VisSectionIndices.visSectionHyperlink);
@@ -598,7 +598,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, 0) != 0)
             {
-                Int16 rc0 = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionProp);
+                Int16 rc0 = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionProp);
 
                 for (int j = 0; j <= rc0 - 1; j++)
                 {
@@ -725,7 +725,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, 0) != 0)
             {
-                Int16 propertyRowCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
+                Int16 propertyRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
 
                 for (int j = 0; j <= propertyRowCount - 1; j++)
                 {
@@ -775,7 +775,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, 0) != 0)
             {
-                Int16 aCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionAction);
+                Int16 aCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionAction);
 
                 for (int j = 0; j <= aCount - 1; j++)
                 {
@@ -824,7 +824,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, 0) != 0)
             {
-                Int16 stRC = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionSmartTag);
+                Int16 stRC = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionSmartTag);
 
                 for (int j = 0; j <= stRC - 1; j++)
                 {
@@ -874,7 +874,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
             {
-                Int16 couCount = (Int16)origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
+                Int16 couCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
 
                 for (int j = 0; j <= couCount - 1; j++)
                 {
@@ -1236,7 +1236,7 @@ namespace ELRITRA
         {
             // Pre-2013 comments live as rows in the page sheet's annotation section. Rows are
             // 0-based, so the 1-based loop reads row i-1.
-            Int16 rCount = (Int16)pagObj.PageSheet.get_RowCount((Int16)VisSectionIndices.visSectionAnnotation);
+            Int16 rCount = pagObj.PageSheet.get_RowCount((Int16)VisSectionIndices.visSectionAnnotation);
             if (rCount > 0)
             {
                 for (int i = 1; i <= rCount; i++)
@@ -1451,7 +1451,7 @@ namespace ELRITRA
             {
                 if (pag.PageSheet.get_SectionExists((Int16)VisSectionIndices.visSectionAnnotation, (Int16)VisExistsFlags.visExistsAnywhere) != 0)
                 {
-                    Int16 rCount = (Int16)pag.PageSheet.get_RowCount((Int16)VisSectionIndices.visSectionAnnotation);
+                    Int16 rCount = pag.PageSheet.get_RowCount((Int16)VisSectionIndices.visSectionAnnotation);
                     if (rCount > 0)
                     {
                         for (int i = 1; i <= rCount; i++)
@@ -1925,7 +1925,7 @@ namespace ELRITRA
                 {
                     // Connects lists the glue points of this 1-D shape, in the order the
                     // application returns them.
-                    short actualConnections = (Int16)shp.Connects.Count;
+                    short actualConnections = shp.Connects.Count;
                     if (useText & useNames)  
                     {
                         shapeName = shp.Name + " " + shp.Characters.Text;
