@@ -575,7 +575,7 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
             {
-                Int16 couCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
+                Int16 hyperlinkRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
                 try
                 {
                     newPage.PageSheet.AddSection((short)VisSectionIndices.visSectionHyperlink);
@@ -584,7 +584,7 @@ namespace ELRITRA
                 {}
                 try
                 {
-                    newPage.PageSheet.AddRows((short)VisSectionIndices.visSectionHyperlink, 0, 0, couCount);
+                    newPage.PageSheet.AddRows((short)VisSectionIndices.visSectionHyperlink, 0, 0, hyperlinkRowCount);
                 }
                 catch
                 {}
@@ -725,9 +725,9 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, 0) != 0)
             {
-                Int16 propertyRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
+                Int16 userRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
 
-                for (int j = 0; j <= propertyRowCount - 1; j++)
+                for (int j = 0; j <= userRowCount - 1; j++)
                 {
                     rowNameU3 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (Int16)VisCellIndices.visUserValue).RowNameU;
                     rowName3 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (Int16)VisCellIndices.visUserValue).RowName;
@@ -874,9 +874,9 @@ namespace ELRITRA
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
             {
-                Int16 couCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
+                Int16 hyperlinkRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
 
-                for (int j = 0; j <= couCount - 1; j++)
+                for (int j = 0; j <= hyperlinkRowCount - 1; j++)
                 {
                     rowNameU7 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (Int16)VisCellIndices.visHLinkDescription).RowNameU;
                     rowName7 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (Int16)VisCellIndices.visHLinkDescription).RowName;
