@@ -211,36 +211,28 @@ namespace ELRITRA
 
         private void OutputDialog_LocationChanged(object sender, EventArgs e)
         {
-            int ratLeft = Left;
-            int ratTop = Top;
+            int left = Left;
+            int top = Top;
             // Negative positions are stored as 100, so a window at -32000 is restored at 100
             // rather than off screen.
-            if (ratLeft < 0) ratLeft = 100;
-            if (ratTop < 0) ratTop = 100;
-            String TheString = ratLeft.ToString();
-            String WriteToRegistry = TheString;
-            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogLeft", WriteToRegistry);
+            if (left < 0) left = 100;
+            if (top < 0) top = 100;
+            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogLeft", left.ToString());
 
-            TheString = ratTop.ToString();
-            WriteToRegistry = TheString;
-            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogTop", WriteToRegistry);
+            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogTop", top.ToString());
         }
 
         private void OutputDialog_SizeChanged(object sender, EventArgs e)
         {
-            int ratWidth = Width;
-            int ratHeight = Height;
+            int width = Width;
+            int height = Height;
             // This floor matches the designer's 300 x 300 MinimumSize, so a stored size is never
             // below what the form allows.
-            if (ratWidth < 300) ratWidth = 300;
-            if (ratHeight < 300) ratHeight = 300;
-            String TheString = ratWidth.ToString();
-            String WriteToRegistry = TheString;
-            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogWidth", WriteToRegistry);
+            if (width < 300) width = 300;
+            if (height < 300) height = 300;
+            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogWidth", width.ToString());
 
-            TheString = ratHeight.ToString();
-            WriteToRegistry = TheString;
-            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogHeight", WriteToRegistry);
+            ELRITRA_Registry.SetELRITRARegistry("Misc", "OutputDialogHeight", height.ToString());
         }
     }
 }
