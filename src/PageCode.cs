@@ -593,8 +593,8 @@ namespace ELRITRA
             // -------- Section 243 Shape Data --------------------------
             string rowName1;
             string rowNameU1;
-            string nomFormula1;
-            string locFormula1;
+            string formula1;
+            string formulaU1;
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, 0) != 0)
             {
@@ -621,25 +621,25 @@ namespace ELRITRA
                         // Where both are non-empty, the local one is the last write and so the
                         // final value. Blank formulas are skipped so that the new cell keeps its
                         // default instead of being cleared.
-                        locFormula1 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).FormulaU;
-                        locFormula1 = locFormula1.Trim();
-                        if (locFormula1 != "")
+                        formulaU1 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).FormulaU;
+                        formulaU1 = formulaU1.Trim();
+                        if (formulaU1 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).FormulaU = locFormula1;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).FormulaU = formulaU1;
                             }
                             catch
                             {}
                         }
 
-                        nomFormula1 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).Formula;
-                        nomFormula1 = nomFormula1.Trim();
-                        if (nomFormula1 != "")
+                        formula1 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).Formula;
+                        formula1 = formula1.Trim();
+                        if (formula1 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).Formula = nomFormula1;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionProp, (short)j, (short)i).Formula = formula1;
                             }
                             catch
                             {}
@@ -720,8 +720,8 @@ namespace ELRITRA
             // -------- Section 242 User-defined cells
             string rowName3;
             string rowNameU3;
-            string nomFormula3;
-            string locFormula3;
+            string formula3;
+            string formulaU3;
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, 0) != 0)
             {
@@ -740,25 +740,25 @@ namespace ELRITRA
                     {}
                     for (int i = 0; i <= origPage.PageSheet.get_RowsCellCount((short)VisSectionIndices.visSectionUser, 0) - 1; i++)
                     {
-                        locFormula3 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).FormulaU;
-                        locFormula3 = locFormula3.Trim();
-                        if (locFormula3 != "")
+                        formulaU3 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).FormulaU;
+                        formulaU3 = formulaU3.Trim();
+                        if (formulaU3 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).FormulaU = locFormula3;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).FormulaU = formulaU3;
                             }
                             catch
                             {}
                         }
 
-                        nomFormula3 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).Formula;
-                        nomFormula3 = nomFormula3.Trim();
-                        if (nomFormula3 != "")
+                        formula3 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).Formula;
+                        formula3 = formula3.Trim();
+                        if (formula3 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).Formula = nomFormula3;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionUser, (short)j, (short)i).Formula = formula3;
                             }
                             catch
                             {}
@@ -770,8 +770,8 @@ namespace ELRITRA
             // -------- Section 240 Actions
             string rowName5;
             string rowNameU5;
-            string nomFormula5;
-            string locFormula5;
+            string formula5;
+            string formulaU5;
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, 0) != 0)
             {
@@ -790,25 +790,25 @@ namespace ELRITRA
                     {}
                     for (int i = 0; i <= origPage.PageSheet.get_RowsCellCount((short)VisSectionIndices.visSectionAction, 0) - 1; i++)
                     {
-                        locFormula5 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).FormulaU;
-                        locFormula5 = locFormula5.Trim();
-                        if (locFormula5 != "")
+                        formulaU5 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).FormulaU;
+                        formulaU5 = formulaU5.Trim();
+                        if (formulaU5 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).FormulaU = locFormula5;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).FormulaU = formulaU5;
                             }
                             catch
                             {}
                         }
 
-                        nomFormula5 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).Formula;
-                        nomFormula5 = nomFormula5.Trim();
-                        if (nomFormula5 != "")
+                        formula5 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).Formula;
+                        formula5 = formula5.Trim();
+                        if (formula5 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).Formula = nomFormula5;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionAction, (short)j, (short)i).Formula = formula5;
                             }
                             catch
                             {}
@@ -819,8 +819,8 @@ namespace ELRITRA
             // ------- Section 247 Smart tags
             string rowName6;
             string rowNameU6;
-            string nomFormula6;
-            string locFormula6;
+            string formula6;
+            string formulaU6;
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, 0) != 0)
             {
@@ -839,25 +839,25 @@ namespace ELRITRA
                     {}
                     for (int i = 0; i <= origPage.PageSheet.get_RowsCellCount((short)VisSectionIndices.visSectionSmartTag, 0) - 1; i++)
                     {
-                        locFormula6 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).FormulaU;
-                        locFormula6 = locFormula6.Trim();
-                        if (locFormula6 != "")
+                        formulaU6 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).FormulaU;
+                        formulaU6 = formulaU6.Trim();
+                        if (formulaU6 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).FormulaU = locFormula6;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).FormulaU = formulaU6;
                             }
                             catch
                             {}
                         }
 
-                        nomFormula6 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).Formula;
-                        nomFormula6 = nomFormula6.Trim();
-                        if (nomFormula6 != "")
+                        formula6 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).Formula;
+                        formula6 = formula6.Trim();
+                        if (formula6 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).Formula = nomFormula6;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionSmartTag, (short)j, (short)i).Formula = formula6;
                             }
                             catch
                             {}
@@ -869,8 +869,8 @@ namespace ELRITRA
             // --------- Section 244 hyperlinks
             string rowName7;
             string rowNameU7;
-            string nomFormula7;
-            string locFormula7;
+            string formula7;
+            string formulaU7;
 
             if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
             {
@@ -889,25 +889,25 @@ namespace ELRITRA
                     {}
                     for (int i = 0; i <= origPage.PageSheet.get_RowsCellCount((short)VisSectionIndices.visSectionHyperlink, 0) - 1; i++)
                     {
-                        locFormula7 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).FormulaU;
-                        locFormula7 = locFormula7.Trim();
-                        if (locFormula7 != "")
+                        formulaU7 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).FormulaU;
+                        formulaU7 = formulaU7.Trim();
+                        if (formulaU7 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).FormulaU = locFormula7;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).FormulaU = formulaU7;
                             }
                             catch
                             {}
                         }
 
-                        nomFormula7 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).Formula;
-                        nomFormula7 = nomFormula7.Trim();
-                        if (nomFormula7 != "")
+                        formula7 = origPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).Formula;
+                        formula7 = formula7.Trim();
+                        if (formula7 != "")
                         {
                             try
                             {
-                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).Formula = nomFormula7;
+                                newPage.PageSheet.get_CellsSRC((short)VisSectionIndices.visSectionHyperlink, (short)j, (short)i).Formula = formula7;
                             }
                             catch
                             {}
@@ -923,10 +923,10 @@ namespace ELRITRA
             {
                 try
                 {
-                    string locFormula8 = origPage.PageSheet.get_CellsU(propName).FormulaU;
+                    string formulaU8 = origPage.PageSheet.get_CellsU(propName).FormulaU;
                     // FormulaForceU and FormulaForce write even to guarded cells, so any GUARD on
                     // the source page cells is copied across as well.
-                    newPage.PageSheet.get_CellsU(propName).FormulaForceU = locFormula8;
+                    newPage.PageSheet.get_CellsU(propName).FormulaForceU = formulaU8;
                 }
                 catch
                 {
@@ -934,8 +934,8 @@ namespace ELRITRA
                 }
                 try 
                 {
-                    string nomFormula8 = origPage.PageSheet.get_CellsU(propName).Formula;
-                    newPage.PageSheet.get_CellsU(propName).FormulaForce = nomFormula8;
+                    string formula8 = origPage.PageSheet.get_CellsU(propName).Formula;
+                    newPage.PageSheet.get_CellsU(propName).FormulaForce = formula8;
                 }
                 catch
                 {
@@ -950,8 +950,8 @@ namespace ELRITRA
                 {
                     try
                     {
-                        string locFormula8 = origPage.PageSheet.get_CellsU(propName).FormulaU;
-                        newPage.PageSheet.get_CellsU(propName).FormulaForceU = locFormula8;
+                        string formulaU8 = origPage.PageSheet.get_CellsU(propName).FormulaU;
+                        newPage.PageSheet.get_CellsU(propName).FormulaForceU = formulaU8;
                     }
                     catch
                     {
@@ -959,8 +959,8 @@ namespace ELRITRA
                     }
                     try
                     {
-                        string nomFormula8 = origPage.PageSheet.get_CellsU(propName).Formula;
-                        newPage.PageSheet.get_CellsU(propName).FormulaForce = nomFormula8;
+                        string formula8 = origPage.PageSheet.get_CellsU(propName).Formula;
+                        newPage.PageSheet.get_CellsU(propName).FormulaForce = formula8;
                     }
                     catch
                     {
