@@ -1246,9 +1246,9 @@ namespace ELRITRA
                     string text1 = pagObj.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationComment).get_ResultStr("");
                     string dateTxt = pagObj.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationDate).get_ResultStr("");
                     // The reviewer ID is 1-based and is looked up as document sheet reviewer row
-                    // cmtID-1. For example, ID 2 reads reviewer row 1.
-                    int cmtID = Convert.ToInt16(pagObj.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationReviewerID).ResultIU);
-                    string reviewerName = pagObj.Document.DocumentSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionReviewer, (Int16)(cmtID - 1), (Int16)VisCellIndices.visReviewerName).get_ResultStr("");
+                    // reviewerID-1. For example, ID 2 reads reviewer row 1.
+                    int reviewerID = Convert.ToInt16(pagObj.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationReviewerID).ResultIU);
+                    string reviewerName = pagObj.Document.DocumentSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionReviewer, (Int16)(reviewerID - 1), (Int16)VisCellIndices.visReviewerName).get_ResultStr("");
 
                     // The box is drawn 1×1 at the origin first. The pin cells below then move its
                     // top-left corner to the comment's position, because LocPin is set to (0,
@@ -1309,9 +1309,9 @@ namespace ELRITRA
                     }
                     string text1 = opComment.Text;
                     String dateTxt = Convert.ToString(opComment.EditDate);
-                    string text2 = opComment.AuthorName;
+                    string authorName = opComment.AuthorName;
                     Shape newbox = pagObj.DrawRectangle(0.0, 0.0, 1.0, 1.0);
-                    newbox.Text = dateTxt + "\n" + text2 + "\n" + text1;
+                    newbox.Text = dateTxt + "\n" + authorName + "\n" + text1;
                     newbox.get_CellsU("LocPinX").Formula = "=Width*0";
                     newbox.get_CellsU("LocPinY").Formula = "=Height*1";
                     newbox.get_CellsU("PinX").Formula = "=" + hPos;
@@ -1415,19 +1415,19 @@ namespace ELRITRA
                     report.OutputTextnl("Comments: " + pag.Comments.Count.ToString());
                     for (int i = 1; i <= pag.Comments.Count; i++)
                     {
-                        Comment ccc = pag.Comments[i];
+                        Comment comment = pag.Comments[i];
                         report.OutputTextnl(i.ToString());
-                        report.OutputTextnl("Author: " + ccc.AuthorName);
-                        report.OutputTextnl("Author initials: " + ccc.AuthorInitials);
-                        report.OutputTextnl("Create date: " + ccc.CreateDate.ToString());
-                        report.OutputTextnl("Edit date: " + ccc.EditDate.ToString());
-                        report.OutputTextnl("Comment text: " + ccc.Text);
+                        report.OutputTextnl("Author: " + comment.AuthorName);
+                        report.OutputTextnl("Author initials: " + comment.AuthorInitials);
+                        report.OutputTextnl("Create date: " + comment.CreateDate.ToString());
+                        report.OutputTextnl("Edit date: " + comment.EditDate.ToString());
+                        report.OutputTextnl("Comment text: " + comment.Text);
                         try
                         {
                             // The shape and page blocks each fail silently when AssociatedObject
                             // is the other type, because the null from "as" throws on the first
                             // member read.
-                            Shape shp = ccc.AssociatedObject as Shape;
+                            Shape shp = comment.AssociatedObject as Shape;
                             report.OutputTextnl("Associated shape ID: " + shp.ID.ToString());
                             report.OutputTextnl("Associated shape name: " + shp.Name);
                             report.OutputTextnl("Associated shape nameU: " + shp.NameU);
@@ -1437,7 +1437,7 @@ namespace ELRITRA
                         {}
                         try
                         {
-                            Page pg = ccc.AssociatedObject as Page;
+                            Page pg = comment.AssociatedObject as Page;
                             report.OutputTextnl("Associated page ID: " + pg.ID.ToString());
                             report.OutputTextnl("Associated page name: " + pg.Name);
                             report.OutputTextnl("Associated page nameU: " + pg.NameU);
@@ -1457,10 +1457,10 @@ namespace ELRITRA
                         for (int i = 1; i <= rCount; i++)
                         {
                             string text1 = pag.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationComment).get_ResultStr("");
-                            string text2 = pag.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationDate).get_ResultStr("");
-                            Int16 num1 = Convert.ToInt16(pag.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationReviewerID).ResultIU);
-                            string text3 = doc12.DocumentSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionReviewer, (Int16)(num1 - 1), (Int16)VisCellIndices.visReviewerName).get_ResultStr("");
-                            report.OutputTextnl(text2 + " " + text3);
+                            string dateTxt = pag.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationDate).get_ResultStr("");
+                            Int16 reviewerID = Convert.ToInt16(pag.PageSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionAnnotation, (Int16)(i - 1), (Int16)VisCellIndices.visAnnotationReviewerID).ResultIU);
+                            string reviewerName = doc12.DocumentSheet.get_CellsSRC((Int16)VisSectionIndices.visSectionReviewer, (Int16)(reviewerID - 1), (Int16)VisCellIndices.visReviewerName).get_ResultStr("");
+                            report.OutputTextnl(dateTxt + " " + reviewerName);
                             report.OutputTextnl(text1);
                         } // for (int i = 1; i <= rCount; i++)
                     } // if (rCount > 0)
