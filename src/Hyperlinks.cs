@@ -97,7 +97,7 @@ namespace ELRITRA
                             {
                                 string drawing = shpObj.Hyperlinks[i - 1].Address;
                                 string[] subaddress = shpObj.Hyperlinks[i - 1].SubAddress.Split('/');
-                                string subaddress1 = subaddress.Length > 1 ? subaddress[1] : ""; // a page alone has no '/'
+                                string shapeName = subaddress.Length > 1 ? subaddress[1] : ""; // a page alone has no '/'
                                 if (drawing != "")   // external file
                                 {
                                     if (File.Exists(drawing) == true)
@@ -116,23 +116,23 @@ namespace ELRITRA
                                 {
                                     try  // does page or shape exist ?
                                     {
-                                        Visio.Page pagglob;
+                                        Visio.Page targetPage;
                                         if (subaddress[0] == "")  // same page
                                         {
-                                            pagglob = shpObj.ContainingPage;
+                                            targetPage = shpObj.ContainingPage;
                                         }
                                         else  // other page
                                         {
-                                            pagglob = Globals.ThisAddIn.Application.ActiveDocument.Pages[subaddress[0]];
+                                            targetPage = Globals.ThisAddIn.Application.ActiveDocument.Pages[subaddress[0]];
                                         }
-                                        if (subaddress1 == "")   // no shape
+                                        if (shapeName == "")   // no shape
                                         {
                                             checkLinkResult = ("hyperlink OK");
                                             textOutput += "    hyperlink OK\n";
                                         }
                                         else  // yes shape
                                         {
-                                            long shpID = pagglob.Shapes[subaddress1].ID; // to verify shape exists
+                                            long shpID = targetPage.Shapes[shapeName].ID; // to verify shape exists
                                             checkLinkResult = ("hyperlink OK");
                                             textOutput += "    hyperlink OK\n";
                                         }
