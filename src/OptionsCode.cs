@@ -11,10 +11,10 @@ namespace ELRITRA
 			OptionsForm optionsForm = new OptionsForm();
 
 			// Check the Registry
-			string foundIt = ELRITRA_Registry.GetELRITRARegistry("Misc", "CopyPastePopup", "False");
+			string regValue = ELRITRA_Registry.GetELRITRARegistry("Misc", "CopyPastePopup", "False");
 			// Only the exact string "True" ticks the box; any other value, including different
 			// casing, reads as unchecked.
-			if (foundIt == "True")
+			if (regValue == "True")
 			{
 				optionsForm.TickCopyPastePopupCheckBox(true);
 			}
@@ -24,8 +24,8 @@ namespace ELRITRA
 			}
 
 			// Check the Registry
-			foundIt = ELRITRA_Registry.GetELRITRARegistry("Misc", "DeleteSectionWhenDeletingAllRows", "False");
-			if (foundIt == "True")
+			regValue = ELRITRA_Registry.GetELRITRARegistry("Misc", "DeleteSectionWhenDeletingAllRows", "False");
+			if (regValue == "True")
 			{
 				optionsForm.TickDeleteSectionWhenDeletingAllRows(true);
 			}
@@ -34,9 +34,9 @@ namespace ELRITRA
 				optionsForm.TickDeleteSectionWhenDeletingAllRows(false);
 			}
 
-			foundIt = ELRITRA_Registry.GetELRITRARegistry("StencilMRU", "StencilMRUenabled", "True");
+			regValue = ELRITRA_Registry.GetELRITRARegistry("StencilMRU", "StencilMRUenabled", "True");
 			// The MRU options default to on: only the exact string "False" turns them off.
-			if (foundIt == "False")
+			if (regValue == "False")
 			{
 				optionsForm.TickEnableStencilMRUCheckBox(false);
 			}
@@ -45,8 +45,8 @@ namespace ELRITRA
 				optionsForm.TickEnableStencilMRUCheckBox(true);
 			}
 
-			foundIt = ELRITRA_Registry.GetELRITRARegistry("StencilMRU", "StencilMRUhideMissing", "True");
-			if (foundIt == "False")
+			regValue = ELRITRA_Registry.GetELRITRARegistry("StencilMRU", "StencilMRUhideMissing", "True");
+			if (regValue == "False")
 			{
 				optionsForm.UnsetStencilMRUhideMissing();
 			}
