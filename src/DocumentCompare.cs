@@ -37,27 +37,27 @@ namespace ELRITRA
             {
                 try
                 {
-                    string formula1 = "";
+                    string rowNameU1 = "";
                     // If a cell cannot be read, its value stays an empty string. When both sides
                     // fail, they compare equal and nothing is reported.
                     try
                     {
                         // Column 0 of the row is used only to reach the row; RowNameU and RowName
                         // belong to the row, not to that cell.
-                        formula1 = p1.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowNameU;
+                        rowNameU1 = p1.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowNameU;
                     }
                     catch { }
 
-                    string formula2 = "";
+                    string rowNameU2 = "";
                     try
                     {
-                        formula2 = p2.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowNameU;
+                        rowNameU2 = p2.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowNameU;
                     }
                     catch { }
 
-                    if (formula1 != formula2)
+                    if (rowNameU1 != rowNameU2)
                     {
-                        GenericCompare.A_difference(ref outputText, "RowNameU for " + cellsDifferentText, formula1, formula2, ref errorCount);
+                        GenericCompare.A_difference(ref outputText, "RowNameU for " + cellsDifferentText, rowNameU1, rowNameU2, ref errorCount);
                     }
                 }
                 catch { }
@@ -66,23 +66,23 @@ namespace ELRITRA
                 // differences.
                 try
                 {
-                    string formula1 = "";
+                    string rowName1 = "";
                     try
                     {
-                        formula1 = p1.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowName;
+                        rowName1 = p1.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowName;
                     }
                     catch { }
 
-                    string formula2 = "";
+                    string rowName2 = "";
                     try
                     {
-                        formula2 = p2.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowName;
+                        rowName2 = p2.get_CellsSRC((short)section, (short)(offsetRow + r), 0).RowName;
                     }
                     catch { }
 
-                    if (formula1 != formula2)
+                    if (rowName1 != rowName2)
                     {
-                        GenericCompare.A_difference(ref outputText, "RowName for " + cellsDifferentText, formula1, formula2, ref errorCount);
+                        GenericCompare.A_difference(ref outputText, "RowName for " + cellsDifferentText, rowName1, rowName2, ref errorCount);
                     }
                 }
                 catch { }
