@@ -1917,8 +1917,8 @@ namespace ELRITRA
         public static void ConnectionsBetweenShapesCommon(Page pagObj, OutputDialog connectionsReportOutput, bool useNames, bool useText)
         {
             string shapeName = "";
-            string toShapeName = "";
-            string fromShapeName = "";
+            string firstShapeName = "";
+            string otherShapeName = "";
             foreach (Shape shp in pagObj.Shapes)
             {
                 if (shp.Type == (short)VisShapeTypes.visTypeShape && shp.OneD != 0) 
@@ -1958,27 +1958,27 @@ namespace ELRITRA
                         {
                             if (useText & useNames)  
                             {
-                                toShapeName = shp.Connects[1].ToSheet.Name + " " + shp.Connects[1].ToSheet.Characters.Text;
+                                firstShapeName = shp.Connects[1].ToSheet.Name + " " + shp.Connects[1].ToSheet.Characters.Text;
                             }
                             else
                             {
                                 if (useNames) 
                                 {
-                                    toShapeName = shp.Connects[1].ToSheet.Name;
+                                    firstShapeName = shp.Connects[1].ToSheet.Name;
                                 }
                                 else
                                 {
                                     if (useText)  
                                     {
-                                        toShapeName = shp.Connects[1].ToSheet.Characters.Text;
-                                        if (toShapeName == "") 
+                                        firstShapeName = shp.Connects[1].ToSheet.Characters.Text;
+                                        if (firstShapeName == "") 
                                         {
-                                            toShapeName = shp.Connects[1].ToSheet.Name;
+                                            firstShapeName = shp.Connects[1].ToSheet.Name;
                                         }
                                     }
                                 }
                             }
-                            connectionsReportOutput.OutputTextnl(shapeName + " -> " + toShapeName);
+                            connectionsReportOutput.OutputTextnl(shapeName + " -> " + firstShapeName);
                         }
                         else
                         {
@@ -1986,94 +1986,94 @@ namespace ELRITRA
                             {
                                 if (useText && useNames)  
                                 {
-                                    toShapeName = shp.Connects[1].ToSheet.Name + " " + shp.Connects[1].ToSheet.Characters.Text;
+                                    firstShapeName = shp.Connects[1].ToSheet.Name + " " + shp.Connects[1].ToSheet.Characters.Text;
                                 }
                                 else
                                 {
                                     if (useNames) 
                                     {
-                                        toShapeName = shp.Connects[1].ToSheet.Name;
+                                        firstShapeName = shp.Connects[1].ToSheet.Name;
                                     }
                                     else
                                     {
                                         if (useText)  
                                         {
-                                            toShapeName = shp.Connects[1].ToSheet.Characters.Text;
-                                            if (toShapeName == "") 
+                                            firstShapeName = shp.Connects[1].ToSheet.Characters.Text;
+                                            if (firstShapeName == "") 
                                             {
-                                                toShapeName = shp.Connects[1].ToSheet.Name;
+                                                firstShapeName = shp.Connects[1].ToSheet.Name;
                                             }
                                         }
                                     }
                                 }
                                 if (useText & useNames)  
                                 {
-                                    fromShapeName = shp.Connects[2].ToSheet.Name + " " + shp.Connects[2].ToSheet.Characters.Text;
+                                    otherShapeName = shp.Connects[2].ToSheet.Name + " " + shp.Connects[2].ToSheet.Characters.Text;
                                 }
                                 else
                                 {
                                     if (useNames) 
                                     {
-                                        fromShapeName = shp.Connects[2].ToSheet.Name;
+                                        otherShapeName = shp.Connects[2].ToSheet.Name;
                                     }
                                     else
                                     {
                                         if (useText)  
                                         {
-                                            fromShapeName = shp.Connects[2].ToSheet.Characters.Text;
-                                            if (fromShapeName == "") 
+                                            otherShapeName = shp.Connects[2].ToSheet.Characters.Text;
+                                            if (otherShapeName == "") 
                                             {
-                                                fromShapeName = shp.Connects[2].ToSheet.Name;
+                                                otherShapeName = shp.Connects[2].ToSheet.Name;
                                             }
                                         }
                                     }
                                 }
-                                connectionsReportOutput.OutputTextnl(toShapeName + " -> " + shapeName + " -> " + fromShapeName);
+                                connectionsReportOutput.OutputTextnl(firstShapeName + " -> " + shapeName + " -> " + otherShapeName);
                             }
                             else
                             {
                                 if (actualConnections > 2) 
                                 {
-                                    string fromShapeNames = "";
+                                    string connectedShapeNames = "";
                                     // Only the first target's Name is listed for more than two
                                     // connections, whatever the naming options. The loop then adds
                                     // the rest with ", " before each one, since k is always above
                                     // 1.
                                     if (shp.Connects[1].ToSheet.Name != "")
                                     {
-                                        fromShapeNames = shp.Connects[1].ToSheet.Name;
+                                        connectedShapeNames = shp.Connects[1].ToSheet.Name;
                                     }
                                     for (short k = 2; k <= actualConnections; k++)
                                     {
                                         if (k > 1)
                                         {
-                                            fromShapeNames = fromShapeNames + ", ";
+                                            connectedShapeNames = connectedShapeNames + ", ";
                                         }
                                         if (useText & useNames)  
                                         {
-                                            fromShapeName = shp.Connects[k].ToSheet.Name + " " + shp.Connects[k].ToSheet.Characters.Text;
+                                            otherShapeName = shp.Connects[k].ToSheet.Name + " " + shp.Connects[k].ToSheet.Characters.Text;
                                         }
                                         else
                                         {
                                             if (useNames) 
                                             {
-                                                fromShapeName = shp.Connects[k].ToSheet.Name;
+                                                otherShapeName = shp.Connects[k].ToSheet.Name;
                                             }
                                             else
                                             {
                                                 if (useText)  
                                                 {
-                                                    fromShapeName = shp.Connects[k].ToSheet.Characters.Text;
-                                                    if (fromShapeName == "") 
+                                                    otherShapeName = shp.Connects[k].ToSheet.Characters.Text;
+                                                    if (otherShapeName == "") 
                                                     {
-                                                        fromShapeName = shp.Connects[k].ToSheet.Name;
+                                                        otherShapeName = shp.Connects[k].ToSheet.Name;
                                                     }
                                                 }
                                             }
                                         }
-                                        fromShapeNames = fromShapeNames + fromShapeName;
+                                        connectedShapeNames = connectedShapeNames + otherShapeName;
                                     } // for (int k = 2; k <= actualConnections; k++)
-                                    connectionsReportOutput.OutputTextnl(shp.Name + " connects " + actualConnections.ToString() + " shapes: " + fromShapeNames);
+                                    connectionsReportOutput.OutputTextnl(shp.Name + " connects " + actualConnections.ToString() + " shapes: " + connectedShapeNames);
                                 } // if (actualConnections > 2)
                             } // if (actualConnections != 2)
                         } // if (actualConnections != 1)
