@@ -226,8 +226,7 @@ namespace ELRITRA
                     // name in different folders are still both listed.
                     if (Globals.ThisAddIn.Application.ActiveDocument.FullName != fullFileName)
                     {
-                        string item = Globals.ThisAddIn.Application.Documents[i].FullName;
-                        fileSelectForm.AddToListBox(item);
+                        fileSelectForm.AddToListBox(Globals.ThisAddIn.Application.Documents[i].FullName);
                     }
                 }
             }
