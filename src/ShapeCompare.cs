@@ -746,17 +746,17 @@ namespace ELRITRA
 			// Hyperlink section section - compare the row count and the contents of each row
 			try
 			{
-				int rowsCellCount1 = 0;
+				int rowsCellCount = 0;
 				try
 				{
-					rowsCellCount1 = DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionHyperlink);
+					rowsCellCount = DocumentCompare.RowCellCount(s1, s2, (short)VisSectionIndices.visSectionHyperlink);
 				}
 				catch { }
 				// Hyperlinks are compared only when the first hyperlink row of either shape has
 				// cells.
-				if (rowsCellCount1 > 0)
+				if (rowsCellCount > 0)
 				{
-					CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionHyperlink, 0, (short)rowsCellCount1, 0,
+					CompareSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionHyperlink, 0, (short)rowsCellCount, 0,
 									"Hyperlink section existence different", "Hyperlink section row count different", "Hyperlink section row item different", ref errorCount);
 				}
 			}
