@@ -170,7 +170,7 @@ namespace ELRITRA
 										}
 										else if (cellColumnIndex >= 51 && cellColumnIndex <= 57)
 										{
-											cellName = CellNames.character51CellNames[(int)(cellColumnIndex - 51)];
+											cellName = CellNames.character51CellNames[cellColumnIndex - 51];
 										}
 										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
