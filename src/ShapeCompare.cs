@@ -46,12 +46,12 @@ namespace ELRITRA
 			short section2exists = 0;
 			try
 			{
-				section1exists = s1.get_SectionExists(section, 0);
+				section1exists = s1.get_SectionExists(section, (short)VisExistsFlags.visExistsAnywhere);
 			}
 			catch { }
 			try
 			{
-				section2exists = s2.get_SectionExists(section, 0);
+				section2exists = s2.get_SectionExists(section, (short)VisExistsFlags.visExistsAnywhere);
 			}
 			catch { }
 
@@ -269,7 +269,7 @@ namespace ELRITRA
 					if (s_one != s_two)
 					{
 						// special cases to get a friendly cell name for certain sections
-						if (offsetRow == 15)
+						if (offsetRow == (short)VisRowIndices.visRowLock)
 						{
 							string cellName = CellNames.protectionCellNames[cellColumnIndex];
 							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
@@ -467,7 +467,7 @@ namespace ELRITRA
 					// i-th section of shape 1 is section 10 + i. Only shape 1's count drives the
 					// loop; extra sections on shape 2 show up only through the count difference
 					// reported above.
-					int geomSecNumber = 10 + i;
+					int geomSecNumber = (int)VisSectionIndices.visSectionFirstComponent + i;
 
 					int rows1Count = 0;
 					int rows2Count = 0;
@@ -642,7 +642,7 @@ namespace ELRITRA
 			// Object 'Protection' section
 			try
 			{
-				CompareObjectSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionObject, 0, 24, 15,
+				CompareObjectSection(ref outputText, s1, s2, (int)VisSectionIndices.visSectionObject, 0, 24, (int)VisRowIndices.visRowLock,
 									"Protection section row item different", "Exception in Protection section", ref errorCount);
 			}
 			catch
