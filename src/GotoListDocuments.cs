@@ -25,9 +25,7 @@ namespace ELRITRA
 			int i, N=Globals.ThisAddIn.Application.Documents.Count;
 			// Visio collections are indexed from 1, so the loop runs from 1 to Count inclusive.
 			for (i=1; i<=N; i++) {
-				string name;
-				name=Globals.ThisAddIn.Application.Documents[i].FullName;
-				dialog.AddToListBox(name);
+				dialog.AddToListBox(Globals.ThisAddIn.Application.Documents[i].FullName);
 			}
 
 			// display the OK button
@@ -69,9 +67,7 @@ namespace ELRITRA
 				Microsoft.Office.Interop.Visio.Document doc;
 				doc=Globals.ThisAddIn.Application.Documents[i];
 				if (doc.Type == Microsoft.Office.Interop.Visio.VisDocumentTypes.visTypeDrawing) {
-					string name;
-					name=doc.FullName;
-					dialog.AddToListBox( name );
+					dialog.AddToListBox( doc.FullName );
 					added++;
 					if (doc == Globals.ThisAddIn.Application.ActiveDocument) {
 						// Index is the 1-based position among the added drawings, not among all
