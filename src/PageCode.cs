@@ -502,7 +502,7 @@ namespace ELRITRA
             // on newPage exists when row j on origPage is read. If AddSection or AddRows throws
             // because the section or rows already exist, the error is swallowed and the copy goes
             // on into whatever rows are there.
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 propCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionProp);
                 try
@@ -522,7 +522,7 @@ namespace ELRITRA
                 {}
             } 
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 udCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
                 try
@@ -539,7 +539,7 @@ namespace ELRITRA
                 {}
             } 
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 actionCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionAction);
                 try
@@ -556,7 +556,7 @@ namespace ELRITRA
                 {}
             } 
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 stRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionSmartTag);
                 try
@@ -573,7 +573,7 @@ namespace ELRITRA
                 {}
             } 
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 hyperlinkRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
                 try
@@ -596,7 +596,7 @@ namespace ELRITRA
             string formula1;
             string formulaU1;
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionProp, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 rc0 = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionProp);
 
@@ -723,7 +723,7 @@ namespace ELRITRA
             string formula3;
             string formulaU3;
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionUser, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 userRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionUser);
 
@@ -773,7 +773,7 @@ namespace ELRITRA
             string formula5;
             string formulaU5;
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionAction, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 aCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionAction);
 
@@ -822,7 +822,7 @@ namespace ELRITRA
             string formula6;
             string formulaU6;
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 stRC = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionSmartTag);
 
@@ -864,7 +864,7 @@ namespace ELRITRA
                         }
                     }
                 }
-            } // if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, 0) != 0)
+            } // if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionSmartTag, (short)VisExistsFlags.visExistsAnywhere) != 0)
 
             // --------- Section 244 hyperlinks
             string rowName7;
@@ -872,7 +872,7 @@ namespace ELRITRA
             string formula7;
             string formulaU7;
 
-            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
+            if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, (short)VisExistsFlags.visExistsAnywhere) != 0)
             {
                 Int16 hyperlinkRowCount = origPage.PageSheet.get_RowCount((short)VisSectionIndices.visSectionHyperlink);
 
@@ -914,7 +914,7 @@ namespace ELRITRA
                         }
                     }
                 }
-            } // if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, 0) != 0)
+            } // if (origPage.PageSheet.get_SectionExists((short)VisSectionIndices.visSectionHyperlink, (short)VisExistsFlags.visExistsAnywhere) != 0)
 
             // Background is copied before the page cells and before any shapes are pasted.
             newPage.Background = origPage.Background;
