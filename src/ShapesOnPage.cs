@@ -98,7 +98,7 @@ namespace ELRITRA
                 // For each page, get the shapes collection.
 
                 // Get the page.
-                Page P = (Page) D.Pages.get_ItemU(i);
+                Page P = D.Pages.get_ItemU(i);
 
                 // Output.
                 if (pageOrDoc)
@@ -123,7 +123,7 @@ namespace ELRITRA
                     for (int j = 1; j <= SS.Count; j++)
                     {
                         // Get the shape.
-                        Shape S = (Shape) SS.get_ItemU(j);
+                        Shape S = SS.get_ItemU(j);
 
                         // The item number is j, the position within the page, so numbering starts
                         // again at 1 on each page of a document report.
