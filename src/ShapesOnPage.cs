@@ -460,7 +460,7 @@ namespace ELRITRA
                             // Layers.
                             s = "";
 
-                            string l = "";
+                            string layerNames = "";
 
                             try
                             {
@@ -474,24 +474,24 @@ namespace ELRITRA
                                     // the loop is then skipped.
                                     for (int k = 1; k <= S.LayerCount; k++)
                                     {
-                                        if (l == "")
+                                        if (layerNames == "")
                                         {
-                                            l = S.get_Layer((short)k).Name;
+                                            layerNames = S.get_Layer((short)k).Name;
                                         }
                                         else
                                         {
-                                            l = l + ", " + S.get_Layer((short)k).Name;
+                                            layerNames = layerNames + ", " + S.get_Layer((short)k).Name;
                                         }
                                     } // Next k
 
-                                    if (l != "")
+                                    if (layerNames != "")
                                     {
                                         if (LeadInText)
                                         {
                                             s = "   Layers = ";
                                         }
 
-                                        s = s + l;
+                                        s = s + layerNames;
                                     }
                                 }
                             }
