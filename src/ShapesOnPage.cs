@@ -397,11 +397,11 @@ namespace ELRITRA
                             {
                                 s = "   Shape is a document";
                             }
-                            if (S.Type == 4)
+                            if (S.Type == (short)VisShapeTypes.visTypeForeignObject)
                             {
                                 s = "   Shape is a foreign object";
                             }
-                            if (S.Type == 2)
+                            if (S.Type == (short)VisShapeTypes.visTypeGroup)
                             {
                                 s = "   Shape is a group";
                             }
