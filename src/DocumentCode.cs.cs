@@ -308,7 +308,7 @@ namespace ELRITRA
                 for (int pageIndex = 1; pageIndex <= pageCount; pageIndex++)
                 {
                     Visio.Page page = doc.Pages[pageIndex];
-                    if (page.PageSheet.SectionExists[annotationSection, 0] == 0)
+                    if (page.PageSheet.SectionExists[annotationSection, (short)Visio.VisExistsFlags.visExistsAnywhere] == 0)
                         continue;
 
                     int rowCount = page.PageSheet.RowCount[annotationSection];
@@ -445,7 +445,7 @@ namespace ELRITRA
                     // every page takes the same branch.
                     if (Convert.ToUInt32(visioVersion) <= 14u)
                     {
-                        if (page.PageSheet.SectionExists[(short)Visio.VisSectionIndices.visSectionAnnotation, 0] != 0)
+                        if (page.PageSheet.SectionExists[(short)Visio.VisSectionIndices.visSectionAnnotation, (short)Visio.VisExistsFlags.visExistsAnywhere] != 0)
                             PageCode.PageConvertCommentsToTextBoxesPre2013(page);
                     }
                     else if (page.Comments.Count > 0)
