@@ -510,12 +510,12 @@ namespace ELRITRA
             System.Windows.Forms.MessageBox.Show("Done");
         }
 
-        private static void clearGroupFormatting(Microsoft.Office.Interop.Visio.Shape sl)
+        private static void clearGroupFormatting(Microsoft.Office.Interop.Visio.Shape groupShape)
         {
             ELRITRA_Registry.ImplementRegistrationCheckAndAboutDelay(false);
-            for (int i = 1; i <= sl.Shapes.Count; i++)
+            for (int i = 1; i <= groupShape.Shapes.Count; i++)
             {
-                Microsoft.Office.Interop.Visio.Shape s = sl.Shapes[i];
+                Microsoft.Office.Interop.Visio.Shape s = groupShape.Shapes[i];
                 if (s.Characters.Text != "")
                 {
                     string tmp = "";
