@@ -764,8 +764,7 @@ namespace ELRITRA
                     var shapeIds = selection.Cast<Shape>().Select(s => s.ID).ToList();
                     foreach (var shapeId in shapeIds)
                     {
-                        var shape = page.Shapes.ItemFromID[shapeId];
-                        InstantIsometrics.RotateShape(shape, direction);
+                        InstantIsometrics.RotateShape(page.Shapes.ItemFromID[shapeId], direction);
                     }
 
                     Globals.ThisAddIn.Application.EndUndoScope(undoScopeID, true);
