@@ -38,7 +38,7 @@ namespace ELRITRA
         /// Label callback for the page name. When no window is open, or the active window shows
         /// no page (a stencil), it returns an empty string.
         /// </summary>
-        public string GetLayerLabel(IRibbonControl a)
+        public string GetLayerLabel(IRibbonControl control)
         {
             if (Globals.ThisAddIn.Application.ActiveWindow == null || Globals.ThisAddIn.Application.ActivePage == null)
             {
@@ -91,7 +91,7 @@ namespace ELRITRA
         /// <summary>
         /// Shows only a fixed text box; no command is run.
         /// </summary>
-        public void OnAction(IRibbonControl a)
+        public void OnAction(IRibbonControl control)
         {
             MessageBox.Show("OnAction");
 
