@@ -84,7 +84,7 @@ namespace ELRITRA
         /// <summary>
         /// The index must be below the table count, or the List indexer throws.
         /// </summary>
-        public static void HyperlinksTableGet1(short index, ref String df, ref String dft, ref String dt, ref String ls)
+        public static void HyperlinksTableGet(short index, ref String df, ref String dft, ref String dt, ref String ls)
         {
             HyperlinkdataStruct str1;
             str1 = hyperlinksTable[index];

@@ -820,7 +820,7 @@ namespace ELRITRA
 
             if (control.Id == "StencilMRUButton")
             {
-                StencilCode.ProcesesStencilMRU();
+                StencilCode.ProcessStencilMRU();
             }
         }
 

@@ -585,8 +585,8 @@ namespace ELRITRA
         // highlighting code
         public static bool bHighLightEnabled = false;
         public static int iStoredShapeID = 0;
-        public static int iStoredPageID = 0;
-        public static string sStoredShapeLineColorFormula = "";
+        public static int iStoredPageIndex = 0;
+        public static string sGlowAppliedMarker = "";
         public static string sStoredShapeGlowColorFormula = "";
         public static string sStoredShapeGlowSizeFormula = "";
 
@@ -598,10 +598,10 @@ namespace ELRITRA
             // Only the ID and page index are stored, not the Shape object, so the glow can be put
             // back later by looking the shape up again.
             iStoredShapeID = vSel[1].ID;
-            iStoredPageID = Globals.ThisAddIn.Application.ActivePage.Index;
+            iStoredPageIndex = Globals.ThisAddIn.Application.ActivePage.Index;
             // This non-empty marker is what the other highlight methods test to know a glow is
-            // currently applied and must be restored. It is not a line colour formula.
-            sStoredShapeLineColorFormula = "hello";
+            // currently applied and must be restored.
+            sGlowAppliedMarker = "hello";
             try
             {
                 // Each original glow formula is saved just before it is overwritten, so
@@ -629,17 +629,17 @@ namespace ELRITRA
                 // The saved page index and shape ID are resolved against the document that is
                 // active now. If the shape or page has gone, the error is swallowed and the stored
                 // state is still reset below.
-                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageID].Shapes.ItemFromID[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
+                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageIndex].Shapes.ItemFromID[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
                                                     (short)VisRowIndices.visRowOtherEffectProperties,
                                                     (short)VisCellIndices.visGlowColor].FormulaU = sStoredShapeGlowColorFormula;
-                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageID].Shapes.ItemFromID[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
+                Globals.ThisAddIn.Application.ActiveDocument.Pages[iStoredPageIndex].Shapes.ItemFromID[iStoredShapeID].CellsSRC[(short)VisSectionIndices.visSectionObject,
                                                     (short)VisRowIndices.visRowOtherEffectProperties,
                                                     (short)VisCellIndices.visGlowSize].FormulaU = sStoredShapeGlowSizeFormula;
             }
             catch { }
             iStoredShapeID = 0;
-            iStoredPageID = 0;
-            sStoredShapeLineColorFormula = "";
+            iStoredPageIndex = 0;
+            sGlowAppliedMarker = "";
             sStoredShapeGlowColorFormula = "";
             sStoredShapeGlowSizeFormula = "";
         }
@@ -654,11 +654,11 @@ namespace ELRITRA
             bHighLightEnabled = false;
             // An empty marker means no glow is applied, so only the stored fields are reset and
             // there is nothing to write back.
-            if (sStoredShapeLineColorFormula == "")
+            if (sGlowAppliedMarker == "")
             {
                 iStoredShapeID = 0;
-                iStoredPageID = 0;
-                sStoredShapeLineColorFormula = "";
+                iStoredPageIndex = 0;
+                sGlowAppliedMarker = "";
                 sStoredShapeGlowColorFormula = "";
                 sStoredShapeGlowSizeFormula = "";
                 return;
@@ -674,7 +674,7 @@ namespace ELRITRA
                     Globals.ThisAddIn.Application.ActiveWindow.Selection;
                 if (vSel.Count == 0)
                 {
-                    if (sStoredShapeLineColorFormula != "")
+                    if (sGlowAppliedMarker != "")
                     {
                         RestoreShapeFormatting();
                     }
@@ -686,13 +686,13 @@ namespace ELRITRA
                 // is restored and nothing new is highlighted.
                 if (vSel.Count == 1)
                 {
-                    if (sStoredShapeLineColorFormula != "")
+                    if (sGlowAppliedMarker != "")
                     {
                         RestoreShapeFormatting();
                     }
                     SetShapeFormatting();
                 }
-                else if(sStoredShapeLineColorFormula != "")
+                else if(sGlowAppliedMarker != "")
                 {
                     RestoreShapeFormatting();
                 }

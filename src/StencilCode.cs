@@ -179,7 +179,7 @@ namespace ELRITRA
             SetRegistryList(ELRITRA_Registry.StencilMRU, ELRITRA_Registry.StencilMRUItem, items.Take(maxCount).ToList());
         }
 
-        public static void ProcesesStencilMRU()
+        public static void ProcessStencilMRU()
         {
             if (MRUSetting(ELRITRA_Registry.StencilMRUenabled, "True") == "False")
             {

@@ -51,7 +51,7 @@ namespace ELRITRA.Tests
         static string[] Statuses(int count)
         {
             string df = "", dft = "", dt = "", ls = "";
-            return Enumerable.Range(0, count).Select(i => { OutputDialog.HyperlinksTableGet1((short)i, ref df, ref dft, ref dt, ref ls); return dt + " " + ls; }).ToArray();
+            return Enumerable.Range(0, count).Select(i => { OutputDialog.HyperlinksTableGet((short)i, ref df, ref dft, ref dt, ref ls); return dt + " " + ls; }).ToArray();
         }
 
         [Fact]
