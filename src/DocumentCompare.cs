@@ -20,14 +20,14 @@ namespace ELRITRA
             // skipped, because there is nothing to pair them with.
             if (p1.get_SectionExists((short)section, 0) != p2.get_SectionExists((short)section, 0))
             {
-                GenericCompare.B_difference(ref outputText, sectionDifferentText, ref errorCount);
+                GenericCompare.AddDifference(ref outputText, sectionDifferentText, ref errorCount);
                 return;
             }
             // Rows are paired by position, so a row count mismatch is reported once and the
             // row-by-row check stops. Otherwise every later row would show up as a difference.
             if (p1.get_RowCount((short)section) != p2.get_RowCount((short)section))
             {
-                GenericCompare.A_difference(ref outputText, rowCountDifferentText,
+                GenericCompare.AddDifference(ref outputText, rowCountDifferentText,
                                             p1.get_RowCount((short)section).ToString(), p2.get_RowCount((short)section).ToString(), ref errorCount);
                 return;
             }
@@ -57,7 +57,7 @@ namespace ELRITRA
 
                     if (rowNameU1 != rowNameU2)
                     {
-                        GenericCompare.A_difference(ref outputText, "RowNameU for " + cellsDifferentText, rowNameU1, rowNameU2, ref errorCount);
+                        GenericCompare.AddDifference(ref outputText, "RowNameU for " + cellsDifferentText, rowNameU1, rowNameU2, ref errorCount);
                     }
                 }
                 catch { }
@@ -82,7 +82,7 @@ namespace ELRITRA
 
                     if (rowName1 != rowName2)
                     {
-                        GenericCompare.A_difference(ref outputText, "RowName for " + cellsDifferentText, rowName1, rowName2, ref errorCount);
+                        GenericCompare.AddDifference(ref outputText, "RowName for " + cellsDifferentText, rowName1, rowName2, ref errorCount);
                     }
                 }
                 catch { }
@@ -109,7 +109,7 @@ namespace ELRITRA
                     // are written differently still count as a difference.
                     if (formula1 != formula2)
                     {
-                        GenericCompare.A_difference(ref outputText, cellsDifferentText, formula1, formula2, ref errorCount);
+                        GenericCompare.AddDifference(ref outputText, cellsDifferentText, formula1, formula2, ref errorCount);
                     }
                 }
             }

@@ -11,7 +11,7 @@ namespace ELRITRA
         /// <summary>
         /// A difference with both values: the label, then each value on its own indented line.
         /// </summary>
-        public static void A_difference(ref string outputText, string label, string value1, string value2, ref int errorCount)
+        public static void AddDifference(ref string outputText, string label, string value1, string value2, ref int errorCount)
         {
             outputText += label + "\n  " + value1 + "\n  " + value2 + "\n";
             errorCount++;
@@ -20,7 +20,7 @@ namespace ELRITRA
         /// <summary>
         /// A difference with no values to show, such as a section that exists on one side only.
         /// </summary>
-        public static void B_difference(ref string outputText, string label, ref int errorCount)
+        public static void AddDifference(ref string outputText, string label, ref int errorCount)
         {
             outputText += label + "\n";
             errorCount++;
@@ -46,7 +46,7 @@ namespace ELRITRA
             catch { }
             if (formula1 != formula2)
             {
-                A_difference(ref outputText, label, formula1 ?? "(missing)", formula2 ?? "(missing)", ref errorCount);
+                AddDifference(ref outputText, label, formula1 ?? "(missing)", formula2 ?? "(missing)", ref errorCount);
             }
         }
     }

@@ -109,7 +109,7 @@ namespace ELRITRA
                 Shape s1 = page1.Shapes.Cast<Shape>().FirstOrDefault(s => s.Name == s2.Name);
                 if (s1 == null)
                 {
-                    GenericCompare.B_difference(ref outputText, "(added) Page 2 has new shape '" + s2.Name + "' that is missing on page 1", ref errorCount);
+                    GenericCompare.AddDifference(ref outputText, "(added) Page 2 has new shape '" + s2.Name + "' that is missing on page 1", ref errorCount);
                     continue;
                 }
                 string shapeText = "";
@@ -126,7 +126,7 @@ namespace ELRITRA
             {
                 Shape s1 = page1.Shapes[i];
                 if (!page2.Shapes.Cast<Shape>().Any(s => s.Name == s1.Name))
-                    GenericCompare.B_difference(ref outputText, "(deleted) Page 2 does not have shape '" + s1.Name + "' that exists on page 1", ref errorCount);
+                    GenericCompare.AddDifference(ref outputText, "(deleted) Page 2 does not have shape '" + s1.Name + "' that exists on page 1", ref errorCount);
             }
         }
     }

@@ -59,7 +59,7 @@ namespace ELRITRA
 			// is reported for the whole section.
 			if (section1exists != section2exists)
 			{
-				GenericCompare.B_difference(ref outputText, sectionDifferentText, ref errorCount);
+				GenericCompare.AddDifference(ref outputText, sectionDifferentText, ref errorCount);
 			}
 			else
 			{
@@ -82,7 +82,7 @@ namespace ELRITRA
 				// reliably, so a single count difference is reported instead.
 				if (rowCount1 != rowCount2)
 				{
-					GenericCompare.A_difference(ref outputText, rowCountDifferentText, rowCount1.ToString(), rowCount2.ToString(), ref errorCount);
+					GenericCompare.AddDifference(ref outputText, rowCountDifferentText, rowCount1.ToString(), rowCount2.ToString(), ref errorCount);
 				}
 				else
 				{
@@ -108,7 +108,7 @@ namespace ELRITRA
 							catch { }
 							if (s_one != s_two)
 							{
-								GenericCompare.A_difference(ref outputText, "RowNameU for " + cellsDifferentText, s_one, s_two, ref errorCount);
+								GenericCompare.AddDifference(ref outputText, "RowNameU for " + cellsDifferentText, s_one, s_two, ref errorCount);
 							}
 
 							// next check RowName
@@ -126,7 +126,7 @@ namespace ELRITRA
 							catch { }
 							if (s_one != s_two)
 							{
-								GenericCompare.A_difference(ref outputText, "RowName for " + cellsDifferentText, s_one, s_two, ref errorCount);
+								GenericCompare.AddDifference(ref outputText, "RowName for " + cellsDifferentText, s_one, s_two, ref errorCount);
 							}
 
 
@@ -155,7 +155,7 @@ namespace ELRITRA
 										// throws, and that exception leaves this method and is
 										// caught by the caller's per-section catch.
 										string cellName = CellNames.actionsCellNames[(int)cellColumnIndex];
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionCharacter)
 									{
@@ -172,64 +172,64 @@ namespace ELRITRA
 										{
 											cellName = CellNames.character51CellNames[cellColumnIndex - 51];
 										}
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionConnectionPts)
 									{
 										string cellName = CellNames.connectionPointsCellNames[(int)cellColumnIndex];
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionControls)
 									{
 										string cellName = CellNames.controlsCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionProp)
 									{
 										string cellName = CellNames.customPropsCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionHyperlink)
 									{
 										string cellName = CellNames.hyperlinkCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionParagraph)
 									{
 										string cellName = CellNames.paragraphCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionScratch)
 									{
 										string cellName = CellNames.scratchCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionTextField)
 									{
 										string cellName = CellNames.textFieldsCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionUser)
 									{
 										string cellName = CellNames.userCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else if (section == (short)VisSectionIndices.visSectionSmartTag)
 									{
 										string cellName = CellNames.smartTagsCellNames[(int)cellColumnIndex];
 
-										GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Row = " + rowIndex.ToString() + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 									}
 									else
 									{
-										GenericCompare.A_difference(ref outputText, cellsDifferentText, s_one, s_two, ref errorCount);
+										GenericCompare.AddDifference(ref outputText, cellsDifferentText, s_one, s_two, ref errorCount);
 									}
 								}
 							}
@@ -272,56 +272,56 @@ namespace ELRITRA
 						if (offsetRow == (short)VisRowIndices.visRowLock)
 						{
 							string cellName = CellNames.protectionCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 14)
 						{
 							string cellName = CellNames.alignmentCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 3)
 						{
 							string cellName = CellNames.fillCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 9)
 						{
 							string cellName = CellNames.foreignImageCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 21)
 						{
 							string cellName = CellNames.imagePropertiesCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 17)
 						{
 							string cellName = CellNames.miscCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 2)
 						{
 							string cellName = CellNames.lineFormatCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 23)
 						{
 							string cellName = CellNames.shapeLayoutCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 11)
 						{
 							string cellName = CellNames.textBlockFormatCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else if (offsetRow == 12)
 						{
 							string cellName = CellNames.textTransformCellNames[cellColumnIndex];
-							GenericCompare.A_difference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText + ", Cell name = " + cellName, s_one, s_two, ref errorCount);
 						}
 						else
 						{
-							GenericCompare.A_difference(ref outputText, cellsDifferentText, s_one, s_two, ref errorCount);
+							GenericCompare.AddDifference(ref outputText, cellsDifferentText, s_one, s_two, ref errorCount);
 						}
 					}
 				}
@@ -396,11 +396,11 @@ namespace ELRITRA
 				{
 					if (s1.get_CellsU("PinX").Formula != s2.get_CellsU("PinX").Formula)
 					{
-						GenericCompare.A_difference(ref outputText, "PinX different", s1.get_CellsU("PinX").Formula, s2.get_CellsU("PinX").Formula, ref errorCount);
+						GenericCompare.AddDifference(ref outputText, "PinX different", s1.get_CellsU("PinX").Formula, s2.get_CellsU("PinX").Formula, ref errorCount);
 					}
 					if (s1.get_CellsU("PinY").Formula != s2.get_CellsU("PinY").Formula)
 					{
-						GenericCompare.A_difference(ref outputText, "PinY different", s1.get_CellsU("PinY").Formula, s2.get_CellsU("PinY").Formula, ref errorCount);
+						GenericCompare.AddDifference(ref outputText, "PinY different", s1.get_CellsU("PinY").Formula, s2.get_CellsU("PinY").Formula, ref errorCount);
 					}
 
 				}
@@ -413,11 +413,11 @@ namespace ELRITRA
 			{
 				if (s1.get_CellsU("LocPinX").Formula != s2.get_CellsU("LocPinX").Formula)
 				{
-					GenericCompare.A_difference(ref outputText, "LocPinX different", s1.get_CellsU("LocPinX").Formula, s2.get_CellsU("LocPinX").Formula, ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "LocPinX different", s1.get_CellsU("LocPinX").Formula, s2.get_CellsU("LocPinX").Formula, ref errorCount);
 				}
 				if (s1.get_CellsU("LocPinY").Formula != s2.get_CellsU("LocPinY").Formula)
 				{
-					GenericCompare.A_difference(ref outputText, "LocPinY different", s1.get_CellsU("LocPinY").Formula, s2.get_CellsU("LocPinY").Formula, ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "LocPinY different", s1.get_CellsU("LocPinY").Formula, s2.get_CellsU("LocPinY").Formula, ref errorCount);
 				}
 
 			}
@@ -430,7 +430,7 @@ namespace ELRITRA
 			{
 				if (s1.get_CellsU("Width").Formula != s2.get_CellsU("Width").Formula)
 				{
-					GenericCompare.A_difference(ref outputText, "Width different", s1.get_CellsU("Width").Formula, s2.get_CellsU("Width").Formula, ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "Width different", s1.get_CellsU("Width").Formula, s2.get_CellsU("Width").Formula, ref errorCount);
 				}
 
 			}
@@ -443,7 +443,7 @@ namespace ELRITRA
 			{
 				if (s1.get_CellsU("Height").Formula != s2.get_CellsU("Height").Formula)
 				{
-					GenericCompare.A_difference(ref outputText, "Height different", s1.get_CellsU("Height").Formula, s2.get_CellsU("Height").Formula, ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "Height different", s1.get_CellsU("Height").Formula, s2.get_CellsU("Height").Formula, ref errorCount);
 				}
 
 			}
@@ -459,7 +459,7 @@ namespace ELRITRA
 				int geomSec2Count = s2.GeometryCount;
 				if (geomSec1Count != geomSec2Count)
 				{
-					GenericCompare.A_difference(ref outputText, "Geometry sections count", geomSec1Count.ToString(), geomSec2Count.ToString(), ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "Geometry sections count", geomSec1Count.ToString(), geomSec2Count.ToString(), ref errorCount);
 				}
 				for (int i = 0; i < geomSec1Count; i++)
 				{
@@ -519,7 +519,7 @@ namespace ELRITRA
 							{ 
 								// The label numbers the geometry sections from 1, offset from
 								// visSectionFirstComponent.
-								GenericCompare.A_difference(ref outputText, "Geometry sections differ - Geometry section " + System.Convert.ToString(geomSecNumber - (int)VisSectionIndices.visSectionFirstComponent + 1) + " row " + j + " cell " + k , c1f, c2f, ref errorCount);
+								GenericCompare.AddDifference(ref outputText, "Geometry sections differ - Geometry section " + System.Convert.ToString(geomSecNumber - (int)VisSectionIndices.visSectionFirstComponent + 1) + " row " + j + " cell " + k , c1f, c2f, ref errorCount);
 							}
 						}
 					}
@@ -535,7 +535,7 @@ namespace ELRITRA
 			{
 				if (s1.get_CellsU("LangID").Formula != s2.get_CellsU("LangID").Formula)
 				{
-					GenericCompare.A_difference(ref outputText, "LangID different", s1.get_CellsU("LangID").Formula, s2.get_CellsU("LangID").Formula, ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "LangID different", s1.get_CellsU("LangID").Formula, s2.get_CellsU("LangID").Formula, ref errorCount);
 				}
 
 			}
@@ -691,7 +691,7 @@ namespace ELRITRA
 				// count as a difference.
 				if (s1.get_CellsSRC((int)VisSectionIndices.visSectionObject, (int)VisRowIndices.visRowLayerMem, 0).Formula != s2.get_CellsSRC((int)VisSectionIndices.visSectionObject, (int)VisRowIndices.visRowLayerMem, 0).Formula)
 				{
-					GenericCompare.A_difference(ref outputText, "Layer membership different", s1.get_CellsSRC((int)VisSectionIndices.visSectionObject, (int)VisRowIndices.visRowLayerMem, 0).Formula, s2.get_CellsSRC((int)VisSectionIndices.visSectionObject, (int)VisRowIndices.visRowLayerMem, 0).Formula, ref errorCount);
+					GenericCompare.AddDifference(ref outputText, "Layer membership different", s1.get_CellsSRC((int)VisSectionIndices.visSectionObject, (int)VisRowIndices.visRowLayerMem, 0).Formula, s2.get_CellsSRC((int)VisSectionIndices.visSectionObject, (int)VisRowIndices.visRowLayerMem, 0).Formula, ref errorCount);
 				}
 			}
 			catch
