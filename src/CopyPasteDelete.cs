@@ -13,7 +13,7 @@ namespace ELRITRA
     class CopyPasteDelete
     {
         // Copy a shape data rowset
-        public static void CopyShapeDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void CopyShapeDataCommon(Visio.Shape shpObj, string sheetKind)
         {
             // Clearing first keeps the saved layout exact, because the paste side reads entries by
             // position from index 0.
@@ -53,7 +53,7 @@ namespace ELRITRA
         }
 
         // Paste a shape data rowset
-        public static void PasteShapeDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void PasteShapeDataCommon(Visio.Shape shpObj, string sheetKind)
         {
             // Start add rows at this row
             short shpStart = 0;
@@ -430,7 +430,7 @@ namespace ELRITRA
         }// End of DoShapeDeleteShapeData
 
         // Copy a user-defined data rowset
-        public static void CopyUserDefinedDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void CopyUserDefinedDataCommon(Visio.Shape shpObj, string sheetKind)
         {
             MyGlobalData.DoUserDefinedClearAll();
             short usedCount = shpObj.get_RowCount((short)Visio.VisSectionIndices.visSectionUser);
@@ -466,7 +466,7 @@ namespace ELRITRA
         }// End of CopyUserDefinedDataCommon
 
         // Paste a user-defined data rowset
-        public static void PasteUserDefinedDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void PasteUserDefinedDataCommon(Visio.Shape shpObj, string sheetKind)
         {
             // Start add rows at this row
             short shpStart = 0;
@@ -804,7 +804,7 @@ namespace ELRITRA
         }// End of DoShapeDeleteUserDefined
 
         // Copy a action rowset
-        public static void CopyActionDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void CopyActionDataCommon(Visio.Shape shpObj, string sheetKind)
         {
             MyGlobalData.DoActionsClearAll();
             short usedCount = shpObj.get_RowCount((short)Visio.VisSectionIndices.visSectionAction);
@@ -838,7 +838,7 @@ namespace ELRITRA
         }// End of CopyActionDataCommon
 
         // Paste a action data rowset
-        public static void PasteActionDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void PasteActionDataCommon(Visio.Shape shpObj, string sheetKind)
         {
             // Start add rows at this row
             short shpStart = 0;
@@ -1139,7 +1139,7 @@ namespace ELRITRA
         }// End of DoShapeDeleteActions
 
     // Copy a layer data rowset
-    public static void CopyLayerDataCommon(Visio.Page pagObj, string errmsg)
+    public static void CopyLayerDataCommon(Visio.Page pagObj, string sheetKind)
         {
         // Layers are copied through the Layers collection, which starts at 1, and not through
         // section row indexes.
@@ -1185,7 +1185,7 @@ namespace ELRITRA
         }// End of CopyLayerDataCommon
 
         // Paste a layer data rowset
-        public static void PasteLayerDataCommon(Visio.Page pagObj, string errmsg)
+        public static void PasteLayerDataCommon(Visio.Page pagObj, string sheetKind)
         {
         // Check if this page contains a layer data section, create if needed
         if (pagObj.PageSheet.get_SectionExists((short)Visio.VisSectionIndices.visSectionLayer, 0) == 0)
@@ -1380,7 +1380,7 @@ namespace ELRITRA
         }// End of DoShapeCopyConnectionPoints
 
         // Paste connection points to shape(s)
-        public static void PasteConnectionPointsDataCommon(Visio.Shape shpObj, string errmsg)
+        public static void PasteConnectionPointsDataCommon(Visio.Shape shpObj, string sheetKind)
         {
         // Start add rows at this row
         short shpStart = 0;
@@ -1684,7 +1684,7 @@ namespace ELRITRA
     }// End of DoShapeCopyGeometry
 
     // Paste geometry to a shape; the saved sections are added after the shape's own
-    public static void PasteGeometryDataCommon(Visio.Shape shpObj, string errmsg)
+    public static void PasteGeometryDataCommon(Visio.Shape shpObj, string sheetKind)
     {
         short getdat = 0;
         int savedSectionCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
@@ -1818,7 +1818,7 @@ namespace ELRITRA
     }// End of DoShapeDeleteGeometry
 
     // Copy Text transform to shape(s)
-    public static void CopyTextTransformDataCommon(Visio.Shape shpObj, string errmsg)
+    public static void CopyTextTransformDataCommon(Visio.Shape shpObj, string sheetKind)
     {
         // Exactly seven entries are saved in a fixed order, and the paste reads them back by
         // position.
@@ -1851,7 +1851,7 @@ namespace ELRITRA
     }// End of CopyTextTransformDataCommon
 
     // Paste Text transform to shape(s)
-    public static void PasteTextTransformDataCommon(Visio.Shape shpObj, string errmsg)
+    public static void PasteTextTransformDataCommon(Visio.Shape shpObj, string sheetKind)
     {
         try
         {
