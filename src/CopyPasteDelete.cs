@@ -22,30 +22,30 @@ namespace ELRITRA
             // The cell count is read from row 0 only and used for every row, so all rows are
             // stored with the same width.
             short maxColumns = shpObj.get_RowsCellCount((short)Visio.VisSectionIndices.visSectionProp, 0);
-            string errmsg3;
+            string entry;
 
             MyGlobalData.DoPropertiesAdd(Convert.ToString(usedCount));
             MyGlobalData.DoPropertiesAdd(Convert.ToString(maxColumns));
 
             for (short r = 0; r < usedCount; r++)
             {
-                errmsg3 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, r, 0).RowNameU;
-                MyGlobalData.DoPropertiesAdd(errmsg3);
-                errmsg3 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, r, 0).RowName;
-                MyGlobalData.DoPropertiesAdd(errmsg3);
+                entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, r, 0).RowNameU;
+                MyGlobalData.DoPropertiesAdd(entry);
+                entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, r, 0).RowName;
+                MyGlobalData.DoPropertiesAdd(entry);
                 for (short c = 0; c < maxColumns; c++)
                 {
                     try
                     {
                         // A cell that cannot be read is stored as an empty string, so the entry
                         // count per row stays fixed and the positional layout does not shift.
-                        errmsg3 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, r, c).Formula;
+                        entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, r, c).Formula;
                     }
                     catch
                     {
-                        errmsg3 = "";
+                        entry = "";
                     }
-                    MyGlobalData.DoPropertiesAdd(errmsg3);
+                    MyGlobalData.DoPropertiesAdd(entry);
                 }
             }
 
@@ -435,7 +435,7 @@ namespace ELRITRA
             MyGlobalData.DoUserDefinedClearAll();
             short usedCount = shpObj.get_RowCount((short)Visio.VisSectionIndices.visSectionUser);
             short maxColumns = shpObj.get_RowsCellCount((short)Visio.VisSectionIndices.visSectionUser, 0);
-            string errmsg2;
+            string entry;
 
             MyGlobalData.DoUserDefinedAdd(Convert.ToString(usedCount));
             MyGlobalData.DoUserDefinedAdd(Convert.ToString(maxColumns));
@@ -444,21 +444,21 @@ namespace ELRITRA
             {
                 // Names are read from the Value cell of the user row, while the cells themselves
                 // are read as columns 0 to maxColumns - 1.
-                errmsg2 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, r, (short)Visio.VisCellIndices.visUserValue).RowNameU;
-                MyGlobalData.DoUserDefinedAdd(errmsg2);
-                errmsg2 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, r, (short)Visio.VisCellIndices.visUserValue).RowName;
-                MyGlobalData.DoUserDefinedAdd(errmsg2);
+                entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, r, (short)Visio.VisCellIndices.visUserValue).RowNameU;
+                MyGlobalData.DoUserDefinedAdd(entry);
+                entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, r, (short)Visio.VisCellIndices.visUserValue).RowName;
+                MyGlobalData.DoUserDefinedAdd(entry);
                 for (short c = 0; c < maxColumns; c++)
                 {
                     try
                     {
-                        errmsg2 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, r, c).Formula;
+                        entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, r, c).Formula;
                     }
                     catch
                     {
-                        errmsg2 = "";
+                        entry = "";
                     }
-                    MyGlobalData.DoUserDefinedAdd(errmsg2);
+                    MyGlobalData.DoUserDefinedAdd(entry);
                 }
             }
 
@@ -809,28 +809,28 @@ namespace ELRITRA
             MyGlobalData.DoActionsClearAll();
             short usedCount = shpObj.get_RowCount((short)Visio.VisSectionIndices.visSectionAction);
             short maxColumns = shpObj.get_RowsCellCount((short)Visio.VisSectionIndices.visSectionAction, 0);
-            string errmsg2;
+            string entry;
 
             MyGlobalData.DoActionsAdd(Convert.ToString(usedCount));
             MyGlobalData.DoActionsAdd(Convert.ToString(maxColumns));
 
             for (short r = 0; r < usedCount; r++)
             {
-                errmsg2 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, r, 0).RowNameU;
-                MyGlobalData.DoActionsAdd(errmsg2);
-                errmsg2 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, r, 0).RowName;
-                MyGlobalData.DoActionsAdd(errmsg2);
+                entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, r, 0).RowNameU;
+                MyGlobalData.DoActionsAdd(entry);
+                entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, r, 0).RowName;
+                MyGlobalData.DoActionsAdd(entry);
                 for (short c = 0; c < maxColumns; c++)
                 {
                     try
                     {
-                        errmsg2 = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, r, c).Formula;
+                        entry = shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, r, c).Formula;
                     }
                     catch
                     {
-                        errmsg2 = "";
+                        entry = "";
                     }
-                    MyGlobalData.DoActionsAdd(errmsg2);
+                    MyGlobalData.DoActionsAdd(entry);
                 }
             }
 
@@ -1155,10 +1155,10 @@ namespace ELRITRA
         for (int r = 1; r <= layerCount; r++)
             {
             // Save name and NameU
-            string errmsg2 = pagObj.Layers[(object)r].NameU;
-            MyGlobalData.DoLayersAdd(errmsg2);
-            errmsg2 = pagObj.Layers[(object)r].Name;
-            MyGlobalData.DoLayersAdd(errmsg2);
+            string entry = pagObj.Layers[(object)r].NameU;
+            MyGlobalData.DoLayersAdd(entry);
+            entry = pagObj.Layers[(object)r].Name;
+            MyGlobalData.DoLayersAdd(entry);
 
             // Save all other non-color cells
             MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][2].FormulaU);
