@@ -78,18 +78,18 @@ namespace ELRITRA
             }
 
             // Get the data
-            short getdat = 0;
+            short readIndex = 0;
             // The list layout must match the copy method: row count, column count, then for each
             // row the universal name, the local name and one formula per column. For example, 2
             // rows of 8 cells give 2 + 2 * (2 + 8) = 22 entries.
-            int savedRowCount = Convert.ToInt16(MyGlobalData.DoPropertiesGet(getdat++));
-            int savedColumnCount = Convert.ToInt16(MyGlobalData.DoPropertiesGet(getdat++));
+            int savedRowCount = Convert.ToInt16(MyGlobalData.DoPropertiesGet(readIndex++));
+            int savedColumnCount = Convert.ToInt16(MyGlobalData.DoPropertiesGet(readIndex++));
 
             // Add the rows and data
             for (short ir = 0; ir <= savedRowCount - 1; ir++)
             {
-                string nameU = MyGlobalData.DoPropertiesGet(getdat++);
-                string name = MyGlobalData.DoPropertiesGet(getdat++);
+                string nameU = MyGlobalData.DoPropertiesGet(readIndex++);
+                string name = MyGlobalData.DoPropertiesGet(readIndex++);
 
                 // Add a row
                 try
@@ -126,29 +126,29 @@ namespace ELRITRA
                 // next row's names are read from the right place.
                 for (short ic = 0; ic <= savedColumnCount - 1; ic++)
                 {
-                    string getdata = MyGlobalData.DoPropertiesGet(getdat++);
+                    MyGlobalData.DoPropertiesGet(readIndex++);
                 }
             }
 
             // The second pass rereads the list from the start. It skips the two counts and each
             // row's two names and then writes the cell formulas into rows that already exist.
-            getdat = 0;
+            readIndex = 0;
             // Skip the data
-            getdat++;
-            getdat++;
+            readIndex++;
+            readIndex++;
 
             // Set the data
             for (short ir0 = 0; ir0 <= savedRowCount - 1; ir0++)
             {
                 // Skip Name data
-                getdat++;
-                getdat++;
+                readIndex++;
+                readIndex++;
 
                 // Set the row data
                 for (short ic = 0; ic <= savedColumnCount - 1; ic++)
                 {
                     // Get the data
-                    string getdata = MyGlobalData.DoPropertiesGet(getdat++);
+                    string savedFormula = MyGlobalData.DoPropertiesGet(readIndex++);
 
                     // Paste the cell
                     // Formula is tried first; if it fails; use Value instead
@@ -159,13 +159,13 @@ namespace ELRITRA
                         // The saved text is put behind "=" and written as a formula. If that is
                         // rejected, it is parsed as a number and set as the result. If both fail,
                         // the cell keeps its default.
-                        shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir0), ic).Formula = "=" + getdata;
+                        shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir0), ic).Formula = "=" + savedFormula;
                     }
                     catch
                     {
                         try
                         {
-                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir0), ic).set_Result("", (double)Convert.ToDouble(getdata));
+                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir0), ic).set_Result("", (double)Convert.ToDouble(savedFormula));
                         }
                         catch
                         { }
@@ -491,15 +491,15 @@ namespace ELRITRA
             }
 
             // Get the data
-            short getdat = 0;
-            int savedRowCount = Convert.ToInt16(MyGlobalData.DoUserDefinedGet(getdat++));
-            int savedColumnCount = Convert.ToInt16(MyGlobalData.DoUserDefinedGet(getdat++));
+            short readIndex = 0;
+            int savedRowCount = Convert.ToInt16(MyGlobalData.DoUserDefinedGet(readIndex++));
+            int savedColumnCount = Convert.ToInt16(MyGlobalData.DoUserDefinedGet(readIndex++));
 
             // Add the rows and data
             for (short ir = 0; ir <= savedRowCount - 1; ir++)
             {
-                string nameU = MyGlobalData.DoUserDefinedGet(getdat++);
-                string name = MyGlobalData.DoUserDefinedGet(getdat++);
+                string nameU = MyGlobalData.DoUserDefinedGet(readIndex++);
+                string name = MyGlobalData.DoUserDefinedGet(readIndex++);
 
                 // Add a row
                 try
@@ -539,7 +539,7 @@ namespace ELRITRA
                 for (short ic = 0; ic <= savedColumnCount - 1; ic++)
                 {
                     // Get the data
-                    string getdata = MyGlobalData.DoUserDefinedGet(getdat++);
+                    string savedFormula = MyGlobalData.DoUserDefinedGet(readIndex++);
 
                     // Paste the cell
                     // Formula is tried first; if it fails; use Value instead
@@ -547,13 +547,13 @@ namespace ELRITRA
                     // Value for formula or empty cell generates an exception
                     try
                     {
-                        shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), ic).Formula = "=" + getdata;
+                        shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), ic).Formula = "=" + savedFormula;
                     }
                     catch
                     {
                         try
                         {
-                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), ic).set_Result("", (double)Convert.ToDouble(getdata));
+                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), ic).set_Result("", (double)Convert.ToDouble(savedFormula));
                         }
                         catch
                         { }
@@ -863,17 +863,17 @@ namespace ELRITRA
             }
 
             // Get the data
-            short getdat = 0;
+            short readIndex = 0;
             // This uses the same positional layout as the shape data: counts, then names and
             // formulas for each row.
-            int savedRowCount = Convert.ToInt16(MyGlobalData.DoActionsGet(getdat++));
-            int savedColumnCount = Convert.ToInt16(MyGlobalData.DoActionsGet(getdat++));
+            int savedRowCount = Convert.ToInt16(MyGlobalData.DoActionsGet(readIndex++));
+            int savedColumnCount = Convert.ToInt16(MyGlobalData.DoActionsGet(readIndex++));
 
             // Add the rows and data
             for (short ir = 0; ir <= savedRowCount - 1; ir++)
             {
-                string nameU = MyGlobalData.DoActionsGet(getdat++);
-                string name = MyGlobalData.DoActionsGet(getdat++);
+                string nameU = MyGlobalData.DoActionsGet(readIndex++);
+                string name = MyGlobalData.DoActionsGet(readIndex++);
 
                 // Add a row
                 try
@@ -909,7 +909,7 @@ namespace ELRITRA
                 for (short ic = 0; ic <= savedColumnCount - 1; ic++)
                 {
                     // Get the data
-                    string getdata = MyGlobalData.DoActionsGet(getdat++);
+                    string savedFormula = MyGlobalData.DoActionsGet(readIndex++);
 
                     // Paste the cell
                     // Formula is tried first; if it fails; use Value instead
@@ -917,13 +917,13 @@ namespace ELRITRA
                     // Value for formula or empty cell generates an exception
                     try
                     {
-                        shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), ic).Formula = "=" + getdata;
+                        shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), ic).Formula = "=" + savedFormula;
                     }
                     catch
                     {
                         try
                         {
-                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), ic).set_Result("", (double)Convert.ToDouble(getdata));
+                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), ic).set_Result("", (double)Convert.ToDouble(savedFormula));
                         }
                         catch
                         { }
@@ -1202,15 +1202,15 @@ namespace ELRITRA
             }
 
         // Get the data
-        short getdat = 0;
-        int savedRowCount = Convert.ToInt16(MyGlobalData.DoLayersGet(getdat++));
+        short readIndex = 0;
+        int savedRowCount = Convert.ToInt16(MyGlobalData.DoLayersGet(readIndex++));
         // This is read only so the read index moves past the column count entry.
-        string savedColumnCount = MyGlobalData.DoLayersGet(getdat++);
+        string savedColumnCount = MyGlobalData.DoLayersGet(readIndex++);
 
         // Add the rows and data
         for (int ir = 1; ir <= savedRowCount; ir++)
             {
-            string nameNew = MyGlobalData.DoLayersGet(getdat++);
+            string nameNew = MyGlobalData.DoLayersGet(readIndex++);
             // Add the new layer
             Visio.Layer layObj;
             try
@@ -1223,7 +1223,7 @@ namespace ELRITRA
                 layObj = pagObj.Layers[nameNew];
                 }
 
-            string nameSaved = MyGlobalData.DoLayersGet(getdat++);
+            string nameSaved = MyGlobalData.DoLayersGet(readIndex++);
             // Set the name
             try
                 {
@@ -1235,32 +1235,32 @@ namespace ELRITRA
             // FormulaForceU and then FormulaForce are written into the same cell, so the local
             // formula is the one that is kept. FormulaForce also writes into cells that are
             // guarded.
-            layObj[2].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[2].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[2].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[2].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[3].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[3].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[3].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[3].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[4].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[4].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[4].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[4].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[5].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[5].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[5].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[5].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[6].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[6].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[6].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[6].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[7].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[7].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[7].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[7].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[8].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[8].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[8].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[8].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[9].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[9].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[9].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[9].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[11].FormulaForceU = MyGlobalData.DoLayersGet(getdat++);
-            layObj[11].FormulaForce = MyGlobalData.DoLayersGet(getdat++);
+            layObj[11].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[11].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
             }
 
         return;
@@ -1405,14 +1405,14 @@ namespace ELRITRA
             }
 
         // Get the data
-        short getdat = 0;
-        int savedRowCount = Convert.ToInt16(MyGlobalData.DoConnectionPointsGet(getdat++));
+        short readIndex = 0;
+        int savedRowCount = Convert.ToInt16(MyGlobalData.DoConnectionPointsGet(readIndex++));
 
         // Add the rows and data
         for (short ir = 0; ir <= savedRowCount - 1; ir++)
             {
-            string nameU = MyGlobalData.DoConnectionPointsGet(getdat++);
-            string name = MyGlobalData.DoConnectionPointsGet(getdat++);
+            string nameU = MyGlobalData.DoConnectionPointsGet(readIndex++);
+            string name = MyGlobalData.DoConnectionPointsGet(readIndex++);
 
             // Add a row
             try
@@ -1447,47 +1447,47 @@ namespace ELRITRA
                     }
                 }
             // Set the data
-            string getdata = MyGlobalData.DoConnectionPointsGet(getdat++);
+            string savedFormula = MyGlobalData.DoConnectionPointsGet(readIndex++);
             try
                 {
                 // Each of the six cells is written on its own, and a failure leaves that cell at
                 // its default without stopping the others.
-                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 0).Formula = "=" + getdata;
+                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 0).Formula = "=" + savedFormula;
                 }
             catch
                 { }
-            getdata = MyGlobalData.DoConnectionPointsGet(getdat++);
+            savedFormula = MyGlobalData.DoConnectionPointsGet(readIndex++);
             try
                 {
-                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 1).Formula = "=" + getdata;
+                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 1).Formula = "=" + savedFormula;
                 }
             catch
                 { }
-            getdata = MyGlobalData.DoConnectionPointsGet(getdat++);
+            savedFormula = MyGlobalData.DoConnectionPointsGet(readIndex++);
             try
                 {
-                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 2).Formula = "=" + getdata;
+                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 2).Formula = "=" + savedFormula;
                 }
             catch
                 { }
-            getdata = MyGlobalData.DoConnectionPointsGet(getdat++);
+            savedFormula = MyGlobalData.DoConnectionPointsGet(readIndex++);
             try
                 {
-                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 3).Formula = "=" + getdata;
+                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 3).Formula = "=" + savedFormula;
                 }
             catch
                 { }
-            getdata = MyGlobalData.DoConnectionPointsGet(getdat++);
+            savedFormula = MyGlobalData.DoConnectionPointsGet(readIndex++);
             try
                 {
-                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 4).Formula = "=" + getdata;
+                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 4).Formula = "=" + savedFormula;
                 }
             catch
                 { }
-            getdata = MyGlobalData.DoConnectionPointsGet(getdat++);
+            savedFormula = MyGlobalData.DoConnectionPointsGet(readIndex++);
             try
                 {
-                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 5).Formula = "=" + getdata;
+                shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionConnectionPts, (short)(shpStart + ir), 5).Formula = "=" + savedFormula;
                 }
             catch
                 { }
@@ -1686,8 +1686,8 @@ namespace ELRITRA
     // Paste geometry to a shape; the saved sections are added after the shape's own
     public static void PasteGeometryDataCommon(Visio.Shape shpObj, string sheetKind)
     {
-        short getdat = 0;
-        int savedSectionCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+        short readIndex = 0;
+        int savedSectionCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(readIndex++));
         for (int i = 0; i < savedSectionCount; i++)
         {
             short sec = (short)((short)Visio.VisSectionIndices.visSectionFirstComponent + shpObj.GeometryCount);
@@ -1699,11 +1699,11 @@ namespace ELRITRA
             {
                 MessageBox.Show("Exception creating geometry section");
             }
-            int savedRowCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+            int savedRowCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(readIndex++));
             for (short ir = 0; ir < savedRowCount; ir++)
             {
-                short rowType = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
-                int savedColumnCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(getdat++));
+                short rowType = Convert.ToInt16(MyGlobalData.DoGeometryGet(readIndex++));
+                int savedColumnCount = Convert.ToInt16(MyGlobalData.DoGeometryGet(readIndex++));
                 try
                 {
                     shpObj.AddRow(sec, ir, rowType);
@@ -1714,10 +1714,10 @@ namespace ELRITRA
                 }
                 for (short ic = 0; ic < savedColumnCount; ic++)
                 {
-                    string getdata = MyGlobalData.DoGeometryGet(getdat++);
+                    string savedFormula = MyGlobalData.DoGeometryGet(readIndex++);
                     try
                     {
-                        shpObj.get_CellsSRC(sec, ir, ic).Formula = "=" + getdata;
+                        shpObj.get_CellsSRC(sec, ir, ic).Formula = "=" + savedFormula;
                     }
                     catch
                     { }
@@ -1856,19 +1856,19 @@ namespace ELRITRA
         try
         {
             //Assign the values to the TxtTransform cells
-            short getdat = 0;
+            short readIndex = 0;
             // FormulaForceU overwrites guarded text transform cells as well. Since all seven share
             // one try, the cells written before a failure stay set.
-            shpObj.get_CellsU("TxtPinX").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
-            shpObj.get_CellsU("TxtPinY").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
+            shpObj.get_CellsU("TxtPinX").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
+            shpObj.get_CellsU("TxtPinY").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
 
-            shpObj.get_CellsU("TxtWidth").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
-            shpObj.get_CellsU("TxtHeight").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
+            shpObj.get_CellsU("TxtWidth").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
+            shpObj.get_CellsU("TxtHeight").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
 
-            shpObj.get_CellsU("TxtLocPinX").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
-            shpObj.get_CellsU("TxtLocPinY").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
+            shpObj.get_CellsU("TxtLocPinX").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
+            shpObj.get_CellsU("TxtLocPinY").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
 
-            shpObj.get_CellsU("TxtAngle").FormulaForceU = MyGlobalData.DoTextTransformGet(getdat++);
+            shpObj.get_CellsU("TxtAngle").FormulaForceU = MyGlobalData.DoTextTransformGet(readIndex++);
         }
         catch
         {
