@@ -1210,24 +1210,24 @@ namespace ELRITRA
         // Add the rows and data
         for (int ir = 1; ir <= savedRowCount; ir++)
             {
-            string nameNew = MyGlobalData.DoLayersGet(readIndex++);
+            string nameU = MyGlobalData.DoLayersGet(readIndex++);
             // Add the new layer
             Visio.Layer layObj;
             try
                 {
-                layObj = pagObj.Layers.Add(nameNew);
+                layObj = pagObj.Layers.Add(nameU);
                 }
             catch
                 {
                 // A layer with that name is already on the page, so its cells are written below.
-                layObj = pagObj.Layers[nameNew];
+                layObj = pagObj.Layers[nameU];
                 }
 
-            string nameSaved = MyGlobalData.DoLayersGet(readIndex++);
+            string name = MyGlobalData.DoLayersGet(readIndex++);
             // Set the name
             try
                 {
-                layObj.Name = nameSaved;
+                layObj.Name = name;
                 }
             catch
                 { } 
