@@ -165,7 +165,7 @@ namespace ELRITRA
                     {
                         try
                         {
-                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir0), ic).set_Result("", (double)Convert.ToDouble(savedFormula));
+                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionProp, (short)(shpStart + ir0), ic).set_Result("", Convert.ToDouble(savedFormula));
                         }
                         catch
                         { }
@@ -553,7 +553,7 @@ namespace ELRITRA
                     {
                         try
                         {
-                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), ic).set_Result("", (double)Convert.ToDouble(savedFormula));
+                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionUser, (short)(shpStart + ir), ic).set_Result("", Convert.ToDouble(savedFormula));
                         }
                         catch
                         { }
@@ -923,7 +923,7 @@ namespace ELRITRA
                     {
                         try
                         {
-                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), ic).set_Result("", (double)Convert.ToDouble(savedFormula));
+                            shpObj.get_CellsSRC((short)Visio.VisSectionIndices.visSectionAction, (short)(shpStart + ir), ic).set_Result("", Convert.ToDouble(savedFormula));
                         }
                         catch
                         { }
