@@ -1161,24 +1161,24 @@ namespace ELRITRA
             MyGlobalData.DoLayersAdd(entry);
 
             // Save all other non-color cells
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][2].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][2].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][3].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][3].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][4].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][4].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][5].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][5].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][6].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][6].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][7].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][7].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][8].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][8].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][9].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][9].Formula);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][11].FormulaU);
-            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][11].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColor].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColor].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerStatus].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerStatus].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerVisible].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerVisible].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerPrint].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerPrint].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerActive].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerActive].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerLock].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerLock].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerSnap].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerSnap].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerGlue].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerGlue].Formula);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColorTrans].FormulaU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColorTrans].Formula);
             }
 
         return;
@@ -1235,32 +1235,32 @@ namespace ELRITRA
             // FormulaForceU and then FormulaForce are written into the same cell, so the local
             // formula is the one that is kept. FormulaForce also writes into cells that are
             // guarded.
-            layObj[2].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[2].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerColor].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerColor].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[3].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[3].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerStatus].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerStatus].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[4].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[4].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerVisible].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerVisible].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[5].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[5].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerPrint].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerPrint].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[6].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[6].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerActive].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerActive].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[7].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[7].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerLock].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerLock].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[8].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[8].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerSnap].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerSnap].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[9].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[9].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerGlue].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerGlue].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
 
-            layObj[11].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
-            layObj[11].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerColorTrans].FormulaForceU = MyGlobalData.DoLayersGet(readIndex++);
+            layObj[(short)Visio.VisCellIndices.visLayerColorTrans].FormulaForce = MyGlobalData.DoLayersGet(readIndex++);
             }
 
         return;
