@@ -275,8 +275,7 @@ namespace ELRITRA
             // Convert.ToBoolean accepts only "True" or "False", case-insensitive. Any other stored
             // text throws FormatException. The default is passed as bool.ToString(), so it always
             // parses.
-            bool result = Convert.ToBoolean(GetELRITRARegistry(key, value, defaultValue.ToString()));
-            return result;
+            return Convert.ToBoolean(GetELRITRARegistry(key, value, defaultValue.ToString()));
         }
 
         public static bool SetELRITRARegistryBool(string key, string value, bool valueToSet)
