@@ -1160,7 +1160,7 @@ namespace ELRITRA
             entry = pagObj.Layers[(object)r].Name;
             MyGlobalData.DoLayersAdd(entry);
 
-            // Save all other non-color cells
+            // Save the other layer cells
             MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColor].FormulaU);
             MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColor].Formula);
             MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerStatus].FormulaU);
