@@ -377,13 +377,13 @@ namespace ELRITRA {
           }
 
           // Get subordinates.
-          Array connects = shape1.ConnectedShapes(Vis.VisConnectedShapesFlags.visConnectedShapesOutgoingNodes, "");
+          Array subordinateIds = shape1.ConnectedShapes(Vis.VisConnectedShapesFlags.visConnectedShapesOutgoingNodes, "");
           // A null result is reported in the output text. The count then shows only the selected
           // person.
-          if (connects != null) {
+          if (subordinateIds != null) {
             // Each element is unboxed to int and used as a shape ID.
-            foreach (int connect in connects) {
-              AccumulateSubordinates("  ", connect, ref outputText, ref orgChartShapeCount, ref executivesCount, ref managerCount, ref positionCount, ref assistantCount, ref consultantCount, ref vacancyCount, ref staffCount);
+            foreach (int subordinateId in subordinateIds) {
+              AccumulateSubordinates("  ", subordinateId, ref outputText, ref orgChartShapeCount, ref executivesCount, ref managerCount, ref positionCount, ref assistantCount, ref consultantCount, ref vacancyCount, ref staffCount);
             }
           } else {
             outputText += "No connections found";
@@ -419,10 +419,10 @@ namespace ELRITRA {
     // ------------------------------------------------------------------------
     //  AccumulateSubordinates
     // ------------------------------------------------------------------------
-    static void AccumulateSubordinates(string levelText, int connect, ref string outputText, ref int orgChartShapeCount, ref int executivesCount, ref int managerCount, ref int positionCount, ref int assistantCount, ref int consultantCount, ref int vacancyCount, ref int staffCount) {
+    static void AccumulateSubordinates(string levelText, int shapeId, ref string outputText, ref int orgChartShapeCount, ref int executivesCount, ref int managerCount, ref int positionCount, ref int assistantCount, ref int consultantCount, ref int vacancyCount, ref int staffCount) {
       // IDs are unique only within a page, so the subordinate is looked up on the active page.
       // This assumes the chart being walked is on that page.
-      Vis.Shape shape = Globals.ThisAddIn.Application.ActivePage.Shapes.ItemFromID[connect];
+      Vis.Shape shape = Globals.ThisAddIn.Application.ActivePage.Shapes.ItemFromID[shapeId];
       // A connected shape that is not an org chart person is neither counted nor descended into.
       // That cuts off anything reachable only through it.
       if (shape.CellExists["User.HasSubordinates", 0] != 0) {
@@ -459,12 +459,12 @@ namespace ELRITRA {
         }
 
         // Get subordinates.
-        Array connects = shape.ConnectedShapes(Vis.VisConnectedShapesFlags.visConnectedShapesOutgoingNodes, "");
-        if (connects != null) {
-          foreach (int cnnct in connects) {
+        Array subordinateIds = shape.ConnectedShapes(Vis.VisConnectedShapesFlags.visConnectedShapesOutgoingNodes, "");
+        if (subordinateIds != null) {
+          foreach (int subordinateId in subordinateIds) {
             // The indent grows by two spaces for each level below the selected person; for
             // example, direct reports get two spaces and their reports get four.
-            AccumulateSubordinates(levelText + "  ", cnnct, ref outputText, ref orgChartShapeCount, ref executivesCount, ref managerCount, ref positionCount, ref assistantCount, ref consultantCount, ref vacancyCount, ref staffCount);
+            AccumulateSubordinates(levelText + "  ", subordinateId, ref outputText, ref orgChartShapeCount, ref executivesCount, ref managerCount, ref positionCount, ref assistantCount, ref consultantCount, ref vacancyCount, ref staffCount);
           }
         }
       }
