@@ -27,7 +27,7 @@ namespace ELRITRA {
         Vis.Shapes shapes = doc.Pages[p].Shapes;
         for (int i = 1; i <= shapes.Count; i++) {
           Vis.Shape shape = shapes.ItemU[i];
-          if (shape.CellExists["User.HasSubordinates", 0] != 0) {
+          if (shape.CellExists["User.HasSubordinates", (short)Vis.VisExistsFlags.visExistsAnywhere] != 0) {
             for (int j = shape.Shapes.Count; j >= 1; j--) {
               if (shape.Shapes[j].Type == (short)Vis.VisShapeTypes.visTypeForeignObject) {
                 shape.Shapes[j].Delete();
@@ -74,9 +74,9 @@ namespace ELRITRA {
             // See if a report shape.
             Vis.Shape shape = shapes.ItemU[i];
             // The presence of User.HasSubordinates is what marks a shape as an org chart person.
-            // The 0 argument also accepts a cell inherited from the master, so shapes dropped from
+            // visExistsAnywhere also accepts a cell inherited from the master, so shapes dropped from
             // the stencil qualify. Shapes without this cell are skipped entirely.
-            if (shape.CellExists["User.HasSubordinates", 0] != 0) {
+            if (shape.CellExists["User.HasSubordinates", (short)Vis.VisExistsFlags.visExistsAnywhere] != 0) {
               // Result[""] reads the cell in its own units. Convert.ToInt16 rounds a fractional
               // value to the nearest even whole number, so 2.5 becomes 2. A value outside the
               // Int16 range throws OverflowException.
@@ -170,7 +170,7 @@ namespace ELRITRA {
         for (int i = 1; i <= shapes.Count; i++) {
           // See if a report shape.
           Vis.Shape shape = shapes.ItemU[i];
-          if (shape.CellExists["User.HasSubordinates", 0] != 0) {
+          if (shape.CellExists["User.HasSubordinates", (short)Vis.VisExistsFlags.visExistsAnywhere] != 0) {
             int shapeType = Convert.ToInt16(shape.CellsU["User.ShapeType"].Result[""]);
             orgChartShapeCount++;
             switch (shapeType) {
@@ -256,7 +256,7 @@ namespace ELRITRA {
         for (int i = 1; i <= sel.Count; i++) {
           // See if a report shape.
           Vis.Shape shape = sel[(short)i];
-          if (shape.CellExists["User.HasSubordinates", 0] != 0) {
+          if (shape.CellExists["User.HasSubordinates", (short)Vis.VisExistsFlags.visExistsAnywhere] != 0) {
             int shapeType = Convert.ToInt16(shape.CellsU["User.ShapeType"].Result[""]);
             orgChartShapeCount++;
             switch (shapeType) {
@@ -331,7 +331,7 @@ namespace ELRITRA {
       if (sel.Count == 1) {
         // Use this shape and its subordinates.
         Vis.Shape shape1 = sel[1];
-        if (shape1.CellExists["User.HasSubordinates", 0] != 0) {
+        if (shape1.CellExists["User.HasSubordinates", (short)Vis.VisExistsFlags.visExistsAnywhere] != 0) {
           // Count parents.
           string outputText = "";
           int orgChartShapeCount = 0;
@@ -425,7 +425,7 @@ namespace ELRITRA {
       Vis.Shape shape = Globals.ThisAddIn.Application.ActivePage.Shapes.ItemFromID[shapeId];
       // A connected shape that is not an org chart person is neither counted nor descended into.
       // That cuts off anything reachable only through it.
-      if (shape.CellExists["User.HasSubordinates", 0] != 0) {
+      if (shape.CellExists["User.HasSubordinates", (short)Vis.VisExistsFlags.visExistsAnywhere] != 0) {
         int shapeType = Convert.ToInt16(shape.CellsU["User.ShapeType"].Result[""]);
         orgChartShapeCount++;
         switch (shapeType) {

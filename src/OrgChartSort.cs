@@ -10,7 +10,7 @@ namespace ELRITRA
 {
     public class OrgChartSort
     {
-        private const short SECTION_PROP = 243;
+        private const short SECTION_PROP = (short)VisSectionIndices.visSectionProp;
 
         public static List<OrgChartProp> GetSortProperties(Window window)
         {
@@ -19,7 +19,7 @@ namespace ELRITRA
 
             foreach (Shape shape in page.Shapes)
             {
-                if ((shape.get_CellExistsU("User.ShowSubordinates", 0) != 0) &&
+                if ((shape.get_CellExistsU("User.ShowSubordinates", (short)VisExistsFlags.visExistsAnywhere) != 0) &&
                     (shape.SectionExists[SECTION_PROP, (short)VisExistsFlags.visExistsAnywhere] != 0))
                 {
                     for (short row = 0; row < shape.RowCount[SECTION_PROP]; row++)
@@ -131,7 +131,7 @@ namespace ELRITRA
 
         public static bool IsOrgChartShape(Shape s)
         {
-            return (s.get_CellExistsU("User.Solsh", 0) != 0)
+            return (s.get_CellExistsU("User.Solsh", (short)VisExistsFlags.visExistsAnywhere) != 0)
                 && "{0BF98B35-200C-41D5-8A23-20EF77CBC94A}".Equals(
                     s.CellsU["User.Solsh"].ResultStr[VisUnitCodes.visNoCast],
                     System.StringComparison.OrdinalIgnoreCase);

@@ -34,7 +34,7 @@ namespace ELRITRA
                 NameU = string.Empty,
                 Label = " - ",
                 SortKey = string.Empty,
-                Type = 0
+                Type = (int)Visio::VisCellVals.visPropTypeString
             });
 
             // Set initial properties.
