@@ -57,10 +57,10 @@ namespace ELRITRA
             public List<int> children;
         }
 
-        public static int? FindPrimaryItem(Dictionary<int, ShapeInfo> coordinates)
+        public static int? FindPrimaryItem(Dictionary<int, ShapeInfo> shapeInfoSet)
         {
-            var idList = coordinates.Values.Select(x => x.id).ToList();
-            idList.Sort((a, b) => CompareShapeLocation(a, b, coordinates));
+            var idList = shapeInfoSet.Values.Select(x => x.id).ToList();
+            idList.Sort((a, b) => CompareShapeLocation(a, b, shapeInfoSet));
             // With an empty set there is no primary item, so this returns null.
             return idList.Count > 0 ? idList[0] : (int?)null;
         }
