@@ -159,9 +159,7 @@ namespace ELRITRA
 
             if (index >= 0)
             {
-                OrgChartProp prop = props[index];
-
-                ELRITRA_Registry.SetELRITRARegistry("OrgChart", regKey, prop.NameU);
+                ELRITRA_Registry.SetELRITRARegistry("OrgChart", regKey, props[index].NameU);
             }
         }
 
