@@ -20,92 +20,92 @@ namespace ELRITRA
         internal static readonly string[]
         pagePropertiesToCopy2016 = new string[]
         {
-            "PageLockReplace", // -OK
-            "PageLockDuplicate" // -OK
+            "PageLockReplace",
+            "PageLockDuplicate"
         };
 
         internal static readonly string[]
         pagePropertiesToCopy = new string[]
         {
-            "PageWidth", // -OK
-            "PageHeight", // -OK
-            "InhibitSnap", // -OK
-            "PageScale", // -OK
-            "DrawingScale", // -OK
-            "UIVisibility", // -OK
-            "DrawingSizeType", // -OK
-            "DrawingScaleType", // -OK
-            "DrawingResizeType", // -OK
-            "ShdwOffsetX", // -OK
-            "ShdwOffsetY", // -OK
-            "ShdwType", // -OK
-            "ShdwObliqueAngle", // -OK
-            "ShdwScaleFactor", // -OK
-            "PlaceStyle", // -OK
-            "PlaceDepth", // -OK
-            "PlowCode", // -OK
-            "ResizePage", // -OK
-            "DynamicsOff", // -OK
-            "EnableGrid", // -OK
-            "CtrlAsInput", // -OK
-            "LineAdjustFrom", // -OK
-            "PlaceFlip", // -OK
-            "AvoidPageBreaks", // -OK
-            "BlockSizeX", // -OK
-            "BlockSizeY", // -OK
-            "AvenueSizeX", // -OK
-            "AvenueSizeY", // -OK
-            "RouteStyle", // -OK
-            "PageLineJumpDirX", // -OK
-            "PageLineJumpDirY", // -OK
-            "LineAdjustTo", // -OK
-            "LineRouteExt", // -OK
-            "LineToNodeX", // -OK
-            "LineToNodeY", // -OK
-            "LineToLineX", // -OK
-            "LineToLineY", // -OK
-            "LineJumpFactorX", // -OK
-            "LineJumpFactorY", // -OK
-            "LineJumpCode", // -OK
-            "LineJumpStyle", // -OK
-            "PageShapeSplit", // -OK
-            "XRulerOrigin", // -OK
-            "YRulerOrigin", // -OK
-            "XRulerDensity", // -OK
-            "YRulerDensity", // -OK
-            "XGridOrigin", // -OK
-            "YGridOrigin", // -OK
-            "XGridDensity", // -OK
-            "YGridDensity", // -OK
-            "XGridSpacing", // -OK
-            "YGridSpacing", // -OK
-            "PageLeftMargin", // -OK
-            "PageRightMargin", // -OK
-            "PageTopMargin", // -OK
-            "PageBottomMargin", // -OK
-            "ScaleX", // -OK
-            "ScaleY", // -OK
-            "PagesX", // -OK
-            "PagesY", // -OK
-            "CenterX", // -OK
-            "CenterY", // -OK
-            "OnPage", // -OK
-            "PrintGrid", // -OK
-            "PrintPageOrientation", // -OK
-            "PaperKind", // -OK
-            "PaperSource", // -OK
+            "PageWidth",
+            "PageHeight",
+            "InhibitSnap",
+            "PageScale",
+            "DrawingScale",
+            "UIVisibility",
+            "DrawingSizeType",
+            "DrawingScaleType",
+            "DrawingResizeType",
+            "ShdwOffsetX",
+            "ShdwOffsetY",
+            "ShdwType",
+            "ShdwObliqueAngle",
+            "ShdwScaleFactor",
+            "PlaceStyle",
+            "PlaceDepth",
+            "PlowCode",
+            "ResizePage",
+            "DynamicsOff",
+            "EnableGrid",
+            "CtrlAsInput",
+            "LineAdjustFrom",
+            "PlaceFlip",
+            "AvoidPageBreaks",
+            "BlockSizeX",
+            "BlockSizeY",
+            "AvenueSizeX",
+            "AvenueSizeY",
+            "RouteStyle",
+            "PageLineJumpDirX",
+            "PageLineJumpDirY",
+            "LineAdjustTo",
+            "LineRouteExt",
+            "LineToNodeX",
+            "LineToNodeY",
+            "LineToLineX",
+            "LineToLineY",
+            "LineJumpFactorX",
+            "LineJumpFactorY",
+            "LineJumpCode",
+            "LineJumpStyle",
+            "PageShapeSplit",
+            "XRulerOrigin",
+            "YRulerOrigin",
+            "XRulerDensity",
+            "YRulerDensity",
+            "XGridOrigin",
+            "YGridOrigin",
+            "XGridDensity",
+            "YGridDensity",
+            "XGridSpacing",
+            "YGridSpacing",
+            "PageLeftMargin",
+            "PageRightMargin",
+            "PageTopMargin",
+            "PageBottomMargin",
+            "ScaleX",
+            "ScaleY",
+            "PagesX",
+            "PagesY",
+            "CenterX",
+            "CenterY",
+            "OnPage",
+            "PrintGrid",
+            "PrintPageOrientation",
+            "PaperKind",
+            "PaperSource",
         };
 
         static readonly string[]
         documentPropertiesToCopy = new string[]
         {
-            "PreviewQuality", // -OK
-            "PreviewScope", // -OK
-            "AddMarkup", // -OK
-            "DocLangID", // -OK
-            "OutputFormat", // -OK
-            "LockPreview", // -OK
-            "ViewMarkup", // -OK
+            "PreviewQuality",
+            "PreviewScope",
+            "AddMarkup",
+            "DocLangID",
+            "OutputFormat",
+            "LockPreview",
+            "ViewMarkup",
         };
 
         public static void ExportPagesAsImages()
