@@ -155,7 +155,7 @@ namespace ELRITRA
                                 // interface language. Name, below, is the local name.
                                 s = s + S.Master.NameU;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -178,7 +178,7 @@ namespace ELRITRA
                             {
                                 s = s + S.Master.Name;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -201,7 +201,7 @@ namespace ELRITRA
                             {
                                 s = s + S.NameU;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -224,7 +224,7 @@ namespace ELRITRA
                             {
                                 s = s + S.Name;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -250,7 +250,7 @@ namespace ELRITRA
                                 // cell.
                                 s = s + S.get_CellsU("LangID").FormulaU;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -277,7 +277,7 @@ namespace ELRITRA
                                 // for the life of the shape on its page.
                                 s = s + System.Convert.ToString(S.Index);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -300,7 +300,7 @@ namespace ELRITRA
                             {
                                 s = s + System.Convert.ToString(S.ID);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -323,7 +323,7 @@ namespace ELRITRA
                             {
                                 s = s + S.NameID;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -348,7 +348,7 @@ namespace ELRITRA
                                 // one. The field is left empty when the shape has none.
                                 s = s + S.get_UniqueID(0);
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
@@ -371,7 +371,7 @@ namespace ELRITRA
                             {
                                 s = s + S.Text;
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
                                 s = s + "?";
                             }
