@@ -1155,10 +1155,8 @@ namespace ELRITRA
         for (int r = 1; r <= layerCount; r++)
             {
             // Save name and NameU
-            string entry = pagObj.Layers[(object)r].NameU;
-            MyGlobalData.DoLayersAdd(entry);
-            entry = pagObj.Layers[(object)r].Name;
-            MyGlobalData.DoLayersAdd(entry);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r].NameU);
+            MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r].Name);
 
             // Save the other layer cells
             MyGlobalData.DoLayersAdd(pagObj.Layers[(object)r][(short)Visio.VisCellIndices.visLayerColor].FormulaU);
